@@ -1,0 +1,7 @@
+namespace LanraTix.WinApps.Enlight
+{
+    /// <summary>
+    /// Delegate for configuration state changed event
+    /// </summary>
+    public delegate void ConfigurationStatusChangedDelegate();
+}

@@ -1,0 +1,7 @@
+namespace LanraTix.WinApps.Enlight
+{
+    /// <summary>
+    /// Delegate for updating a control from a boolean value.
+    /// </summary>
+    internal delegate void UpdateBoolDelegate(bool update);
+}
