@@ -544,7 +544,7 @@ namespace LanraTix.DataLogging
                 mStartStopTimer.Start();
             }
 
-            if (this.AcquistionType != AcquisitionType.Unlimited)
+            if (this.AcquistionType != AcquisitionType.Continuous)
             {
                 // One acquisition lasts this long before the acquisition timer pauses or stops it.
                 // Repeated runs restart acquisitions every RepeatInterval through the repeat
@@ -615,7 +615,7 @@ namespace LanraTix.DataLogging
                             }
                         }
 
-                        if (this.AcquistionType != AcquisitionType.Unlimited)
+                        if (this.AcquistionType != AcquisitionType.Continuous)
                         {
                             mAcquisitionTimer.Start();
                         }

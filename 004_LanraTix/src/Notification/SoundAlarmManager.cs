@@ -211,7 +211,7 @@ namespace LanraTix.Notification {
 
             lock (mLock) {
 
-                NotificationStatus overallNotificationStatus = NotificationStatus.None;
+                NotificationStatus overallNotificationStatus = 0;
 
                 // Statuses are OR-ed, so any one provider with an alarm bit makes the whole result
                 // an alarm.
@@ -221,8 +221,8 @@ namespace LanraTix.Notification {
 
                 // alarm
                 if (PlaySoundOnAlarm && (
-                      ((overallNotificationStatus & NotificationStatus.AlarmActive) > 0) ||
-                      (mLatchSoundOnAlarm && ((overallNotificationStatus & NotificationStatus.Alarm) > 0))
+                      ((overallNotificationStatus & NotificationStatus.AlarmExceeded) > 0) ||
+                      (mLatchSoundOnAlarm && ((overallNotificationStatus & NotificationStatus.AlarmTriggered) > 0))
                      ))
                 {
                     // A player is skipped until a sound file has been set for it. Because of the
@@ -235,8 +235,8 @@ namespace LanraTix.Notification {
 
                 // warning
                 else if (PlaySoundOnWarning && (
-                      ((overallNotificationStatus & NotificationStatus.WarningActive) > 0) ||
-                      (mLatchSoundOnWarning && ((overallNotificationStatus & NotificationStatus.Warning) > 0))
+                      ((overallNotificationStatus & NotificationStatus.WarningExceeded) > 0) ||
+                      (mLatchSoundOnWarning && ((overallNotificationStatus & NotificationStatus.WarningTriggered) > 0))
                      ))
                 {
                     if (!string.IsNullOrEmpty(mWarningSoundPlayer.SoundLocation))
@@ -246,8 +246,8 @@ namespace LanraTix.Notification {
 
                 // other
                 else if (PlaySoundOnOther && (
-                      ((overallNotificationStatus & NotificationStatus.OtherActive) > 0) ||
-                      (mLatchSoundOnOther && ((overallNotificationStatus & NotificationStatus.Other) > 0))
+                      ((overallNotificationStatus & NotificationStatus.OtherExceeded) > 0) ||
+                      (mLatchSoundOnOther && ((overallNotificationStatus & NotificationStatus.OtherTriggered) > 0))
                      ) && !string.IsNullOrEmpty(mOtherSoundPlayer.SoundLocation))
                 {
                     mOtherSoundPlayer.Play();
