@@ -35,6 +35,7 @@ namespace LanraTix.WinApps.Enlight
                 AddEventItem(dortevikEvent);
             mEventLog.EventAdded += EventLog_EventAdded;
             mEventLog.AddEvent(this, DortevikEventType.Application, DortevikEventSeverity.Information, "ENLIGHT started", DateTime.Now);
+            StartCommandInterface();
         }
 
         #endregion //Constructors
