@@ -344,7 +344,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
             //find all instances in code before using the mEnlightRegistryKey
             try
             {
-                mEnlightRegistryKey = Registry.LocalMachine.OpenSubKey(mEnlightRegistryPath);
+                mEnlightRegistryKey = Registry.LocalMachine.CreateSubKey(mEnlightRegistryPath);
             }
             catch { }      
 
@@ -458,7 +458,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
                                 }
                                 else
                                 {
-                                    mModuleType = ModuleType.hyperion;
+                                    mModuleType = ModuleType.Hyperion;
                                 }
 
                                 break;
@@ -521,7 +521,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
                                         break;
                                     }
 
-                                case ModuleType.hyperion:
+                                case ModuleType.Hyperion:
                                     {
                                         mModuleIPAddress = HyperionModule.DefaultIPAddress.ToString();
                                         break;
@@ -578,7 +578,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
                                     return SM130Module.DefaultPort;
                                 }
 
-                            case ModuleType.hyperion:
+                            case ModuleType.Hyperion:
                                 {
                                     return HyperionModule.DefaultPort;
                                 }
@@ -653,8 +653,8 @@ namespace LanraTix.Instrumentation.HostEnvironment
                         TimeZoneRegistryData timeZone = new TimeZoneRegistryData();
                         timeZone.DisplayName = (string)registrySubKey.GetValue("Display");
                         timeZone.DaylightName = (string)registrySubKey.GetValue("Dlt");
-                        timeZone.Index = (int)timeZonesRegistryKey.GetValue("Index", -1);
-                        timeZone.MapID = (int)timeZonesRegistryKey.GetValue("MapID", -1);
+                        timeZone.Index = (int)registrySubKey.GetValue("Index", -1);
+                        timeZone.MapID = (int)registrySubKey.GetValue("MapID", -1);
                         timeZone.StandardName = (string)registrySubKey.GetValue("Std");
                         timeZone.TZI = (byte[])registrySubKey.GetValue("TZI");
 
@@ -856,7 +856,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
                     }
                     else
                     {
-                        mMuxLevelMaximum = (this.EnlightHostClass == EnlightHostClass.Desktop) ? MuxLevel.Four : MuxLevel.One;
+                        mMuxLevelMaximum = (this.EnlightHostClass == EnlightHostClass.Desktop) ? MuxLevel.OneToFour : MuxLevel.OneToOne;
                     }
                 }
 
@@ -1333,12 +1333,12 @@ namespace LanraTix.Instrumentation.HostEnvironment
             {
                 responseBytes = Encoding.ASCII.GetBytes("The ENLIGHT host is being rebooted.");
                 Reboot();
-                return CommandStatus.NoError;
+                return CommandStatus.Success;
             }
             catch (Exception ex)
             {
                 responseBytes = Encoding.ASCII.GetBytes(DortevikException.GetAllMessages(ex));
-                return CommandStatus.DeviceDependentError;
+                return CommandStatus.ErrorProcessing;
             }
         }
 
@@ -1348,12 +1348,12 @@ namespace LanraTix.Instrumentation.HostEnvironment
             {
                 responseBytes = Encoding.ASCII.GetBytes("The ENLIGHT host is being shutdown.");
                 Shutdown();
-                return CommandStatus.NoError;
+                return CommandStatus.Success;
             }
             catch (Exception ex)
             {
                 responseBytes = Encoding.ASCII.GetBytes(DortevikException.GetAllMessages(ex));
-                return CommandStatus.DeviceDependentError;
+                return CommandStatus.ErrorProcessing;
             }
         }
 
@@ -1364,12 +1364,12 @@ namespace LanraTix.Instrumentation.HostEnvironment
             if (CommandManager.IsGetCommand(commandFields[0]))
             {
                 responseBytes = Encoding.ASCII.GetBytes(this.EnlightHostType.ToString());
-                status = CommandStatus.NoError;
+                status = CommandStatus.Success;
             }
             else if (commandFields.Length != 2)
             {
                 responseBytes = CommandManager.InvalidNumberOfArguments;
-                status = CommandStatus.ProgramMnemonicTooLong;
+                status = CommandStatus.InvalidNumberArguments;
             }
             else
             {
@@ -1377,12 +1377,12 @@ namespace LanraTix.Instrumentation.HostEnvironment
                 {
                     this.EnlightHostType = (EnlightHostType)Enum.Parse(typeof(EnlightHostType), commandFields[1], true);
                     responseBytes = Encoding.ASCII.GetBytes(string.Format("ENLIGHT host type has been set to {0}. You must reboot for the change to take effect", this.EnlightHostType));
-                    status = CommandStatus.NoError;
+                    status = CommandStatus.Success;
                 }
                 catch (Exception ex)
                 {
                     responseBytes = Encoding.ASCII.GetBytes(DortevikException.GetAllMessages(ex));
-                    status = CommandStatus.IllegalParameterValue;
+                    status = CommandStatus.InvalidArgument;
                 }
             }
 
@@ -1396,12 +1396,12 @@ namespace LanraTix.Instrumentation.HostEnvironment
             if (CommandManager.IsGetCommand(commandFields[0]))
             {
                 responseBytes = Encoding.ASCII.GetBytes(HostMachineName.ToString());
-                status = CommandStatus.NoError;
+                status = CommandStatus.Success;
             }
             else if (commandFields.Length != 2)
             {
                 responseBytes = CommandManager.InvalidNumberOfArguments;
-                status = CommandStatus.ProgramMnemonicTooLong;
+                status = CommandStatus.InvalidNumberArguments;
             }
             else
             {
@@ -1411,12 +1411,12 @@ namespace LanraTix.Instrumentation.HostEnvironment
 
                     //Set the return value
                     responseBytes = Encoding.ASCII.GetBytes(string.Format("ENLIGHT host name has been set to {0}. You must reboot for the change to take effect", HostMachineName.ToString()));
-                    status = CommandStatus.NoError;
+                    status = CommandStatus.Success;
                 }
                 catch (Exception ex)
                 {
                     responseBytes = Encoding.ASCII.GetBytes(DortevikException.GetAllMessages(ex));
-                    status = CommandStatus.IllegalParameterValue;
+                    status = CommandStatus.InvalidArgument;
                 }
             }
 
@@ -1430,12 +1430,12 @@ namespace LanraTix.Instrumentation.HostEnvironment
             if (CommandManager.IsGetCommand(commandFields[0]))
             {
                 responseBytes = Encoding.ASCII.GetBytes(((int)this.MuxLevelMaximum + 1).ToString());
-                status = CommandStatus.NoError;
+                status = CommandStatus.Success;
             }
             else if (commandFields.Length != 2)
             {
                 responseBytes = CommandManager.InvalidNumberOfArguments;
-                status = CommandStatus.ProgramMnemonicTooLong;
+                status = CommandStatus.InvalidNumberArguments;
             }
             else
             {
@@ -1446,12 +1446,12 @@ namespace LanraTix.Instrumentation.HostEnvironment
 
                     //Set the return value
                     responseBytes = Encoding.ASCII.GetBytes(string.Format("Mux Level maximum has been set to {0}. You must reboot for the change to take effect", (int)this.MuxLevelMaximum + 1));
-                    status = CommandStatus.NoError;
+                    status = CommandStatus.Success;
                 }
                 catch (Exception ex)
                 {
                     responseBytes = Encoding.ASCII.GetBytes(DortevikException.GetAllMessages(ex));
-                    status = CommandStatus.IllegalParameterValue;
+                    status = CommandStatus.InvalidArgument;
                 }
             }
 

@@ -16,7 +16,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
     {
         protected override DortevikEventType DortevikEventType
         {
-            get { return DortevikEventType.EnlightControl; }
+            get { return DortevikEventType.Application; }
         }
 
         private const int mDefaultPollingIntervalInMilliseconds = 200;
@@ -118,7 +118,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
                 }
                 catch (Exception ex)
                 {
-                    LogDortevikEvent("Ethernet pass-through error: " + DortevikException.GetAllMessages(ex), DortevikEventSeverity.Error1);
+                    LogDortevikEvent("Ethernet pass-through error: " + DortevikException.GetAllMessages(ex), DortevikEventSeverity.Alarm);
                     break;
                 }
             }
@@ -158,7 +158,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
                 }
                 catch (Exception ex)
                 {
-                    LogDortevikEvent("Ethernet pass-through error: " + DortevikException.GetAllMessages(ex), DortevikEventSeverity.Error1);
+                    LogDortevikEvent("Ethernet pass-through error: " + DortevikException.GetAllMessages(ex), DortevikEventSeverity.Alarm);
                     break;
                 }
             }
@@ -179,7 +179,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
                 this.mReceiveConnectionThread.Name = "Receive Pass-Through Connections";
                 this.mReceiveConnectionThread.IsBackground = true;
                 this.mReceiveConnectionThread.Start();
-                LogDortevikEvent("Ethernet pass-through enabled.", DortevikEventSeverity.Information1);
+                LogDortevikEvent("Ethernet pass-through enabled.", DortevikEventSeverity.Information);
             }
         }
 
@@ -210,7 +210,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
                         }
                     mPassThroughConnections.RemoveAt(index);
                 }
-                LogDortevikEvent("Ethernet pass-through disabled.", DortevikEventSeverity.Information1);
+                LogDortevikEvent("Ethernet pass-through disabled.", DortevikEventSeverity.Information);
             }
         }
 
