@@ -1,0 +1,79 @@
+// Stand-in for the time-zone list Windows keeps in its registry (HKLM\SOFTWARE\Microsoft\Windows NT\
+// CurrentVersion\Time Zones), which EnlightHostBase.TimeZones reads. Seed() writes a few zones of
+// this machine's tz database (through TimeZoneInfo) into Mono's registry store, when the list is
+// absent, in the layout the code reads: one key per zone with Display, Std, Dlt, Index and TZI
+// (Bias, StandardBias, DaylightBias, then StandardDate and DaylightDate as SYSTEMTIME).
+// The tests' setup calls it; for a start by hand the README gives the one-line call.
+using System;
+using System.IO;
+using Microsoft.Win32;
+
+namespace LanraTix.Instrumentation.HostEnvironment.StandIns
+{
+    public static class TimeZonesRegistry
+    {
+        private const string mTimeZonesPath = @"Software\Microsoft\Windows NT\CurrentVersion\Time Zones";
+
+        private static readonly string[] mZoneIds =
+            { "UTC", "Europe/London", "Europe/Berlin", "America/New_York", "America/Los_Angeles", "Asia/Tokyo" };
+
+        public static void Seed()
+        {
+            using (RegistryKey timeZones = Registry.LocalMachine.CreateSubKey(mTimeZonesPath))
+            {
+                if (timeZones.GetSubKeyNames().Length > 0)
+                {
+                    return;
+                }
+
+                for (int index = 0; index < mZoneIds.Length; index++)
+                {
+                    TimeZoneInfo zone = TimeZoneInfo.FindSystemTimeZoneById(mZoneIds[index]);
+                    using (RegistryKey key = timeZones.CreateSubKey(zone.Id.Replace('/', ' ')))
+                    {
+                        TimeSpan offset = zone.BaseUtcOffset;
+                        key.SetValue("Display", string.Format("(UTC{0}{1:hh\\:mm}) {2}", offset < TimeSpan.Zero ? "-" : "+", offset, zone.Id));
+                        key.SetValue("Std", zone.StandardName);
+                        key.SetValue("Dlt", zone.DaylightName);
+                        key.SetValue("Index", index);
+                        key.SetValue("TZI", GetTzi(zone));
+                    }
+                }
+            }
+        }
+
+        private static byte[] GetTzi(TimeZoneInfo zone)
+        {
+            TimeZoneInfo.AdjustmentRule rule = Array.Find(zone.GetAdjustmentRules(),
+                r => r.DateStart <= DateTime.Today && DateTime.Today <= r.DateEnd);
+
+            MemoryStream tzi = new MemoryStream();
+            BinaryWriter writer = new BinaryWriter(tzi);
+            writer.Write((int)-zone.BaseUtcOffset.TotalMinutes);
+            writer.Write(0);
+            writer.Write(rule == null ? 0 : (int)-rule.DaylightDelta.TotalMinutes);
+            WriteDate(writer, rule == null ? (TimeZoneInfo.TransitionTime?)null : rule.DaylightTransitionEnd);
+            WriteDate(writer, rule == null ? (TimeZoneInfo.TransitionTime?)null : rule.DaylightTransitionStart);
+            return tzi.ToArray();
+        }
+
+        /// <summary>a transition as SYSTEMTIME: a fixed date with its year, else year 0, day of week and week of month</summary>
+        private static void WriteDate(BinaryWriter writer, TimeZoneInfo.TransitionTime? transition)
+        {
+            if (transition == null)
+            {
+                writer.Write(new byte[16]);
+                return;
+            }
+            TimeZoneInfo.TransitionTime t = transition.Value;
+            writer.Write((ushort)(t.IsFixedDateRule ? DateTime.Today.Year : 0));
+            writer.Write((ushort)t.Month);
+            writer.Write((ushort)(t.IsFixedDateRule ? 0 : (int)t.DayOfWeek));
+            writer.Write((ushort)(t.IsFixedDateRule ? t.Day : t.Week));
+            writer.Write((ushort)t.TimeOfDay.Hour);
+            writer.Write((ushort)t.TimeOfDay.Minute);
+            writer.Write((ushort)t.TimeOfDay.Second);
+            writer.Write((ushort)t.TimeOfDay.Millisecond);
+        }
+    }
+}
