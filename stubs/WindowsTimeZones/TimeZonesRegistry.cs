@@ -45,28 +45,29 @@ namespace LanraTix.Instrumentation.HostEnvironment.StandIns
         private static byte[] GetTzi(TimeZoneInfo zone)
         {
             TimeZoneInfo.AdjustmentRule rule = Array.Find(zone.GetAdjustmentRules(),
-                r => r.DateStart <= DateTime.Today && DateTime.Today <= r.DateEnd);
+                r => r.DaylightDelta != TimeSpan.Zero && r.DateStart.Year <= DateTime.Today.Year && DateTime.Today.Year <= r.DateEnd.Year);
 
             MemoryStream tzi = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(tzi);
             writer.Write((int)-zone.BaseUtcOffset.TotalMinutes);
             writer.Write(0);
             writer.Write(rule == null ? 0 : (int)-rule.DaylightDelta.TotalMinutes);
-            WriteDate(writer, rule == null ? (TimeZoneInfo.TransitionTime?)null : rule.DaylightTransitionEnd);
-            WriteDate(writer, rule == null ? (TimeZoneInfo.TransitionTime?)null : rule.DaylightTransitionStart);
+            if (rule == null)
+            {
+                writer.Write(new byte[32]);
+            }
+            else
+            {
+                WriteDate(writer, rule.DaylightTransitionEnd, rule.DateEnd.Year);
+                WriteDate(writer, rule.DaylightTransitionStart, rule.DateStart.Year);
+            }
             return tzi.ToArray();
         }
 
         /// <summary>a transition as SYSTEMTIME: a fixed date with its year, else year 0, day of week and week of month</summary>
-        private static void WriteDate(BinaryWriter writer, TimeZoneInfo.TransitionTime? transition)
+        private static void WriteDate(BinaryWriter writer, TimeZoneInfo.TransitionTime t, int year)
         {
-            if (transition == null)
-            {
-                writer.Write(new byte[16]);
-                return;
-            }
-            TimeZoneInfo.TransitionTime t = transition.Value;
-            writer.Write((ushort)(t.IsFixedDateRule ? DateTime.Today.Year : 0));
+            writer.Write((ushort)(t.IsFixedDateRule ? year : 0));
             writer.Write((ushort)t.Month);
             writer.Write((ushort)(t.IsFixedDateRule ? 0 : (int)t.DayOfWeek));
             writer.Write((ushort)(t.IsFixedDateRule ? t.Day : t.Week));
