@@ -141,10 +141,10 @@ namespace LanraTix.Instrumentation.DataLogging
         protected string GetTimestamp(double timestamp)
         {
             string str = string.Empty;
-            // On SOLOm a timestamp below the initial one is taken as the module clock restarting;
+            // On SM125 a timestamp below the initial one is taken as the module clock restarting;
             // resetting rebases to the module's current time, so Delta and Full values stay
             // non-negative.
-            if ((this.mModule.ModuleType == ModuleType.SOLOm) && (timestamp < this.InitialTimeStamp))
+            if ((this.mModule.ModuleType == ModuleType.SM125) && (timestamp < this.InitialTimeStamp))
             {
                 this.ResetCounters();
             }

@@ -28,9 +28,9 @@ namespace LanraTix.Instrumentation.DataLogging
             get
             {
                 StringBuilder builder = new StringBuilder(base.Header);
-                if (this.TimestampFormat != TimestampFormat.NoTimestamp)
+                if (this.TimestampFormat != TimestampFormat.None)
                 {
-                    // A NoTimestamp log has no time column, so only port columns are named.
+                    // A log without timestamps has no time column, so only port columns are named.
                     builder.Append((this.TimestampFormat == TimestampFormat.Delta) ? "Time (sec)\t" : "Timestamp\t");
                 }
                 foreach (Port port in this.mPorts)
@@ -112,18 +112,18 @@ namespace LanraTix.Instrumentation.DataLogging
                     {
                         if (port.Enabled)
                         {
-                            // Each peak gives two columns on SOLOm (wavelength and level) but one
-                            // on SOLOs and FlexSCAN.
+                            // Each peak gives two columns on SM125 (wavelength and level) but one
+                            // on SM130 and Hyperion.
                             for (int i = 0; i < port.TrackedPeakWavelengthCount; i++)
                             {
                                 switch (this.Module.ModuleType)
                                 {
-                                    case ModuleType.SOLOm:
+                                    case ModuleType.SM125:
                                         builder.AppendFormat("{0}\t{1}\t", port.SpectralPeaks[i].Wavelength.ToString("F5"), port.SpectralPeaks[i].Level.ToString("F2"));
                                         break;
 
-                                    case ModuleType.SOLOs:
-                                    case ModuleType.FlexSCAN:
+                                    case ModuleType.SM130:
+                                    case ModuleType.Hyperion:
                                         builder.AppendFormat("{0}\t", port.PeakWavelengths[i].ToString("F5"));
                                         break;
 
@@ -144,7 +144,7 @@ namespace LanraTix.Instrumentation.DataLogging
             }
             catch (Exception exception)
             {
-                base.LogDortevikEvent(string.Format("Peak wavelength data logging failed to update: " + DortevikException.GetAllMessages(exception), new object[0]), LanraTix.EventLogging.DortevikEventSeverity.Error);
+                base.LogDortevikEvent(string.Format("Peak wavelength data logging failed to update: " + DortevikException.GetAllMessages(exception), new object[0]), LanraTix.EventLogging.DortevikEventSeverity.Alarm);
             }
         }
 

@@ -180,7 +180,7 @@ namespace LanraTix.Instrumentation.DataLogging
 
                     // Configuration blocks are written only in the transducer-based modes. Sensors
                     // mode writes just the column names.
-                    if (SelectionType != TransducerSelectionType.Sensors)
+                    if (SelectionType != TransducerSelectionType.Custom)
                     {
                         foreach (Transducer transducer in mSavingTransducers)
                         {
@@ -190,7 +190,7 @@ namespace LanraTix.Instrumentation.DataLogging
 
                     header.AppendLine();
 
-                    if (OutputFbgValues && SelectionType != TransducerSelectionType.Sensors)
+                    if (OutputFbgValues && SelectionType != TransducerSelectionType.Custom)
                     {
                         foreach (OpticalSensorBase sensor in mOpticalSensors)
                         {
@@ -211,7 +211,7 @@ namespace LanraTix.Instrumentation.DataLogging
                     header.Append(TimestampFormat == TimestampFormat.Delta ? "Time (sec)\t" : "Timestamp\t");
                 }
 
-                if (SelectionType != TransducerSelectionType.Sensors)
+                if (SelectionType != TransducerSelectionType.Custom)
                 {
                     foreach (Transducer transducer in mSavingTransducers)
                     {
@@ -263,7 +263,7 @@ namespace LanraTix.Instrumentation.DataLogging
                 if (mSelectionType != value)
                 {
                     mSelectionType = value;
-                    OnItemChanged(new DataLogChangedEventArgs(this, DataLogChangedItem.TransducerSelectionType));
+                    OnItemChanged(new DataLogChangedEventArgs(this, DataLogChangedItem.SelectedData));
                 }
             }
         }
@@ -375,7 +375,7 @@ namespace LanraTix.Instrumentation.DataLogging
             // row j+6.
             double?[][] history;
 
-            if (SelectionType != TransducerSelectionType.Sensors)
+            if (SelectionType != TransducerSelectionType.Custom)
             {
                 history = mTransducerManager.GetHistory(mSavingTransducers, mOutputFbgValues ? mOpticalSensors : null);
             }
@@ -393,7 +393,7 @@ namespace LanraTix.Instrumentation.DataLogging
                 {
                     StringBuilder scanHistory = new StringBuilder(GetTimestamp(history[0][i].Value));
 
-                    if (SelectionType != TransducerSelectionType.Sensors)
+                    if (SelectionType != TransducerSelectionType.Custom)
                     {
                         for (int j = 1; j < mSavingTransducers.Count + 1; j++)
                         {
@@ -464,7 +464,7 @@ namespace LanraTix.Instrumentation.DataLogging
                     // the write time.
                     StringBuilder scanHistory = new StringBuilder(GetTimestamp(Module.TimeStamp));
 
-                    if (SelectionType != TransducerSelectionType.Sensors)
+                    if (SelectionType != TransducerSelectionType.Custom)
                     {
                         foreach (Transducer transducer in mSavingTransducers)
                         {
@@ -557,14 +557,14 @@ namespace LanraTix.Instrumentation.DataLogging
                     }
                 }
             }
-            else if (SelectionType == TransducerSelectionType.Logged)
+            else if (SelectionType == TransducerSelectionType.Selected)
             {
                 foreach (Transducer transducer in mLoggedTransducers)
                 {
                     mSavingTransducers.Add(transducer);
                 }
             }
-            else if (SelectionType == TransducerSelectionType.Sensors)
+            else if (SelectionType == TransducerSelectionType.Custom)
             {
                 if (mLoggedNames != null)
                 {
@@ -614,7 +614,7 @@ namespace LanraTix.Instrumentation.DataLogging
 
         private void TransducerManager_ItemAdded(object sender, TransducerEventArgs e)
         {
-            OnItemChanged(new DataLogChangedEventArgs(this, DataLogChangedItem.TransducerSelectionType));
+            OnItemChanged(new DataLogChangedEventArgs(this, DataLogChangedItem.SelectedData));
         }
 
         private void TransducerManager_ItemRemoved(object sender, TransducerEventArgs e)
@@ -633,7 +633,7 @@ namespace LanraTix.Instrumentation.DataLogging
             {
                 if (!IsLogging)
                 {
-                    LogDortevikEvent(string.Format("Triggered Data Logging (to file '{0}') resumed.", FileName), DortevikEventSeverity.Info);
+                    LogDortevikEvent(string.Format("Triggered Data Logging (to file '{0}') resumed.", FileName), DortevikEventSeverity.Information);
                 }
 
                 Resume();
@@ -642,7 +642,7 @@ namespace LanraTix.Instrumentation.DataLogging
 
         private void LoggedTransducers_Changed(object sender, TransducerEventArgs e)
         {
-            OnItemChanged(new DataLogChangedEventArgs(this, DataLogChangedItem.TransducerSelectionType));
+            OnItemChanged(new DataLogChangedEventArgs(this, DataLogChangedItem.SelectedData));
         }
 
         #region Update Transducer Data

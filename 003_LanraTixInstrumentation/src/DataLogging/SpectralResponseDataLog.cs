@@ -130,7 +130,7 @@ namespace LanraTix.Instrumentation.DataLogging
             }
             catch (Exception exception)
             {
-                base.LogDortevikEvent(string.Format("Peak wavelength data logging failed to update: " + DortevikException.GetAllMessages(exception), new object[0]), LanraTix.EventLogging.DortevikEventSeverity.Error);
+                base.LogDortevikEvent(string.Format("Peak wavelength data logging failed to update: " + DortevikException.GetAllMessages(exception), new object[0]), LanraTix.EventLogging.DortevikEventSeverity.Alarm);
             }
         }
 

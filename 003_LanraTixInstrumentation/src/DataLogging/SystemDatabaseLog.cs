@@ -69,7 +69,7 @@ namespace LanraTix.Instrumentation.DataLogging
 
         protected override DortevikEventType DortevikEventType
         {
-            get { return DortevikEventType.Configuration; }
+            get { return DortevikEventType.Application; }
         }
 
         private void UpdateDataArchive()
@@ -117,7 +117,7 @@ namespace LanraTix.Instrumentation.DataLogging
                 try
                 {
                     mDataArchive.TruncateDataPoints(_TruncateArchiveDataRemoveNumberOfDays);
-                    LogDortevikEvent(string.Format("System database has been truncated to maintain a size less than {0:F1} GB.", mTruncateLimitInBytes / (double)_BytesPerGigabyte), DortevikEventSeverity.Info);
+                    LogDortevikEvent(string.Format("System database has been truncated to maintain a size less than {0:F1} GB.", mTruncateLimitInBytes / (double)_BytesPerGigabyte), DortevikEventSeverity.Information);
                 }
                 catch (Exception e)
                 {

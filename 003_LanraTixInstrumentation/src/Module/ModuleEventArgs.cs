@@ -12,4 +12,15 @@ namespace LanraTix.Instrumentation.Module
         {
         }
     }
+
+    /// <summary>
+    /// Carries the module that changed and which setting changed; ModuleManager builds a new one
+    /// from an item's event.
+    /// </summary>
+    public class ModuleChangedEventArgs : DortevikItemChangedEventArgs<DortevikModuleBase, ModuleChangedItem>
+    {
+        public ModuleChangedEventArgs(DortevikModuleBase module, ModuleChangedItem changedItem) : base(module, changedItem)
+        {
+        }
+    }
 }

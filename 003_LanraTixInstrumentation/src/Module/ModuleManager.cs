@@ -78,7 +78,7 @@ namespace LanraTix.Instrumentation.Module
         {
             get
             {
-                return DortevikEventType.Module;
+                return DortevikEventType.Instrument;
             }
         }
 

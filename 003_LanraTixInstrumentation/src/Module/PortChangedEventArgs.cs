@@ -4,7 +4,7 @@ namespace LanraTix.Instrumentation.Module
     /// Carries the port that changed and which property changed; Port_Changed reacts only to
     /// Enabled.
     /// </summary>
-    public class PortChangedEventArgs : LanraTix.Instrumentation.Module.DortevikItemChangedEventArgs<Port, PortChangedItem>
+    public class PortChangedEventArgs : LanraTix.DortevikItemChangedEventArgs<Port, PortChangedItem>
     {
         internal PortChangedEventArgs(Port port, PortChangedItem changedItem) : base(port, changedItem)
         {

@@ -2,9 +2,7 @@
 
 using System.Globalization;
 
-using LanraTix.Core.Data;
 using LanraTix.EventLogging;
-using LanraTix.Configuration.XmlSettings;
 
 #endregion
 

@@ -17,7 +17,7 @@ namespace LanraTix.Instrumentation.Module.Import
 
         private string mID = string.Empty;
         private string mDescription = string.Empty;
-        private MeasurementType mMeasurementType = MeasurementType.Unknown;
+        private MeasurementType mMeasurementType = MeasurementType.Custom;
 
         #endregion
 

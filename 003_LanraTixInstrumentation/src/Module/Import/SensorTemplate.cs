@@ -15,7 +15,7 @@ namespace LanraTix.Instrumentation.Module.Import
 
         private string mModel = string.Empty;
         private string mDescription = string.Empty;
-        private MeasurementType mMeasurementType = MeasurementType.Unknown;
+        private MeasurementType mMeasurementType = MeasurementType.Custom;
         private string mExpression = string.Empty;
         private ConstantTemplateCollection mConstants = new ConstantTemplateCollection();
         private PeakTemplateCollection mPeaks = new PeakTemplateCollection();

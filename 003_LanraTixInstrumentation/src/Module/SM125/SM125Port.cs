@@ -1,6 +1,5 @@
 using System.Text;
 
-using LanraTix.Configuration;
 using LanraTix.Instrumentation;
 using LanraTix.EventLogging;
 
@@ -54,7 +53,7 @@ namespace LanraTix.Instrumentation.Module.SM125
                     // value for "from". Moving the assignment above this line would log the new
                     // value twice.
                     Channel.Module.LogEvent(string.Format("Port {0} Threshold changed from {1:F2} dB to {2:F2} dB", PortNumber, Threshold, value),
-                        DortevikEventSeverity.Informational);
+                        DortevikEventSeverity.Information);
 
                     mThreshold = value;
 
@@ -78,7 +77,7 @@ namespace LanraTix.Instrumentation.Module.SM125
                 if (mRelativeThreshold != value)
                 {
                     Channel.Module.LogEvent(string.Format("Port {0} Relative Threshold changed from {1:F2} dB to {2:F2} dB", PortNumber, RelativeThreshold, value),
-                        DortevikEventSeverity.Informational);
+                        DortevikEventSeverity.Information);
 
                     mRelativeThreshold = value;
 
@@ -102,7 +101,7 @@ namespace LanraTix.Instrumentation.Module.SM125
                     // Logged with four decimals, but Configuration prints width with two, so a
                     // width of 0.1234 nm appears there as 0.12.
                     Channel.Module.LogEvent(string.Format("Port {0} Width changed from {1:F4} nm to {2:F4} nm", PortNumber, Width, value),
-                        DortevikEventSeverity.Informational);
+                        DortevikEventSeverity.Information);
 
                     mWidth = value;
 
@@ -120,7 +119,7 @@ namespace LanraTix.Instrumentation.Module.SM125
                 if (mWidthLevel != value)
                 {
                     Channel.Module.LogEvent(string.Format("Port {0} Width Level changed from {1:F2} dB to {2:F2} dB", PortNumber, WidthLevel, value),
-                        DortevikEventSeverity.Informational);
+                        DortevikEventSeverity.Information);
 
                     mWidthLevel = value;
 
@@ -138,7 +137,7 @@ namespace LanraTix.Instrumentation.Module.SM125
                 if (mDetectValley != value)
                 {
                     Channel.Module.LogEvent(string.Format("Port {0} Detect Valleys changed from {1} dB to {2}.", PortNumber, DetectValley, value),
-                        DortevikEventSeverity.Informational);
+                        DortevikEventSeverity.Information);
 
                     mDetectValley = value;
 

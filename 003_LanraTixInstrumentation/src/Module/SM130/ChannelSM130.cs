@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 
-using LanraTix.Configuration;
 using LanraTix.Instrumentation;
 using LanraTix.EventLogging;
 
@@ -120,7 +119,7 @@ namespace LanraTix.Instrumentation.Module.SM130
 
                 OnItemChanged(new ChannelChangedEventArgs(this, ChannelChangedItem.NoiseThreshold));
                 Module.LogEvent(string.Format("Channel {0} Noise Threshold changed to {1}.", ChannelNumber, noiseThreshold),
-                    DortevikEventSeverity.Informational);
+                    DortevikEventSeverity.Information);
                 OnConfigurationChanged();
             }
 
@@ -162,7 +161,7 @@ namespace LanraTix.Instrumentation.Module.SM130
 
                 OnItemChanged(new ChannelChangedEventArgs(this, ChannelChangedItem.Gain));
                 Module.LogEvent(string.Format("Channel {0} Gain changed to {1} dB.", ChannelNumber, gainInDb),
-                    DortevikEventSeverity.Informational);
+                    DortevikEventSeverity.Information);
                 OnConfigurationChanged();
             }
 

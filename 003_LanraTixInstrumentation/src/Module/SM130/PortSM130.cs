@@ -1,7 +1,5 @@
 using System;
 using System.Text;
-using LanraTix.Calculation;
-using LanraTix.Instrumentation.Helpers;
 using LanraTix.Instrumentation.Module;
 using LanraTix.Instrumentation.Module.Data;
 

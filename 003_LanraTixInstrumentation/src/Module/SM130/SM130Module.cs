@@ -104,7 +104,7 @@ namespace LanraTix.Instrumentation.Module.SM130
       }
 
       public SM130Module( IPAddress ipAddress, int timeout ) :
-         base( ipAddress, timeout, mDefaultPort, ModuleType.SM125 )
+         base( ipAddress, timeout, mDefaultPort, ModuleType.SM130 )
       {
       }
 
@@ -428,7 +428,7 @@ namespace LanraTix.Instrumentation.Module.SM130
             }
             catch ( Exception exception )
             {
-               LogEvent( "Set data interleave failed: " + DortevikException.GetAllMessages( exception ), DortevikEventSeverity.Error );
+               LogEvent( "Set data interleave failed: " + DortevikException.GetAllMessages( exception ), DortevikEventSeverity.Alarm );
                success = false;
             }
          }
@@ -451,8 +451,8 @@ namespace LanraTix.Instrumentation.Module.SM130
          int numberOfSwitchPositions = DortevikModuleBase.GetNumberOfSwitchPositions( MuxLevel );
          int maxDutChannels = Channel.MaxChannelCount;
          int commandResponseOffset;
-         bool[] wavelengthTrackingFaults = new bool[maxDutChannels * Port.MaxPortCount];
-         double[][] wavelengths = new double[maxDutChannels * Port.MaxPortCount][];
+         bool[] wavelengthTrackingFaults = new bool[maxDutChannels * LanraTix.Instrumentation.Module.Port.MaxPortCount];
+         double[][] wavelengths = new double[maxDutChannels * LanraTix.Instrumentation.Module.Port.MaxPortCount][];
          double[] subChannelWavelengths;
          int subChannelIndex;
          int[] expectedCommandResponseSize = null;
@@ -632,7 +632,7 @@ namespace LanraTix.Instrumentation.Module.SM130
                               if ( DateTime.Now.Subtract( mLastBufferLowDateTime ).TotalSeconds > mBufferLowLogEventDelayInSeconds )
                               {
                                  mLastBufferLowDateTime = DateTime.Now;
-                                 LogEvent( string.Format( "Streaming data buffer is low: {0}%.", mRemainingBufferPercentage ), mRemainingBufferPercentage < 10 ? DortevikEventSeverity.Error : DortevikEventSeverity.Warning );
+                                 LogEvent( string.Format( "Streaming data buffer is low: {0}%.", mRemainingBufferPercentage ), mRemainingBufferPercentage < 10 ? DortevikEventSeverity.Alarm : DortevikEventSeverity.Warning );
                               }
                            }
 
@@ -685,7 +685,7 @@ namespace LanraTix.Instrumentation.Module.SM130
                   }
 
                   Trace.WriteLine( "-- Peak streaming threw an exception: " + DortevikException.GetAllMessages( exception ) + exception.StackTrace );
-                  LogEvent( string.Format( "Peak Wavelength streaming has failed with the following error: {0}", DortevikException.GetAllMessages( exception ) ), DortevikEventSeverity.Error );
+                  LogEvent( string.Format( "Peak Wavelength streaming has failed with the following error: {0}", DortevikException.GetAllMessages( exception ) ), DortevikEventSeverity.Alarm );
                   Thread.Sleep( 2000 );
                }
             }
@@ -750,9 +750,9 @@ namespace LanraTix.Instrumentation.Module.SM130
          double fullSpectrumOffset;
          double fullSpectrumScale = 1.0;
          int[ ] peakCounts = new int[ Channels.Count ];
-         int[ ][ ] bins = new int[ Channel.MaxChannelCount * Port.MaxPortCount ][ ];
-         double[ ][ ] wavelengths = new double[ Channel.MaxChannelCount * Port.MaxPortCount ][ ];
-         double[ ][ ] levels = new double[ Channel.MaxChannelCount * Port.MaxPortCount ][ ];
+         int[ ][ ] bins = new int[ Channel.MaxChannelCount * LanraTix.Instrumentation.Module.Port.MaxPortCount ][ ];
+         double[ ][ ] wavelengths = new double[ Channel.MaxChannelCount * LanraTix.Instrumentation.Module.Port.MaxPortCount ][ ];
+         double[ ][ ] levels = new double[ Channel.MaxChannelCount * LanraTix.Instrumentation.Module.Port.MaxPortCount ][ ];
          double[ ] subChannelWavelengths;
          double[ ] subChannelLevelValues;
          ModuleEventArgs eventArgs = new ModuleEventArgs( this );
@@ -760,7 +760,7 @@ namespace LanraTix.Instrumentation.Module.SM130
          int peakCount;
          bool spectralResponseRequired;
          ModuleEventArgs levelsUpdatedEventArgs = new ModuleEventArgs( this );
-         double[ ][ ] spectralResponse = new double[ Channel.MaxChannelCount * Port.MaxPortCount ][ ];
+         double[ ][ ] spectralResponse = new double[ Channel.MaxChannelCount * LanraTix.Instrumentation.Module.Port.MaxPortCount ][ ];
          DortevikCommand setAmpChannelCmd = null;
          string[ ] parameters = new string[ 1 ];
          DortevikCommand getRawSpectrumCmd = null;
@@ -1002,7 +1002,7 @@ namespace LanraTix.Instrumentation.Module.SM130
                {
                   mSpectralResponseConnection.Close();
                   Trace.WriteLine( "-- Amplitude level acquisition threw an exception: " + DortevikException.GetAllMessages( exception ) + exception.StackTrace );
-                  LogEvent( "Amplitude level acquisition has failed with the following error: " + DortevikException.GetAllMessages( exception ) + exception.StackTrace, DortevikEventSeverity.Error );
+                  LogEvent( "Amplitude level acquisition has failed with the following error: " + DortevikException.GetAllMessages( exception ) + exception.StackTrace, DortevikEventSeverity.Alarm );
                   Thread.Sleep( 2000 );
                }
             }
@@ -1113,7 +1113,7 @@ namespace LanraTix.Instrumentation.Module.SM130
             }
             catch ( Exception exception )
             {
-               LogEvent( "Set wavelength tracking failed (a disconnect/connect may be required to resolve): " + DortevikException.GetAllMessages( exception ), DortevikEventSeverity.Error );
+               LogEvent( "Set wavelength tracking failed (a disconnect/connect may be required to resolve): " + DortevikException.GetAllMessages( exception ), DortevikEventSeverity.Alarm );
                success = false;
             }
          }
@@ -1214,7 +1214,7 @@ namespace LanraTix.Instrumentation.Module.SM130
          }
          catch ( Exception exception )
          {
-            LogEvent( "Set Mux Level failed: " + DortevikException.GetAllMessages( exception ), DortevikEventSeverity.Error );
+            LogEvent( "Set Mux Level failed: " + DortevikException.GetAllMessages( exception ), DortevikEventSeverity.Alarm );
             success = false;
          }
 
@@ -1257,7 +1257,7 @@ namespace LanraTix.Instrumentation.Module.SM130
          byte[] response;
          int switchPosition;
          int respOffset;
-         double[][] wavelengths = new double[Channel.MaxChannelCount * Port.MaxPortCount][];
+         double[][] wavelengths = new double[Channel.MaxChannelCount * LanraTix.Instrumentation.Module.Port.MaxPortCount][];
          uint granularity;
          int numberOfSwitchPositions = DortevikModuleBase.GetNumberOfSwitchPositions( MuxLevel );
          int respLengthOffset;

@@ -73,7 +73,7 @@ namespace LanraTix.Instrumentation.Module.Sensor
         {
             get
             {
-                return DortevikEventType.SensorConfiguration;
+                return DortevikEventType.Sensor;
             }
         }
 

@@ -37,7 +37,7 @@ namespace LanraTix.Instrumentation.Module.Sensor
         /// <param name="port">The <see cref="Port"/> that the sensor belongs to</param>
         public FiberBraggGratingSensor(string name, string alias, double? initialWavelength, double referenceWavelength,
             double wavelengthMinimum, double wavelengthMaximum, Port port)
-            : base(name, alias, initialWavelength, referenceWavelength, wavelengthMinimum, wavelengthMaximum, SensorType.FiberBraggGrating, port)
+            : base(name, alias, initialWavelength, referenceWavelength, wavelengthMinimum, wavelengthMaximum, SensorType.FBG, port)
         {
             // Seeds the level history with a null level so it starts aligned with the value
             // history seeded in the base constructor.

@@ -14,7 +14,6 @@ namespace LanraTix.Instrumentation.Module.Sensor
         private Port mPort;
         private int mAverageCount = 1;
 
-        private double mReference;
 
         /// <summary>
         /// Out-of-range logging is limited to once per 60 seconds, while the OutOfRange event fires
@@ -34,9 +33,9 @@ namespace LanraTix.Instrumentation.Module.Sensor
             // their own buffers in SetHistoryCount.
             this.HistoryCount = ModuleManager.GetInstance().HistoryCount;
             this.SetLimits(minimum, maximum);
-            // The fallback is half the limit span, not the midpoint: limits 1530 and 1540 give a
-            // reference of 5.
-            this.SetReference(referenceValue.HasValue ? referenceValue.Value : (this.Current != null && this.Current.HasValue ? this.Current.Value : (maximum - minimum) / 2));
+            // The fallback is the midpoint of the limits: limits 1530 and 1540 give a reference
+            // of 1535.
+            this.SetReference(referenceValue.HasValue ? referenceValue.Value : (this.Current != null && this.Current.HasValue ? this.Current.Value : (maximum + minimum) / 2));
         }
 
         internal int HistoryCount
@@ -93,7 +92,7 @@ namespace LanraTix.Instrumentation.Module.Sensor
 
         public override double Reference
         {
-            get { return mReference; }
+            get { return base.Reference; }
         }
 
         /// <summary>
@@ -148,10 +147,10 @@ namespace LanraTix.Instrumentation.Module.Sensor
                     peaksFound[index] = values[index].ToString(WavelengthFormatSpecifierDisplayed);
                 }
                 string details = string.Format("{0} '{1}' on {2} could not be located in wavelength range ( {3}, {4}m ). The following peaks were detected: {5}.",
-                    this.SensorType == SensorType.FiberBraggGrating ? "FBG" : "Accelerometer",
+                    this.SensorType == SensorType.FBG ? "FBG" : "Accelerometer",
                     this.Alias, this.Port, this.Minimum.ToString(WavelengthFormatSpecifierDisplayed), this.Maximum.ToString(WavelengthFormatSpecifierDisplayed),
                     string.Join(" ", peaksFound));
-                this.LogDortevikEvent(details, DortevikEventSeverity.Error);
+                this.LogDortevikEvent(details, DortevikEventSeverity.Alarm);
             }
         }
 
@@ -202,7 +201,7 @@ namespace LanraTix.Instrumentation.Module.Sensor
 
             if (peakAverageCount != this.AverageCount)
             {
-                LogDortevikEvent(string.Format("{0} '{1}' Average # changed from {2} to {3}", this.SensorType == SensorType.FiberBraggGrating ? "FBG" : "Accelerometer",
+                LogDortevikEvent(string.Format("{0} '{1}' Average # changed from {2} to {3}", this.SensorType == SensorType.FBG ? "FBG" : "Accelerometer",
                     this.Alias, this.AverageCount, peakAverageCount), DortevikEventSeverity.Information);
                 mAverageCount = peakAverageCount;
                 // With hardware averaging, software averaging drops to one point and the count

@@ -74,7 +74,7 @@ namespace LanraTix.Instrumentation.Module.Transducers
 
         protected override DortevikEventType DortevikEventType
         {
-            get { return DortevikEventType.Transducer; }
+            get { return DortevikEventType.Sensor; }
         }
 
         public ObservableCollection<TransducerGroup, TransducerGroupEventArgs> Groups
@@ -275,14 +275,14 @@ namespace LanraTix.Instrumentation.Module.Transducers
         {
             get
             {
-                NotificationStatus notificationStatus = NotificationStatus.None;
+                NotificationStatus notificationStatus = 0;
                 foreach (Transducer transducer in Items)
                 {
-                    if (transducer.Status != TransducerStatus.OK)
+                    if (transducer.Status != 0)
                     {
                         if (transducer.ExceedsAlarmLimits)
                         {
-                            notificationStatus = notificationStatus | NotificationStatus.AlarmLimitExceeded;
+                            notificationStatus = notificationStatus | NotificationStatus.AlarmExceeded;
                         }
                         if (transducer.AlarmTriggered)
                         {
@@ -290,7 +290,7 @@ namespace LanraTix.Instrumentation.Module.Transducers
                         }
                         if (transducer.ExceedsWarningLimits)
                         {
-                            notificationStatus = notificationStatus | NotificationStatus.WarningLimitExceeded;
+                            notificationStatus = notificationStatus | NotificationStatus.WarningExceeded;
                         }
                         if (transducer.WarningTriggered)
                         {
@@ -298,11 +298,11 @@ namespace LanraTix.Instrumentation.Module.Transducers
                         }
                         if (transducer.IsMissingSensors)
                         {
-                            notificationStatus = notificationStatus | NotificationStatus.AlarmLimitExceeded;
+                            notificationStatus = notificationStatus | NotificationStatus.AlarmExceeded;
                         }
                         if (transducer.MissingSensorTriggered)
                         {
-                            notificationStatus = notificationStatus | NotificationStatus.AlarmLimitExceeded;
+                            notificationStatus = notificationStatus | NotificationStatus.AlarmExceeded;
                         }
                     }
                 }

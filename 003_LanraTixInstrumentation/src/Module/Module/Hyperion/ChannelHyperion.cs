@@ -4,7 +4,6 @@ using System;
 using System.Globalization;
 
 using LanraTix.EventLogging;
-using LanraTix.Configuration.XmlSettings;
 
 #endregion
 
