@@ -326,14 +326,19 @@ namespace LanraTix.Instrumentation.Module.Transducers
             get { return mExpressionStatus; }
         }
 
+        /// <summary>
+        /// Settable so that a saved transducer keeps its limits; see <see cref="SetAlarmLimits"/>.
+        /// </summary>
         public double? AlarmLimitMinimum
         {
             get { return mAlarmLimitMinimum; }
+            set { SetAlarmLimits(value, mAlarmLimitMaximum); }
         }
 
         public double? AlarmLimitMaximum
         {
             get { return mAlarmLimitMaximum; }
+            set { SetAlarmLimits(mAlarmLimitMinimum, value); }
         }
 
         public double? WarningLimitMinimum
