@@ -46,7 +46,7 @@ namespace InstrumentStandIn
         private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
         private readonly int mChannels;
-        private readonly DateTime mStartTime = DateTime.UtcNow;
+        private readonly DateTime mStartTime = DateTime.UtcNow.AddSeconds(-FbgModel.Now);   // when the model clock started
         private readonly DeviceConnections mConnections = new DeviceConnections();
         private readonly Settings mSettings;
         private readonly List<string[]> mSensors = new List<string[]>();   // AddSensor arguments: name model ch dist cwl cal fixed
