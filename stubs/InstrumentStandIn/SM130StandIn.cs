@@ -104,15 +104,16 @@ namespace InstrumentStandIn
 
         /// <summary>
         /// The 88-byte status header: switch position at byte 6, peak count per channel at 16+2k,
-        /// tracking faults at 27 (none), time in µs/s at 32/36, error 9 at 47 when there are no
-        /// peaks, buffer % at 48, granularity at 72, wavelength limits (pm) at 80/84.
+        /// tracking fault bits per channel at 27, time in µs/s at 32/36, error 9 at 47 when there
+        /// are no peaks, buffer % at 48, granularity at 72, wavelength limits (pm) at 80/84.
         /// </summary>
-        private byte[] Header(int bodySize, int position, double t, int[] counts)
+        private byte[] Header(int bodySize, int position, double t, int[] counts, int faults)
         {
             byte[] data = new byte[HeaderSize + bodySize];
             data[6] = (byte)(position & 0x03);
             for (int k = 0; k < counts.Length; k++)
                 BitConverter.GetBytes((short)counts[k]).CopyTo(data, 16 + 2 * k);
+            data[27] = (byte)(faults & 0x0F);
             BitConverter.GetBytes((uint)((t - Math.Floor(t)) * 1e6)).CopyTo(data, 32);
             BitConverter.GetBytes((uint)Math.Floor(t)).CopyTo(data, 36);
             data[47] = (byte)(counts.Sum() == 0 ? 9 : 0);
@@ -124,20 +125,45 @@ namespace InstrumentStandIn
         }
 
         /// <summary>
+        /// The peaks a frame reports for a channel: the detected ones, or with sensor bins enabled
+        /// (SET_ENABLE_SENSOR_BINS 1) every bin, a lost peak as 0 and a tracking fault.
+        /// </summary>
+        private int[] ReportedPeaks(int channel, int position, out bool fault)
+        {
+            int[] detected = DetectedPeaks(channel, position);
+            int count = FbgModel.PeakCount(channel, position);
+            bool bins = mSettings.Get("ENABLE_SENSOR_BINS") == "1";
+            fault = bins && detected.Length < count;
+            return bins ? Enumerable.Range(0, count).Select(k => detected.Contains(k) ? k : -1).ToArray() : detected;
+        }
+
+        private int PeakCounts(int k, int channel, int position, double t)
+        {
+            return k < 0 ? 0 : (int)Math.Round(FbgModel.Wavelength(channel, position, k, t) * Granularity);
+        }
+
+        /// <summary>
         /// Peak frame of one switch position (GET_UNBUFFERED_DATA and the stream): the header, then
         /// i32 peaks (nm x granularity) channel after channel.
         /// </summary>
         private byte[] PeakFrame(int position, double t)
         {
             int channels = Math.Min(4, mSettings.GetInt("NUM_DUT_CHANNELS", 4));
-            int[][] peaks = Enumerable.Range(0, 4).Select(c => c < channels ? DetectedPeaks(c, position) : new int[0]).ToArray();
-            byte[] data = Header(4 * peaks.Sum(p => p.Length), position, t, peaks.Select(p => p.Length).ToArray());
+            int faults = 0;
+            int[][] peaks = new int[4][];
+            for (int c = 0; c < 4; c++)
+            {
+                bool fault = false;
+                peaks[c] = c < channels ? ReportedPeaks(c, position, out fault) : new int[0];
+                faults |= fault ? 1 << c : 0;
+            }
+            byte[] data = Header(4 * peaks.Sum(p => p.Length), position, t, peaks.Select(p => p.Length).ToArray(), faults);
             int offset = HeaderSize;
             for (int channel = 0; channel < 4; channel++)
             {
                 foreach (int k in peaks[channel])
                 {
-                    BitConverter.GetBytes((int)Math.Round(FbgModel.Wavelength(channel, position, k, t) * Granularity)).CopyTo(data, offset);
+                    BitConverter.GetBytes(PeakCounts(k, channel, position, t)).CopyTo(data, offset);
                     offset += 4;
                 }
             }
@@ -150,17 +176,19 @@ namespace InstrumentStandIn
         /// </summary>
         private byte[] WavelengthLevelCounts(int position, double t)
         {
-            int[][] peaks = Enumerable.Range(0, 4).Select(c => DetectedPeaks(c, position)).ToArray();
+            bool fault;
+            int[][] peaks = Enumerable.Range(0, 4).Select(c => ReportedPeaks(c, position, out fault)).ToArray();
             int total = peaks.Sum(p => p.Length);
-            byte[] data = Header(10 * total, position, t, peaks.Select(p => p.Length).ToArray());
+            byte[] data = Header(10 * total, position, t, peaks.Select(p => p.Length).ToArray(), 0);
             int wavelengthOffset = HeaderSize, levelOffset = HeaderSize + 4 * total, binOffset = HeaderSize + 6 * total;
             for (int channel = 0; channel < 4; channel++)
             {
-                foreach (int k in peaks[channel])
+                for (int bin = 0; bin < peaks[channel].Length; bin++)
                 {
-                    BitConverter.GetBytes((int)Math.Round(FbgModel.Wavelength(channel, position, k, t) * Granularity)).CopyTo(data, wavelengthOffset);
-                    BitConverter.GetBytes((short)Math.Round(BaselineLevel + Amplitude(channel, k))).CopyTo(data, levelOffset);
-                    BitConverter.GetBytes(k + 1).CopyTo(data, binOffset);
+                    int k = peaks[channel][bin];
+                    BitConverter.GetBytes(PeakCounts(k, channel, position, t)).CopyTo(data, wavelengthOffset);
+                    BitConverter.GetBytes((short)(k < 0 ? 0 : Math.Round(BaselineLevel + Amplitude(channel, k)))).CopyTo(data, levelOffset);
+                    BitConverter.GetBytes(bin + 1).CopyTo(data, binOffset);
                     wavelengthOffset += 4;
                     levelOffset += 2;
                     binOffset += 4;
@@ -178,7 +206,7 @@ namespace InstrumentStandIn
         {
             int positions = Positions;
             int pointsPerPosition = SpectrumPoints / positions;
-            byte[] data = Header(2 * SpectrumPoints, 0, t, new int[4]);
+            byte[] data = Header(2 * SpectrumPoints, 0, t, new int[4], 0);
             for (int position = 0; position < positions; position++)
             {
                 double[] peaks = FbgModel.Wavelengths(channel, position, t);
@@ -221,7 +249,8 @@ namespace InstrumentStandIn
                     return;
             }
 
-            Program.Log(Device, name + (arguments.Length > 0 ? " " + string.Join(" ", arguments) : string.Empty));
+            if (name != "SET_AMP_CH" && name != "READY?")
+                Program.Log(Device, name + (arguments.Length > 0 ? " " + string.Join(" ", arguments) : string.Empty));
             if (link.Streaming && name != "SET_STREAMING_DATA")
             {
                 // While streaming, commands on the peak connection are applied without a reply.
@@ -249,7 +278,10 @@ namespace InstrumentStandIn
                     link.Send(((int)Math.Round((double.Parse(arguments[0], Program.Invariant) - WavelengthMinimum) / (WavelengthMaximum - WavelengthMinimum) * 65535)).ToString(Program.Invariant));
                     return;
                 case "GET_LAST_BIN_FAULT_CNT":
-                    link.Send("0");   // the model's peaks never leave their bins
+                    // The bins of the port's switch position that lost their peak, over all channels.
+                    int port = int.Parse(arguments[0], Program.Invariant) - 1;
+                    link.Send(mSettings.Get("ENABLE_SENSOR_BINS") != "1" || port >= Positions ? "0"
+                        : Enumerable.Range(0, 4).Sum(c => FbgModel.PeakCount(c, port) - DetectedPeaks(c, port).Length).ToString(Program.Invariant));
                     return;
                 case "GET_DIST_COMP_WVL":
                 case "GET_DIST_UCOMP_WVL":
