@@ -1,18 +1,19 @@
 // Stand-in for the Hyperion interrogator (device), part of the instrument stand-in program: the
 // binary command protocol as HyperionModule builds and reads it, and its three data streams.
 //
-// Frame layout assumed here (all integers little-endian), to be matched by HyperionCommand:
+// Frame layout (all integers little-endian), the one HyperionCommand (part 003) uses:
 //   request  (client -> instrument):
 //     byte 0      options (CommandOptions: 1 SuppressMessage, 2 SuppressContent, 4 Compress; 0 = none)
-//     byte 1      N = length of the command name (ASCII, 1..255)
-//     bytes 2-5   A = u32 length of the arguments
-//     N bytes     command name, e.g. "GetPeaks" (no '#', no terminator)
+//     bytes 1-2   N = u16 length of the command name
+//     bytes 3-6   A = u32 length of the arguments
+//     N bytes     command name, ASCII, e.g. "GetPeaks" (no '#', no terminator)
 //     A bytes     arguments: string arguments as ASCII joined by single spaces, or the raw bytes
 //                 of a binary command (UpdateSystem, WriteToFirmwareUpgradeFile)
 //   response (instrument -> client), and every frame of the three streams:
 //     byte 0      status (InstrumentResponseStatus: 0 Success, 1 Error)
-//     bytes 1-4   M = u32 length of the message
-//     bytes 5-8   C = u32 length of the content
+//     byte 1      reserved (0)
+//     bytes 2-3   M = u16 length of the message
+//     bytes 4-7   C = u32 length of the content
 //     M bytes     message, ASCII text (the error text on Error; what SendConsoleCommand shows)
 //     C bytes     content, binary (CommandResponse; CommandResponseLength = C)
 //   Stream frames are responses with status 0, no message and the frame as content.
@@ -92,25 +93,27 @@ namespace InstrumentStandIn
         private static void Send(Socket socket, byte status, string message, byte[] content)
         {
             byte[] text = Encoding.ASCII.GetBytes(message ?? string.Empty);
+            if (text.Length > ushort.MaxValue)
+                Array.Resize(ref text, ushort.MaxValue);
             content = content ?? new byte[0];
-            byte[] frame = new byte[9 + text.Length + content.Length];
+            byte[] frame = new byte[8 + text.Length + content.Length];
             frame[0] = status;
-            BitConverter.GetBytes(text.Length).CopyTo(frame, 1);
-            BitConverter.GetBytes(content.Length).CopyTo(frame, 5);
-            text.CopyTo(frame, 9);
-            content.CopyTo(frame, 9 + text.Length);
+            BitConverter.GetBytes((ushort)text.Length).CopyTo(frame, 2);
+            BitConverter.GetBytes(content.Length).CopyTo(frame, 4);
+            text.CopyTo(frame, 8);
+            content.CopyTo(frame, 8 + text.Length);
             socket.Send(frame);
         }
 
         private void ServeCommands(Socket socket)
         {
-            byte[] header = new byte[6];
+            byte[] header = new byte[7];
             while (true)
             {
-                ReadExactly(socket, header, 6);
+                ReadExactly(socket, header, 7);
                 byte options = header[0];
-                byte[] name = new byte[header[1]];
-                byte[] arguments = new byte[BitConverter.ToInt32(header, 2)];
+                byte[] name = new byte[BitConverter.ToUInt16(header, 1)];
+                byte[] arguments = new byte[BitConverter.ToInt32(header, 3)];
                 ReadExactly(socket, name, name.Length);
                 ReadExactly(socket, arguments, arguments.Length);
 

@@ -6,9 +6,11 @@
 // Settings sent to it are kept, so the GET form of a command answers the value that was set.
 //
 // Usage: InstrumentStandIn.exe [--offset N] [--sm125-port P] [--sm130-port P] [--hyperion-port P]
-//        [--sm125-positions 1|2|4] [--hyperion-channels 1..16] [--store DIR]
+//        [--http-port P] [--sm125-positions 1|2|4] [--hyperion-channels 1..16] [--store DIR]
 // Defaults: SM125 50000, SM130 1852, Hyperion 51971 (commands), 51972 (peaks), 51973 (full
-// spectrum), 51974 (native sensors); --offset is added to every port. Files the instruments
+// spectrum), 51974 (native sensors); --offset is added to every port. The SM130's web server,
+// which takes its firmware upload, runs only when --http-port is given (the module posts to
+// port 80, which the suite's own web interface also uses). Files the instruments
 // receive (firmware images) are written under --store (default: <temp>/InstrumentStandIn).
 using System;
 using System.Collections.Generic;
@@ -33,7 +35,7 @@ namespace InstrumentStandIn
 
         static int Main(string[] args)
         {
-            int offset = 0, sm125Port = 50000, sm130Port = 1852, hyperionPort = 51971, sm125Positions = 1, hyperionChannels = 4;
+            int offset = 0, httpPort = 0, sm125Port = 50000, sm130Port = 1852, hyperionPort = 51971, sm125Positions = 1, hyperionChannels = 4;
             try
             {
                 for (int i = 0; i < args.Length; i++)
@@ -45,6 +47,7 @@ namespace InstrumentStandIn
                         case "--sm125-port": sm125Port = int.Parse(value, Invariant); i++; break;
                         case "--sm130-port": sm130Port = int.Parse(value, Invariant); i++; break;
                         case "--hyperion-port": hyperionPort = int.Parse(value, Invariant); i++; break;
+                        case "--http-port": httpPort = int.Parse(value, Invariant); i++; break;
                         case "--sm125-positions": sm125Positions = int.Parse(value, Invariant); i++; break;
                         case "--hyperion-channels": hyperionChannels = Math.Max(1, Math.Min(16, int.Parse(value, Invariant))); i++; break;
                         case "--store": StoreDirectory = value; i++; break;
@@ -55,17 +58,20 @@ namespace InstrumentStandIn
             catch (Exception exception)
             {
                 Console.Error.WriteLine(exception.Message);
-                Console.Error.WriteLine("Usage: InstrumentStandIn.exe [--offset N] [--sm125-port P] [--sm130-port P] [--hyperion-port P] [--sm125-positions 1|2|4] [--hyperion-channels 1..16] [--store DIR]");
+                Console.Error.WriteLine("Usage: InstrumentStandIn.exe [--offset N] [--sm125-port P] [--sm130-port P] [--hyperion-port P] [--http-port P] [--sm125-positions 1|2|4] [--hyperion-channels 1..16] [--store DIR]");
                 return 2;
             }
 
             Directory.CreateDirectory(StoreDirectory);
             new SM125StandIn(sm125Positions).Start(sm125Port + offset);
-            new SM130StandIn().Start(sm130Port + offset);
+            SM130StandIn sm130 = new SM130StandIn();
+            sm130.Start(sm130Port + offset);
+            if (httpPort > 0)
+                sm130.StartWebServer(httpPort + offset);
             new HyperionStandIn(hyperionChannels).Start(hyperionPort + offset);
 
-            Log("StandIn", string.Format(Invariant, "ready on 127.0.0.1: SM125 {0}, SM130 {1}, Hyperion {2} (peaks {3}, full spectrum {4}, native sensors {5}); store {6}",
-                sm125Port + offset, sm130Port + offset, hyperionPort + offset, hyperionPort + offset + 1, hyperionPort + offset + 2, hyperionPort + offset + 3, StoreDirectory));
+            Log("StandIn", string.Format(Invariant, "ready on 127.0.0.1: SM125 {0}, SM130 {1} (firmware over HTTP {7}), Hyperion {2} (peaks {3}, full spectrum {4}, native sensors {5}); store {6}",
+                sm125Port + offset, sm130Port + offset, hyperionPort + offset, hyperionPort + offset + 1, hyperionPort + offset + 2, hyperionPort + offset + 3, StoreDirectory, httpPort > 0 ? (httpPort + offset).ToString(Invariant) : "off"));
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }

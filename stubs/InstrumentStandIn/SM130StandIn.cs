@@ -1,9 +1,14 @@
 // Stand-in for the SM130 interrogator (device), part of the instrument stand-in program: the text
 // protocol as SM130Module reads it. Replies are the bare value (no terminator) inside the 10-digit
 // length framing. Data replies and stream frames carry an 88-byte status header. The same port
-// serves the command, peak-streaming and spectrum connections.
+// serves the command, peak-streaming and spectrum connections. Firmware comes as an HTTP upload
+// (multipart POST to the module's web server), kept under the store directory (SM130/<file>).
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace InstrumentStandIn
@@ -50,6 +55,70 @@ namespace InstrumentStandIn
                     link.Streaming = false;
                 }
             });
+        }
+
+        /// <summary>
+        /// The module's web server: takes the firmware file the client uploads with a multipart
+        /// POST and stores it under the store directory (SM130/&lt;file&gt;).
+        /// </summary>
+        internal void StartWebServer(int port)
+        {
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add(string.Format(Program.Invariant, "http://127.0.0.1:{0}/", port));
+            listener.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    try
+                    {
+                        string answer = ReceiveUpload(context.Request);
+                        byte[] text = Encoding.ASCII.GetBytes(answer);
+                        context.Response.StatusCode = answer.StartsWith("OK", StringComparison.Ordinal) ? 200 : 400;
+                        context.Response.OutputStream.Write(text, 0, text.Length);
+                        context.Response.Close();
+                    }
+                    catch (Exception exception)
+                    {
+                        Program.Log(Device, "firmware upload failed: " + exception.Message);
+                    }
+                }
+            }) { IsBackground = true, Name = "SM130 web server" }.Start();
+        }
+
+        private string ReceiveUpload(HttpListenerRequest request)
+        {
+            byte[] body;
+            using (MemoryStream stream = new MemoryStream())
+            {
+                request.InputStream.CopyTo(stream);
+                body = stream.ToArray();
+            }
+            string fileName = "firmware.bin";
+            int start = 0, length = body.Length;
+            Match boundary = Regex.Match(request.ContentType ?? string.Empty, "boundary=\"?([^\";]+)");
+            if (boundary.Success)
+            {
+                // One part: its headers end in an empty line, its data in CRLF and the boundary.
+                string text = Encoding.GetEncoding("iso-8859-1").GetString(body);
+                int headerEnd = text.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+                int dataEnd = text.IndexOf("\r\n--" + boundary.Groups[1].Value, headerEnd + 4, StringComparison.Ordinal);
+                if (headerEnd < 0 || dataEnd < 0)
+                    return "ERROR malformed upload";
+                Match name = Regex.Match(text.Substring(0, headerEnd), "filename=\"([^\"]*)\"");
+                if (name.Success && Path.GetFileName(name.Groups[1].Value).Length > 0)
+                    fileName = Path.GetFileName(name.Groups[1].Value);
+                start = headerEnd + 4;
+                length = dataEnd - start;
+            }
+            string directory = Path.Combine(Program.StoreDirectory, Device);
+            Directory.CreateDirectory(directory);
+            using (FileStream file = File.Create(Path.Combine(directory, fileName)))
+                file.Write(body, start, length);
+            mSettings.Set("LOADED_FIRMWARE", new string[0], fileName + " " + length.ToString(Program.Invariant));
+            Program.Log(Device, string.Format(Program.Invariant, "firmware {0} received over HTTP, {1} bytes", fileName, length));
+            return "OK";
         }
 
         #region Model
