@@ -65,7 +65,7 @@ namespace InstrumentStandIn
                 "SerialNumber", "HYP-0001", "FirmwareVersion", "12.5.1.0", "FpgaVersion", "2.4.1.0", "ProductPlatform", "Hyperion SI255",
                 "HardwareInformation", string.Format(Program.Invariant, "2.0#SI255#1.0#A#{0}#{0}#Linear#Uncontrolled#None", channels),
                 "PeakDataStreamingDivider", "1", "FullSpectrumDataStreamingDivider", "1", "ActiveFullSpectrumDutChannelNumbers", "none",
-                "PeakDataStreaming", "0", "FullSpectrumDataStreaming", "0", "ChannelDetectionSettingId", "0",
+                "PeakDataStreaming", "0", "FullSpectrumDataStreaming", "0", "ChannelDetectionSettingId", "128",
                 "StaticNetworkSettings", "127.0.0.1 255.0.0.0 0.0.0.0", "StaticIpMode", "0");
         }
 
@@ -306,15 +306,19 @@ namespace InstrumentStandIn
             return data;
         }
 
+        /// <summary>Detection setting ids: 0 FlexScan, 128 the usual 60 dB dynamic range, 129 high sensitivity.</summary>
+        private static readonly int[] DetectionSettingIds = { 0, 128, 129 };
+        private static readonly string[] DetectionSettingNames = { "FlexScan", "60 dB Dynamic Range", "High Sensitivity" };
+
         /// <summary>Detection settings: id, name, calibration, 4 x u16 corrections (mV), i32 sweep range, orientation.</summary>
         private static byte[] DetectionSettings()
         {
             MemoryStream stream = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(stream);
-            string[] names = { "Default", "High Sensitivity", "Low Reflectivity" };
+            string[] names = DetectionSettingNames;
             for (int id = 0; id < names.Length; id++)
             {
-                writer.Write((byte)id);
+                writer.Write((byte)DetectionSettingIds[id]);
                 writer.Write((byte)names[id].Length);
                 writer.Write(Encoding.ASCII.GetBytes(names[id]));
                 writer.Write((byte)"WavelengthCal".Length);
@@ -398,11 +402,11 @@ namespace InstrumentStandIn
                     message = "Sensor " + arguments[0] + " removed";
                     return null;
                 case "GetAvailableDetectionSettings":
-                    message = "0 Default, 1 High Sensitivity, 2 Low Reflectivity";
+                    message = string.Join(", ", DetectionSettingIds.Select((n, i) => n + " " + DetectionSettingNames[i]));
                     return DetectionSettings();
                 case "SetChannelDetectionSettingId":
                     int id = int.Parse(arguments[1], Program.Invariant);
-                    if (id < 0 || id > 2)
+                    if (!DetectionSettingIds.Contains(id))
                         throw new ArgumentException("Detection setting " + id + " does not exist.");
                     mSettings.SetFromArguments("ChannelDetectionSettingId", arguments);
                     message = "OK";
