@@ -62,13 +62,22 @@ namespace InstrumentStandIn
                 return 2;
             }
 
-            Directory.CreateDirectory(StoreDirectory);
-            new SM125StandIn(sm125Positions).Start(sm125Port + offset);
-            SM130StandIn sm130 = new SM130StandIn();
-            sm130.Start(sm130Port + offset);
-            if (httpPort > 0)
-                sm130.StartWebServer(httpPort + offset);
-            new HyperionStandIn(hyperionChannels).Start(hyperionPort + offset);
+            try
+            {
+                Directory.CreateDirectory(StoreDirectory);
+                new SM125StandIn(sm125Positions).Start(sm125Port + offset);
+                SM130StandIn sm130 = new SM130StandIn();
+                sm130.Start(sm130Port + offset);
+                if (httpPort > 0)
+                    sm130.StartWebServer(httpPort + offset);
+                new HyperionStandIn(hyperionChannels).Start(hyperionPort + offset);
+            }
+            catch (Exception exception)
+            {
+                // Most often a port another program (or another stand-in) already listens on.
+                Console.Error.WriteLine("InstrumentStandIn cannot start: " + exception.Message);
+                return 1;
+            }
 
             Log("StandIn", string.Format(Invariant, "ready on 127.0.0.1: SM125 {0}, SM130 {1} (firmware over HTTP {7}), Hyperion {2} (peaks {3}, full spectrum {4}, native sensors {5}); store {6}",
                 sm125Port + offset, sm130Port + offset, hyperionPort + offset, hyperionPort + offset + 1, hyperionPort + offset + 2, hyperionPort + offset + 3, StoreDirectory, httpPort > 0 ? (httpPort + offset).ToString(Invariant) : "off"));
