@@ -420,6 +420,9 @@ namespace InstrumentStandIn
                     message = string.Join(" ", addresses.Take(3));
                     return addresses.Take(3).SelectMany(a => IPAddress.Parse(a).GetAddressBytes()).ToArray();
                 case "REBOOT":
+                    // The streams start disabled again after the restart.
+                    mSettings.Set("PeakDataStreaming", new string[0], "0");
+                    mSettings.Set("FullSpectrumDataStreaming", new string[0], "0");
                     message = "Rebooting";
                     return null;
                 case "UpdateSystem":
