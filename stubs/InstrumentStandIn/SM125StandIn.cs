@@ -163,7 +163,7 @@ namespace InstrumentStandIn
                 Put(data, offset + 12, (uint)channel);
                 Put(data, offset + 16, (uint)(dut + 1));
 
-                bool enabled = mSettings.Get("DUT" + (channel + 1) + "_STATE") != "0";
+                bool enabled = mSettings.Get("DUT" + (dut + 1) + "_STATE") != "0";   // DUT n = block n (channel + 4 x position + 1)
                 double[] peaks = enabled ? FbgModel.Wavelengths(channel, dutPosition, t) : new double[0];
                 for (int i = 0; i < Points; i++)
                 {
