@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using LanraTix.EventLogging;
+using LanraTix.Notification;
 
 namespace LanraTix.WinApps.Enlight
 {
@@ -34,10 +35,27 @@ namespace LanraTix.WinApps.Enlight
             foreach (IDortevikEvent dortevikEvent in mEventLog.GetEvents())
                 AddEventItem(dortevikEvent);
             mEventLog.EventAdded += EventLog_EventAdded;
+            StartServices();
             mEventLog.AddEvent(this, DortevikEventType.Application, DortevikEventSeverity.Information, "ENLIGHT started", DateTime.Now);
         }
 
         #endregion //Constructors
+
+        #region Public Methods
+
+        /// <summary>
+        /// Hands the event notification service its filters: it collects every logged event (each
+        /// subscription picks its severities) and sends its messages as they are made. The message
+        /// manager registers its e-mail and FTP handlers itself.
+        /// </summary>
+        public static void StartServices()
+        {
+            DortevikEventNotificationService notificationService = DortevikEventNotificationService.GetInstance();
+            notificationService.EventFilter = dortevikEvent => true;
+            notificationService.MessageFilter = message => { };
+        }
+
+        #endregion //Public Methods
 
         #region Event Handlers
 

@@ -52,13 +52,9 @@ namespace LanraTix.Notification {
 
         #region PUBLIC MEMBERS
 
-        /// <summary>
-        /// The timer interval is only set in the constructor, so changing this value does not
-        /// change the 10-second window already in use.
-        /// </summary>
         public int AggregationTimeInSeconds {
             get { return mAggregationTimeInSeconds; }
-            set { mAggregationTimeInSeconds = value; }
+            set { mAggregationTimeInSeconds = value; mAggregationTimer.Interval = value * 1000; }
         }
 
         public Predicate<IDortevikEvent> EventFilter {
