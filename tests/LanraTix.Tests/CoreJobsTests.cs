@@ -197,6 +197,125 @@ namespace LanraTix.Tests
         }
 
         [Fact]
+        public void TimedEventLogRollsOverAndMailsAndUploadsEachClosedFile()
+        {
+            using (var smtp = LoopbackServer.Smtp())
+            using (var ftp = LoopbackServer.Ftp())
+            {
+                UseSmtpServer(smtp);
+                UseFtpServer(ftp);
+                var folder = NewFolder();
+                var manager = DataLogManager.GetInstance();
+                manager.LocalDataStoragePath = folder;
+                manager.AppendTimestampToFileName = true;
+                manager.EmailAddress = "logs@localhost";
+                var log = new DortevikEventDataLog
+                {
+                    FileName = "Events",
+                    DurationControl = DurationControl.Fixed,
+                    TotalDuration = new Duration(3.5, DurationType.Seconds),
+                    FileSizeLimitType = FileLimitType.Time,
+                    MaximumFileTimeInMinutes = 1.5 / 60,
+                    EmailEnabled = true,
+                    FtpEnabled = true
+                };
+                log.Activate();
+                var marker = Guid.NewGuid().ToString("N");
+                DortevikEventLog.GetInstance().AddEvent(this, DortevikEventType.Sensor, DortevikEventSeverity.Warning, "first " + marker, DateTime.Now);
+                WaitUntil(() => log.NumberOfFiles > 1, 5);
+                DortevikEventLog.GetInstance().AddEvent(this, DortevikEventType.Sensor, DortevikEventSeverity.Warning, "second " + marker, DateTime.Now);
+                WaitUntil(() => !log.Enabled, 5);
+                var files = Directory.GetFiles(folder, "Events.*.txt", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(f => f).ToArray();
+                WaitUntil(() => smtp.Mails().Length >= files.Length && Directory.GetFiles(ftp.Folder).Length >= files.Length, 10);
+                Thread.Sleep(300);
+                Assert.False(log.Enabled);
+                Assert.InRange(files.Length, 2, 3);
+                Assert.Contains("first " + marker, File.ReadAllText(Path.Combine(folder, files[0])));
+                Assert.Contains(files.Skip(1), f => File.ReadAllText(Path.Combine(folder, f)).Contains("second " + marker));
+                Assert.Equal(files, Directory.GetFiles(ftp.Folder).Select(Path.GetFileName).OrderBy(f => f));
+                Assert.Equal(File.ReadAllText(Path.Combine(folder, files[0])), File.ReadAllText(Path.Combine(ftp.Folder, files[0])));
+                Assert.Equal(files, smtp.Mails().Select(m => files.Single(f => m.Contains("Subject: DORTEVIK-ENLIGHT Data: " + f) && m.Contains("filename=" + f))).OrderBy(f => f));
+            }
+        }
+
+        private sealed class StatusProvider : INotificationStatusProvider
+        {
+            public NotificationStatus NotificationStatus { get; set; }
+        }
+
+        /// <summary>A one-second 16-bit mono WAV file whose samples all hold value.</summary>
+        private static void WriteWav(string path, short value)
+        {
+            const int samples = 8000;
+            using (var writer = new BinaryWriter(File.Create(path)))
+            {
+                writer.Write("RIFF".ToCharArray()); writer.Write(36 + 2 * samples); writer.Write("WAVEfmt ".ToCharArray());
+                writer.Write(16); writer.Write((short)1); writer.Write((short)1); writer.Write(8000); writer.Write(16000); writer.Write((short)2); writer.Write((short)16);
+                writer.Write("data".ToCharArray()); writer.Write(2 * samples);
+                for (int i = 0; i < samples; i++)
+                    writer.Write(value);
+            }
+        }
+
+        /// <summary>
+        /// Lets the manager loop until ALSA's file output has grown, and returns the sample values
+        /// it played. ALSA writes one file per opened device (played.wav, played.wav.0001…).
+        /// </summary>
+        private static short[] PlayedSamples(SoundAlarmManager manager, string folder)
+        {
+            Func<Dictionary<string, long>> sizes = () => Directory.GetFiles(folder).ToDictionary(f => f, f => new FileInfo(f).Length);
+            var before = sizes();
+            manager.Start();
+            WaitUntil(() => sizes().Any(s => s.Value > (before.ContainsKey(s.Key) ? before[s.Key] : 44)), 5);
+            manager.Stop();
+            Thread.Sleep(500);
+            var played = new List<short>();
+            foreach (var file in sizes())
+            {
+                var bytes = File.ReadAllBytes(file.Key);
+                for (long offset = Math.Max(44, before.ContainsKey(file.Key) ? before[file.Key] : 44); offset + 1 < bytes.Length; offset += 2)
+                    played.Add(BitConverter.ToInt16(bytes, (int)offset));
+            }
+            return played.Distinct().ToArray();
+        }
+
+        [Fact]
+        public void SoundAlarmPlaysTheSoundOfTheHighestPriority()
+        {
+            var folder = NewFolder();
+            var output = Directory.CreateDirectory(Path.Combine(folder, "played")).FullName;
+            File.WriteAllText(Path.Combine(folder, ".asoundrc"),
+                $"pcm.!default {{ type file slave.pcm \"null\" file \"{output}/played.wav\" format \"wav\" truncate false }}\n");
+            WriteWav(Path.Combine(folder, "alarm.wav"), 1000);
+            WriteWav(Path.Combine(folder, "warning.wav"), 2000);
+            WriteWav(Path.Combine(folder, "other.wav"), 3000);
+            var home = Environment.GetEnvironmentVariable("HOME");
+            var manager = SoundAlarmManager.GetInstance();
+            var provider = new StatusProvider();
+            try
+            {
+                // ALSA reads ~/.asoundrc when the first sound device opens.
+                Environment.SetEnvironmentVariable("HOME", folder);
+                manager.UpdateSoundFiles(folder, "alarm.wav", "warning.wav", "other.wav");
+                manager.LoopIntervalInSeconds = 0.2;
+                manager.AddNotificationStatusProvider(provider);
+
+                provider.NotificationStatus = NotificationStatus.AlarmExceeded | NotificationStatus.WarningExceeded | NotificationStatus.OtherTriggered;
+                Assert.Equal(new short[] { 1000 }, PlayedSamples(manager, output));
+                provider.NotificationStatus = NotificationStatus.WarningTriggered | NotificationStatus.OtherExceeded;
+                Assert.Equal(new short[] { 2000 }, PlayedSamples(manager, output));
+                provider.NotificationStatus = NotificationStatus.OtherExceeded;
+                Assert.Equal(new short[] { 3000 }, PlayedSamples(manager, output));
+            }
+            finally
+            {
+                manager.Stop();
+                manager.RemoveNotificationStatusProvider(provider);
+                Environment.SetEnvironmentVariable("HOME", home);
+            }
+        }
+
+        [Fact]
         public void RecipientListRaisesItsEvents()
         {
             var manager = DortevikRecipientManager.GetInstance();

@@ -170,7 +170,7 @@ namespace LanraTix.Messaging
                             }
 
                             // Create the MailMessage emailMessage.
-                            mailMessage = new MailMessage(ReturnAddress, emailMessage.EmailAddress, emailMessage.Subject, emailMessage.Text);
+                            mailMessage = new MailMessage(ReturnAddress, emailMessage.EmailAddress, emailMessage.Subject, emailMessage.Text ?? String.Empty);
                             // The body is always sent as HTML. Because of this, line breaks are
                             // converted below or they would collapse in the mail reader.
                             mailMessage.IsBodyHtml = true;
