@@ -294,7 +294,7 @@ namespace LanraTix.Tests
             var provider = new StatusProvider();
             try
             {
-                // ALSA reads ~/.asoundrc when the first sound device opens.
+                // ALSA reads ~/.asoundrc once, when the first sound device opens.
                 Environment.SetEnvironmentVariable("HOME", folder);
                 manager.UpdateSoundFiles(folder, "alarm.wav", "warning.wav", "other.wav");
                 manager.LoopIntervalInSeconds = 0.2;
@@ -302,6 +302,7 @@ namespace LanraTix.Tests
 
                 provider.NotificationStatus = NotificationStatus.AlarmExceeded | NotificationStatus.WarningExceeded | NotificationStatus.OtherTriggered;
                 Assert.Equal(new short[] { 1000 }, PlayedSamples(manager, output));
+                Environment.SetEnvironmentVariable("HOME", home);
                 provider.NotificationStatus = NotificationStatus.WarningTriggered | NotificationStatus.OtherExceeded;
                 Assert.Equal(new short[] { 2000 }, PlayedSamples(manager, output));
                 provider.NotificationStatus = NotificationStatus.OtherExceeded;
