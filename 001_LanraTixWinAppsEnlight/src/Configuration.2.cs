@@ -7,7 +7,7 @@ using LanraTix.Instrumentation.DataLogging;
 using LanraTix.Instrumentation.Module;
 using LanraTix.Instrumentation.Module.Sensor;
 using LanraTix.Instrumentation.Module.Transducers;
-using LanraTix.WinApps.Enlight.Controls.TransducerIndicator;
+using static LanraTix.WinApps.Enlight.Controls.TransducerIndicator;
 
 namespace LanraTix.WinApps.Enlight
 {
