@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -8,16 +9,24 @@ using LanraTix.CommandInterface;
 using LanraTix.DataArchiving;
 using LanraTix.DataLogging;
 using LanraTix.EventLogging;
+using LanraTix.Instrumentation.Module;
+using LanraTix.Instrumentation.Module.Transducers;
 
 namespace LanraTix.WinApps.Enlight
 {
     /// <summary>
     /// The main window's part of the command interface: the program's version, the window's
-    /// visibility and browsing of the data-log files and the data archive.
+    /// visibility, the module's connection, the sensors (transducers) with their values, zeroing,
+    /// properties and streaming, and browsing of the data-log files and the data archive.
     /// </summary>
     public partial class Sensomatic3000
     {
         #region Command Interface
+
+        /// <summary>
+        /// The IDs last handed to the streaming; the same array while the sensors stay the same.
+        /// </summary>
+        private string[] mStreamedSensorIDs = new string[0];
 
         /// <summary>
         /// Registers the main window's commands and starts the command interface on its port.
@@ -39,6 +48,26 @@ namespace LanraTix.WinApps.Enlight
                 Answer(2, fields => File.ReadAllText(ArchivePath(Argument(fields, 1))))));
             manager.AddCommandHandler(new EnlightCommand("#GET_DATA_ARCHIVE_NAMES", "Get the names of the sensors in the data archive, optionally those containing a text (tab separated).", false, false,
                 Answer(1, fields => string.Join("\t", DataArchive.GetInstance().GetSensorNames(Argument(fields, 1))))));
+            manager.AddCommandHandler(new EnlightCommand("#GET_MODULE_CONNECTED", "Get whether the module is connected (1) or not (0).", true, false,
+                Answer(1, fields => ModuleManager.GetInstance().Items[0].IsConnected ? "1" : "0")));
+            manager.AddCommandHandler(new EnlightCommand("#SET_MODULE_CONNECTED", "Connect the module (1); answers whether it is connected (the module has no disconnect, so 0 only answers that).", true, false,
+                Answer(2, SetModuleConnected)));
+            manager.AddCommandHandler(new EnlightCommand("#GET_SENSOR_IDS", "Get the IDs of the sensors (space separated).", false, false,
+                Answer(1, fields => string.Join(" ", TransducerManager.GetInstance().GetIDs()))));
+            manager.AddCommandHandler(new EnlightCommand("#GET_SENSOR_VALUES", "Get the values of the sensors with the given IDs (space separated, in their order).", false, false,
+                Answer(2, fields => string.Join(" ", GetTransducers(fields).Select(t => (t.Current ?? double.NaN).ToString("R", CultureInfo.CurrentCulture))))));
+            manager.AddCommandHandler(new EnlightCommand("#SENSOR_ZERO_ALL", "Zero every sensor.", false, false,
+                Answer(1, fields => ZeroSensors(TransducerManager.GetInstance().Items))));
+            manager.AddCommandHandler(new EnlightCommand("#SENSOR_ZERO_IDS", "Zero the sensors with the given IDs.", false, false,
+                Answer(2, fields => ZeroSensors(GetTransducers(fields)))));
+            manager.AddCommandHandler(new EnlightCommand("#SENSOR_ZERO_GROUP", "Zero the sensors of a group.", false, false,
+                Answer(2, fields => ZeroSensors(TransducerManager.GetInstance().Items.Where(t => t.GroupName.Equals(Argument(fields, 1), StringComparison.CurrentCultureIgnoreCase))))));
+            manager.AddCommandHandler(new EnlightCommand("#GET_SENSOR_PROPERTIES", "Get the configuration of each sensor (one per line).", false, false,
+                Answer(1, fields => string.Concat(TransducerManager.GetInstance().Items.Select(t => t.Configuration + "\r\n")))));
+            manager.AddCommandHandler(new EnlightCommand("#GET_FBG_PROPERTIES", "Get the configuration of each FBG sensor of the module (one per line).", false, false,
+                Answer(1, fields => string.Concat(ModuleManager.GetInstance().Items[0].Sensors.Select(s => s.Configuration + "\r\n")))));
+            TransducerManager.GetInstance().TransducersUpdated += TransducerManager_TransducersUpdated;
+            Disposed += (sender, e) => TransducerManager.GetInstance().TransducersUpdated -= TransducerManager_TransducersUpdated;
             try
             {
                 manager.Start();
@@ -53,7 +82,8 @@ namespace LanraTix.WinApps.Enlight
         /// <summary>
         /// A command handler that answers with the text answer returns. Fewer fields than
         /// minimumFields (the name included) answer InvalidNumberArguments; a path outside the data
-        /// storage path AccessDenied; a missing file or directory InvalidArgument.
+        /// storage path AccessDenied; a missing file or directory, or an unknown sensor ID,
+        /// InvalidArgument.
         /// </summary>
         private static EnlightCommandDelegate Answer(int minimumFields, Func<string[], string> answer)
         {
@@ -74,12 +104,67 @@ namespace LanraTix.WinApps.Enlight
                     responseBytes = Encoding.ASCII.GetBytes(ex.Message);
                     return CommandStatus.AccessDenied;
                 }
-                catch (IOException ex)
+                catch (Exception ex) when (ex is IOException || ex is KeyNotFoundException)
                 {
                     responseBytes = Encoding.ASCII.GetBytes(ex.Message);
                     return CommandStatus.InvalidArgument;
                 }
             };
+        }
+
+        /// <summary>
+        /// Hands each update of the transducers to the streaming: the module's timestamp, and each
+        /// transducer's ID and value (NaN without one), in the manager's order.
+        /// </summary>
+        private void TransducerManager_TransducersUpdated(object sender, ModuleEventArgs e)
+        {
+            Transducer[] transducers = TransducerManager.GetInstance().Items.ToArray();
+            string[] ids = transducers.Select(t => t.ID).ToArray();
+            if (!ids.SequenceEqual(mStreamedSensorIDs))
+                mStreamedSensorIDs = ids;
+            CommandManager.GetInstance().UpdateSensorValues(e.Item.TimeStamp, mStreamedSensorIDs, transducers.Select(t => t.Current ?? double.NaN).ToArray());
+        }
+
+        /// <summary>
+        /// Connects the first module for "1" unless it is connected; answers its state.
+        /// </summary>
+        private static string SetModuleConnected(string[] commandFields)
+        {
+            DortevikModuleBase module = ModuleManager.GetInstance().Items[0];
+            if (commandFields[1] == "1" && !module.IsConnected)
+                module.Connect(module.TimeoutInSeconds * 1000);
+            return module.IsConnected ? "1" : "0";
+        }
+
+        /// <summary>
+        /// The transducers named by the arguments, in their order; an unknown ID is refused.
+        /// </summary>
+        private static List<Transducer> GetTransducers(string[] commandFields)
+        {
+            var transducers = new List<Transducer>();
+            for (int i = 1; i < commandFields.Length; i++)
+            {
+                Transducer transducer = TransducerManager.GetInstance().GetTransducer(commandFields[i]);
+                if (transducer == null)
+                    throw new KeyNotFoundException(string.Format("Unknown sensor ID '{0}'.", commandFields[i]));
+                transducers.Add(transducer);
+            }
+            return transducers;
+        }
+
+        /// <summary>
+        /// Takes each transducer's present reading as its reference, as the transducer dialog's
+        /// reference button does, so it reads zero from the next update on; one without a value
+        /// keeps its reference.
+        /// </summary>
+        private static string ZeroSensors(IEnumerable<Transducer> transducers)
+        {
+            foreach (Transducer transducer in transducers.ToList())
+            {
+                if (transducer.HasValue)
+                    transducer.Reference = transducer.Current.Value + transducer.Reference;
+            }
+            return string.Empty;
         }
 
         private string SetVisible(string[] commandFields)

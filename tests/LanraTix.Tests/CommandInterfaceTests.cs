@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -10,6 +12,10 @@ using LanraTix.DataArchiving;
 using LanraTix.DataLogging;
 using LanraTix.Enlight;
 using LanraTix.EventLogging;
+using LanraTix.Instrumentation.Module;
+using LanraTix.Instrumentation.Module.SM125;
+using LanraTix.Instrumentation.Module.Sensor;
+using LanraTix.Instrumentation.Module.Transducers;
 using LanraTix.WinApps.Enlight;
 using Xunit;
 
@@ -19,13 +25,46 @@ namespace LanraTix.Tests
     [CollectionDefinition("CommandInterface", DisableParallelization = true)]
     public class CommandInterfaceCollection { }
 
+    /// <summary>
+    /// The instrument stand-in (built beside the tests) started for the class with its ports moved
+    /// by 200, and the first module pointed at its SM125 on 127.0.0.1:50200.
+    /// </summary>
+    public sealed class InstrumentStandInFixture : IDisposable
+    {
+        private readonly Process mProcess;
+
+        public InstrumentStandInFixture()
+        {
+            string output = Path.GetDirectoryName(new Uri(typeof(InstrumentStandInFixture).Assembly.CodeBase).LocalPath);
+            string exe = Path.GetFullPath(Path.Combine(output, "..", "..", "..", "..", "stubs", "InstrumentStandIn", "bin", Path.GetFileName(output), "InstrumentStandIn.exe"));
+            var ready = new ManualResetEventSlim();
+            mProcess = new Process { StartInfo = new ProcessStartInfo("mono", "\"" + exe + "\" --offset 200") { UseShellExecute = false, RedirectStandardOutput = true } };
+            mProcess.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("ready")) ready.Set(); };
+            mProcess.Start();
+            mProcess.BeginOutputReadLine();
+            Assert.True(ready.Wait(TimeSpan.FromSeconds(30)), "The instrument stand-in did not start: " + exe);
+            var modules = ModuleManager.GetInstance();
+            if (modules.NumberOfItems == 0)
+                modules.AddItem(new SM125Module());
+            modules.Items[0].SetConnection(IPAddress.Loopback, 50200, 5);
+        }
+
+        public void Dispose()
+        {
+            ModuleManager.GetInstance().Items[0].StopScan(5000);
+            mProcess.Kill();
+            mProcess.Dispose();
+        }
+    }
+
     /// <summary>Parts 004/001/005: the command-interface server with the main window's commands, through the client library.</summary>
     [Collection("CommandInterface")]
-    public class CommandInterfaceTests : IDisposable
+    public class CommandInterfaceTests : IDisposable, IClassFixture<InstrumentStandInFixture>
     {
         private readonly Sensomatic3000 mWindow = new Sensomatic3000();
         private readonly CommandManager mManager = CommandManager.GetInstance();
         private readonly EnlightController mController;
+        private readonly List<Transducer> mTransducers = new List<Transducer>();
 
         public CommandInterfaceTests()
         {
@@ -43,6 +82,19 @@ namespace LanraTix.Tests
         {
             mManager.Stop();
             mWindow.Dispose();
+            foreach (Transducer transducer in mTransducers)
+                TransducerManager.GetInstance().RemoveItem(transducer);
+        }
+
+        /// <summary>A transducer over the constant K = 2, added to the manager and updated once.</summary>
+        private Transducer AddTransducer(string id, string expression, string group)
+        {
+            var transducer = new Transducer { ID = id, GroupName = group, ExpressionConstants = new[] { new TransducerConstant("K", 2.0) } };
+            transducer.Expression = expression;
+            TransducerManager.GetInstance().AddItem(transducer);
+            mTransducers.Add(transducer);
+            transducer.Update();
+            return transducer;
         }
 
         [Fact]
@@ -88,12 +140,71 @@ namespace LanraTix.Tests
         }
 
         [Fact]
-        public void StreamDeliversChosenSensorValuesAndEvents()
+        public void ModuleIsConnectedThroughTheCommand()
         {
-            var ids = new[] { "S1", "S2" };
-            mManager.UpdateSensorValues(100.0, ids, new[] { 1.0, 2.0 });
+            Assert.True(mController.SetModuleConnected(true));
+            Assert.True(ModuleManager.GetInstance().Items[0].IsConnected);
+            Assert.True(mController.GetModuleConnected());
+        }
+
+        [Fact]
+        public void SensorIDsAndValuesAnswerInTheAskedOrder()
+        {
+            AddTransducer("CiA", "2.5*K", null);
+            AddTransducer("CiB", "-K", null);
+            Assert.Equal(TransducerManager.GetInstance().Items.Select(t => t.ID), mController.GetSensorIDs());
+            Assert.Equal(new[] { -2.0, 5.0 }, mController.GetSensorValues(new[] { "CiB", "CiA" }));
+            Assert.Contains("'InvalidArgument'", Assert.ThrowsAny<Exception>(() => mController.GetSensorValues(new[] { "CiA", "NoSuchSensor" })).Message);
+        }
+
+        [Fact]
+        public void ZeroingTakesTheReadingsAsReferences()
+        {
+            var left = AddTransducer("CiZ1", "K", "Left");
+            var right1 = AddTransducer("CiZ2", "3*K", "Right");
+            var right2 = AddTransducer("CiZ3", "5*K", "Right");
+
+            mController.ZeroSensors(new[] { "CiZ1" });
+            Assert.Equal(new[] { 2.0, 0.0, 0.0 }, new[] { left.Reference, right1.Reference, right2.Reference });
+            mController.ZeroSensors("Right");
+            Assert.Equal(new[] { 2.0, 6.0, 10.0 }, new[] { left.Reference, right1.Reference, right2.Reference });
+
+            left.Expression = "4*K";
+            mTransducers.ForEach(t => t.Update());
+            Assert.Equal(6.0, left.Current);
+            mController.ZeroSensors();
+            mTransducers.ForEach(t => t.Update());
+            Assert.Equal(new double?[] { 0.0, 0.0, 0.0 }, mTransducers.Select(t => t.Current));
+        }
+
+        [Fact]
+        public void PropertiesListEachTransducerAndModuleSensor()
+        {
+            var transducer = AddTransducer("CiP", "K", null);
+            var module = ModuleManager.GetInstance().Items[0];
+            var port = module.Channels[3].Ports[3];
+            var sensor = new FiberBraggGratingSensor("CiFbg", "CiFbgX", null, 1565.0, 1564.0, 1566.0, port);
+            try
+            {
+                Assert.Equal(TransducerManager.GetInstance().Items.Select(t => t.Configuration), mController.GetSensorProperties());
+                Assert.Contains(transducer.Configuration, mController.GetSensorProperties());
+                Assert.Equal(module.Sensors.Select(s => s.Configuration), mController.GetFbgProperties());
+                Assert.Contains(sensor.Configuration, mController.GetFbgProperties());
+            }
+            finally
+            {
+                port.Sensors.Remove(sensor);
+            }
+        }
+
+        [Fact]
+        public void StreamDeliversTransducerValuesAndEvents()
+        {
+            AddTransducer("CiS1", "K", null);
+            AddTransducer("CiS2", "3*K", null);
+            Assert.True(mController.SetModuleConnected(true));
             var stream = mController.DataStream;
-            stream.SensorIDCollection.Add("S2");
+            stream.SensorIDCollection.Add("CiS2");
             stream.SensorDataEnabled = true;
             stream.EventDataEnabled = true;
             stream.Start();
@@ -102,17 +213,17 @@ namespace LanraTix.Tests
                 EnlightStreamingDataSet sensorSet = null;
                 EnlightEvent streamedEvent = null;
                 var end = DateTime.Now.AddSeconds(10);
-                for (int k = 1; (sensorSet == null || streamedEvent == null) && DateTime.Now < end; k++)
+                while ((sensorSet == null || streamedEvent == null) && DateTime.Now < end)
                 {
-                    mManager.UpdateSensorValues(100.0 + k, ids, new[] { 1.0 * k, 2.0 * k });
-                    DortevikEventLog.GetInstance().AddEvent(this, DortevikEventType.Sensor, DortevikEventSeverity.Alarm, "strain (S2) over limit", DateTime.Now);
+                    DortevikEventLog.GetInstance().AddEvent(this, DortevikEventType.Sensor, DortevikEventSeverity.Alarm, "strain (CiS2) over limit", DateTime.Now);
                     Thread.Sleep(100);
                     sensorSet = sensorSet ?? stream.GetStreamingSensorData().FirstOrDefault();
-                    streamedEvent = streamedEvent ?? stream.GetStreamingEventData().FirstOrDefault(e => e.Description == "strain (S2) over limit");
+                    streamedEvent = streamedEvent ?? stream.GetStreamingEventData().FirstOrDefault(e => e.Description == "strain (CiS2) over limit");
                 }
 
                 Assert.NotNull(sensorSet);
-                Assert.Equal(2.0 * (sensorSet.NativeTimestamp - 100.0), sensorSet.SensorValues.Single(), 3);
+                Assert.Equal(6.0, sensorSet.SensorValues.Single(), 3);
+                Assert.InRange(sensorSet.NativeTimestamp, 0.0, ModuleManager.GetInstance().Items[0].TimeStamp);
                 Assert.InRange(sensorSet.LocalTimeStamp, DateTime.Now.AddSeconds(-3), DateTime.Now.AddSeconds(1));
                 Assert.NotNull(streamedEvent);
                 Assert.Equal(EnlightEventSeverity.Alarm, streamedEvent.EventSeverity);

@@ -25,6 +25,7 @@ namespace LanraTix.CommandInterface
         private const int mMaximumBufferedFrames = 1000;
         private const int mPollMicroseconds = 10000;
         private static readonly TimeSpan mTimeFrameInterval = TimeSpan.FromSeconds(1);
+        private static readonly TimeSpan mFirstSensorUpdateWait = TimeSpan.FromSeconds(3);
 
         private static readonly CommandManager sCommandManager = new CommandManager();
 
@@ -38,6 +39,7 @@ namespace LanraTix.CommandInterface
         private readonly FrameBuffer<byte[]> mEventFrames = new FrameBuffer<byte[]>();
         private readonly FrameBuffer<Tuple<double, string[], double[]>> mSensorScans = new FrameBuffer<Tuple<double, string[], double[]>>();
         private readonly object mLock = new object();
+        private readonly ManualResetEvent mSensorValuesUpdated = new ManualResetEvent(false);
 
         private int mPort = mDefaultPort;
         private volatile TcpListener mListener;
@@ -153,6 +155,7 @@ namespace LanraTix.CommandInterface
                 mLastSensorUpdate = DateTime.UtcNow;
             }
             mSensorScans.Add(Tuple.Create(timeStamp, ids, values));
+            mSensorValuesUpdated.Set();
         }
 
         #endregion
@@ -303,7 +306,10 @@ namespace LanraTix.CommandInterface
                         {
                             if (DateTime.UtcNow - lastTimeFrame >= mTimeFrameInterval)
                             {
-                                // The client takes the first frame after the start as its time base.
+                                // The client takes the first frame after the start as its time base,
+                                // so a sensor client waits a while for the instrument's clock.
+                                if (lastTimeFrame == DateTime.MinValue && client.SensorEnabled)
+                                    mSensorValuesUpdated.WaitOne(mFirstSensorUpdateWait);
                                 WriteFrame(client, PacketType.CommandResponse, CommandStatus.Success, BitConverter.GetBytes(CurrentTimeStamp()));
                                 lastTimeFrame = DateTime.UtcNow;
                             }
