@@ -38,6 +38,7 @@ namespace LanraTix.WinApps.Enlight
             StartServices();
             mEventLog.AddEvent(this, DortevikEventType.Application, DortevikEventSeverity.Information, "ENLIGHT started", DateTime.Now);
             StartCommandInterface();
+            StartHost();
         }
 
         #endregion //Constructors
@@ -71,6 +72,7 @@ namespace LanraTix.WinApps.Enlight
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             mEventLog.EventAdded -= EventLog_EventAdded;
+            StopHost();
             base.OnFormClosed(e);
         }
 

@@ -1,15 +1,160 @@
+using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using LanraTix.CommandInterface;
 using LanraTix.Instrumentation.HostEnvironment;
+using LanraTix.Instrumentation.HostEnvironment.StandIns;
+using LanraTix.Instrumentation.Module;
+using LanraTix.Instrumentation.Module.Transducers;
+using LanraTix.WinApps.Enlight;
+using Microsoft.Win32;
 using Xunit;
 
 namespace LanraTix.Tests
 {
-    /// <summary>Part 002: the host environment.</summary>
+    /// <summary>Part 002: the host environment. It shares the command interface and the host's registry key, so it runs with the command-interface tests.</summary>
+    [Collection("CommandInterface")]
     public class HostEnvironmentTests
     {
+        private const string mHostKeyPath = @"SOFTWARE\LanraTix\ENLIGHT\Host Environment";
+
+        /// <summary>reads back the GPIO lines (bits 0-7) and module power (bit 8) the native stand-in keeps</summary>
+        [DllImport("libhoststandin.so")]
+        private static extern int sp125StandInState();
+
+        /// <summary>
+        /// Mono's registry store outlives the run: puts the host's settings back as they were.
+        /// A host keeps what it read, so a setting can be restored as soon as it is set.
+        /// </summary>
+        private sealed class HostSettingsRestorer : IDisposable
+        {
+            // Mono drops every open handle on a key when a writable one on it is closed, so this one stays open.
+            private static readonly RegistryKey sKey = Registry.LocalMachine.CreateSubKey(mHostKeyPath);
+
+            private readonly Tuple<string, object, RegistryValueKind>[] mValues =
+                sKey.GetValueNames().Select(n => Tuple.Create(n, sKey.GetValue(n), sKey.GetValueKind(n))).ToArray();
+
+            public void Dispose()
+            {
+                foreach (string name in sKey.GetValueNames())
+                    sKey.DeleteValue(name);
+                foreach (var value in mValues)
+                    sKey.SetValue(value.Item1, value.Item2, value.Item3);
+            }
+        }
+
+        private static byte[] SendCommand(int port, string command, out CommandStatus status)
+        {
+            using (var client = new TcpClient())
+            {
+                client.ReceiveTimeout = 5000;
+                client.Connect(IPAddress.Loopback, port);
+                var request = Encoding.ASCII.GetBytes(command + "\n");
+                client.GetStream().Write(request, 0, request.Length);
+                var header = Encoding.ASCII.GetBytes(Read(client.GetStream(), 6));
+                status = (CommandStatus)header[5];
+                return Encoding.ASCII.GetBytes(Read(client.GetStream(), BitConverter.ToInt32(header, 0)));
+            }
+        }
+
+        [Fact]
+        public void HostSettingIsKeptInTheRegistry()
+        {
+            using (new HostSettingsRestorer())
+            {
+                new EnlightHostBase().MuxLevelMaximum = MuxLevel.OneToTwo;
+                Assert.Equal(MuxLevel.OneToTwo, new EnlightHostBase().MuxLevelMaximum);
+            }
+        }
+
+        [Fact]
+        public void LocalTimeTimeZoneAndComputerNameAreSetAndReadBack()
+        {
+            TimeZonesRegistry.Seed();
+            var host = new EnlightHostBase();
+            var time = new DateTime(2031, 5, 6, 7, 8, 9);
+            host.LocalTime = time;
+            Assert.InRange(host.LocalTime, time, time.AddSeconds(5));
+
+            var zone = host.TimeZones.First(z => z.StandardName != host.CurrentTimeZone.StandardName);
+            host.CurrentTimeZone = zone;
+            Assert.Equal(zone.DisplayName, host.CurrentTimeZone.DisplayName);
+            Assert.Equal(zone.Bias, host.CurrentTimeZone.Bias);
+            Assert.True(zone.Index >= 0);
+
+            host.HostMachineName = "ENLIGHT-HOST-7";
+            Assert.Equal("ENLIGHT-HOST-7", new EnlightHostBase().HostMachineName);
+        }
+
+        [Fact]
+        public void StaticIPSetupIsReadBack()
+        {
+            var host = new EnlightHostBase();
+            using (new HostSettingsRestorer())
+                host.EnlightHostClass = EnlightHostClass.Integrated;
+            host.EnableStaticIPSetup("192.0.2.17", "255.255.255.0", "192.0.2.1");
+            Assert.True(host.RefreshHostNetworkInformation());
+            Assert.False(host.HostDhcpEnabled);
+            Assert.Equal("192.0.2.17", host.HostIPAddress);
+            Assert.Equal("255.255.255.0", host.HostSubnetMask);
+            Assert.Equal("192.0.2.1", host.HostDefaultGateway);
+        }
+
+        [Fact]
+        public void HostRebootIsAskedThroughTheCommandInterface()
+        {
+            var manager = CommandManager.GetInstance();
+            using (var window = new Sensomatic3000())
+            {
+                manager.Stop();
+                manager.Port = FreePort();
+                manager.Start();
+                try
+                {
+                    CommandStatus status;
+                    SendCommand(manager.Port, "#SET_MUX_LEVEL_MAXIMUM", out status);
+                    Assert.Equal(CommandStatus.InvalidNumberArguments, status);
+                    Assert.False(window.EnlightHost.RebootInProgress);
+                    Assert.Equal("The ENLIGHT host is being rebooted.", Encoding.ASCII.GetString(SendCommand(manager.Port, "#HOST_REBOOT", out status)));
+                    Assert.Equal(CommandStatus.Success, status);
+                    Assert.True(window.EnlightHost.RebootInProgress);
+                }
+                finally
+                {
+                    manager.Stop();
+                }
+            }
+        }
+
+        [Fact]
+        public void SensorAlarmSetsItsAlertLine()
+        {
+            using (var window = new Sensomatic3000())
+            {
+                using (new HostSettingsRestorer())
+                    window.EnlightHost.GPIOSupported = true;
+                window.EnlightHost.SetExternalAlert(ExternalAlertType.SensorAlarm, false);
+                Assert.Equal(0, sp125StandInState() & (1 << (int)ExternalAlertType.SensorAlarm));
+
+                var transducer = new Transducer { ID = "HostAlarm1", Expression = "1000" };
+                transducer.SetAlarmLimits(-500.0, 500.0);
+                TransducerManager.GetInstance().AddItem(transducer);
+                try
+                {
+                    Assert.True(transducer.ExpressionIsValid, transducer.ExpressionStatus);
+                    transducer.Update();
+                    Assert.NotEqual(0, sp125StandInState() & (1 << (int)ExternalAlertType.SensorAlarm));
+                }
+                finally
+                {
+                    TransducerManager.GetInstance().RemoveItem(transducer);
+                }
+            }
+        }
         private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
