@@ -3,7 +3,7 @@
 // this machine's tz database (through TimeZoneInfo) into Mono's registry store, when the list is
 // absent, in the layout the code reads: one key per zone with Display, Std, Dlt, Index and TZI
 // (Bias, StandardBias, DaylightBias, then StandardDate and DaylightDate as SYSTEMTIME).
-// The tests' setup calls it; for a start by hand the README gives the one-line call.
+// The main window calls it at start (Sensomatic3000.StartHost) where the list is absent, as do the tests.
 using System;
 using System.IO;
 using Microsoft.Win32;
