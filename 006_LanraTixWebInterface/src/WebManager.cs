@@ -65,7 +65,7 @@ namespace LanraTix.WebInterface
         /// <param name="eventSeverity">The event severity.</param>
         private void LogEvent(String description, DortevikEventSeverity eventSeverity)
         {
-            DortevikEventLog.GetInstance().AddEvent(this, DortevikEventType.Error, eventSeverity, description, DateTime.Now);
+            DortevikEventLog.GetInstance().AddEvent(this, DortevikEventType.Application, eventSeverity, description, DateTime.Now);
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace LanraTix.WebInterface
                 }
                 catch (Exception ex)
                 {
-                    LogEvent("The web interface encountered an error while attempting to start: " + DortevikException.GetAllMessages(ex), DortevikEventSeverity.Error);
+                    LogEvent("The web interface encountered an error while attempting to start: " + DortevikException.GetAllMessages(ex), DortevikEventSeverity.Alarm);
 
                     try
                     {
@@ -135,7 +135,7 @@ namespace LanraTix.WebInterface
                 }
                 catch (Exception ex)
                 {
-                    LogEvent("The web interface encountered an error while attempting to stop: " + DortevikException.GetAllMessages(ex), DortevikEventSeverity.Error);
+                    LogEvent("The web interface encountered an error while attempting to stop: " + DortevikException.GetAllMessages(ex), DortevikEventSeverity.Alarm);
                 }
             }
         }
