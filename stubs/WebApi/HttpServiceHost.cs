@@ -23,7 +23,11 @@ using System.Xml;
 
 namespace Microsoft.ApplicationServer.Http
 {
-    /// <summary>A service host for HTTP services.</summary>
+    /// <summary>
+    /// A service host for HTTP services. It derives from WebServiceHost: under Mono a plain ServiceHost with these endpoints
+    /// left an open ambient transaction (System.Transactions) on the thread that opened it, which every database
+    /// connection later opened on that thread then joined.
+    /// </summary>
     public class HttpServiceHost : WebServiceHost
     {
         public HttpServiceHost(Type serviceType, params string[] baseAddresses)
