@@ -18,6 +18,7 @@ using Xunit;
 namespace LanraTix.Tests
 {
     /// <summary>Part 004's jobs: e-mail and FTP messaging, event notification, sound alarms, timed data logging, recipients.</summary>
+    [Collection("DataArchive")]
     public class CoreJobsTests
     {
         #region Helpers

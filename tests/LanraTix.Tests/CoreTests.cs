@@ -10,6 +10,7 @@ using Xunit;
 namespace LanraTix.Tests
 {
     /// <summary>Part 004: the event log written to a file, and the data archive.</summary>
+    [Collection("DataArchive")]
     public class CoreTests
     {
         private static string NewFolder()
