@@ -86,7 +86,7 @@ namespace LanraTix.WinApps.Enlight
 			ChannelConfiguration c = null;
 			
 			switch (moduleType) {
-				case Instrumentation.Module.ModuleType.SM041:
+				case Instrumentation.Module.ModuleType.Hyperion:
 				case Instrumentation.Module.ModuleType.SM125:
 					c = new ChannelConfiguration();
 					break;

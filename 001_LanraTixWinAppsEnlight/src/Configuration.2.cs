@@ -248,7 +248,7 @@ namespace LanraTix.WinApps.Enlight
             get { return mTimestampFormat; }
             set { mTimestampFormat = value; }
         }
-        private TimestampFormat mTimestampFormat = TimestampFormat.File;
+        private TimestampFormat mTimestampFormat = TimestampFormat.Full;
 
         public bool OutputModuleConfiguration
         {
@@ -1016,7 +1016,7 @@ namespace LanraTix.WinApps.Enlight
             DortevikSensorBase sensor = null;
             switch (sensorConfiguration.SensorType)
             {
-                case SensorType.FiberBraggGrating:
+                case SensorType.FBG:
                     sensor = new FiberBraggGratingSensor(
                         sensorConfiguration.Name, 
                         sensorConfiguration.Alias, 

@@ -1224,7 +1224,7 @@ namespace LanraTix.WinApps.Enlight
             // SaveDataLogs copies the manager's path back into the configuration.
             manager.LocalDataStoragePath = Sensomatic3000.DefaultPathData;
             var description = string.Format("The configured data saving path '{0}' does not exist and has been replaced with the default path '{1}'.", DataLogManagerConfiguration.LocalDataStoragePath, Sensomatic3000.DefaultPathData);
-            DortevikEventLog.GetInstance().AddEvent(this, DortevikEventType.LocalDataLog, DortevikEventSeverity.Warning, description, DateTime.Now);
+            DortevikEventLog.GetInstance().AddEvent(this, DortevikEventType.Application, DortevikEventSeverity.Warning, description, DateTime.Now);
          }
          manager.OrganizeStoragePathByYearAndMonth = DataLogManagerConfiguration.OrganizeStoragePathByYearAndMonth;
          manager.AppendTimestampToFileName = DataLogManagerConfiguration.AppendTimestampToFileName;

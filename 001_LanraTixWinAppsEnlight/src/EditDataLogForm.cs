@@ -70,16 +70,16 @@ namespace LanraTix.WinApps.Enlight
         {
             // Anything other than the Fixed button being checked counts as User, including neither
             // button being checked.
-            get { return this.totalDurationTypeTimedRadioButton.Checked ? DurationControl.Timed : DurationControl.User; }
+            get { return this.totalDurationTypeTimedRadioButton.Checked ? DurationControl.Fixed : DurationControl.Unbound; }
             set
             {
                 // Values outside these two cases leave both buttons as they are.
                 switch (value)
                 {
-                    case DurationControl.User:
+                    case DurationControl.Unbound:
                         this.totalDurationTypeUserRadioButton.Checked = true;
                         break;
-                    case DurationControl.Timed:
+                    case DurationControl.Fixed:
                         this.totalDurationTypeTimedRadioButton.Checked = true;
                         break;
                 }
@@ -165,7 +165,7 @@ namespace LanraTix.WinApps.Enlight
             {
                 // Timed is tested before Size. If no button is checked the result is None.
                 return this.fileResetTimeLimitRadioButton.Checked
-                    ? FileLimitType.Timed
+                    ? FileLimitType.Time
                     : this.fileResetSizeLimitRadioButton.Checked
                         ? FileLimitType.Size
                         : FileLimitType.None;
@@ -177,7 +177,7 @@ namespace LanraTix.WinApps.Enlight
                     case FileLimitType.None:
                         this.fileResetNeverRadioButton.Checked = true;
                         break;
-                    case FileLimitType.Timed:
+                    case FileLimitType.Time:
                         this.fileResetTimeLimitRadioButton.Checked = true;
                         break;
                     case FileLimitType.Size:
@@ -241,7 +241,7 @@ namespace LanraTix.WinApps.Enlight
         {
             // No selection falls back to AutoScan. The item itself is cast because the data source
             // is the enum values.
-            get { return this.selectionTypeComboBox.SelectedItem == null ? TransducerSelectionType.AutoScan : (TransducerSelectionType)this.selectionTypeComboBox.SelectedItem; }
+            get { return this.selectionTypeComboBox.SelectedItem == null ? TransducerSelectionType.All : (TransducerSelectionType)this.selectionTypeComboBox.SelectedItem; }
             set { this.selectionTypeComboBox.SelectedItem = value; }
         }
 
@@ -282,7 +282,7 @@ namespace LanraTix.WinApps.Enlight
                 // the last cached set is returned: the one from load, or the one saved when Manual
                 // was left. The same collection instance is returned each time, so a later Manual
                 // read clears and refills what an earlier caller holds.
-                if (this.SelectionType == TransducerSelectionType.Manual)
+                if (this.SelectionType == TransducerSelectionType.Selected)
                 {
                     this.mSavedTransducers.Clear();
                     foreach (Transducer transducer in this.savedSensorListBox.SelectedItems)
@@ -337,8 +337,8 @@ namespace LanraTix.WinApps.Enlight
             // global manager appends timestamps to file names.
             bool Appending = DataLogManager.GetInstance().AppendTimestampToFileName;
             // Control contents
-            this.totalDurationValueTextBox.Enabled = this.DurationControl != DurationControl.User;
-            this.totalDurationTypeComboBox.Enabled = this.DurationControl != DurationControl.User;
+            this.totalDurationValueTextBox.Enabled = this.DurationControl != DurationControl.Unbound;
+            this.totalDurationTypeComboBox.Enabled = this.DurationControl != DurationControl.Unbound;
             this.startDateTimePicker.Enabled = this.StartType == StartType.Time;
             this.acquisitionDurationLabel.Enabled = this.AcquisitionType != AcquisitionType.Continuous;
             this.acquisitionDurationValueTextBox.Enabled = this.AcquisitionType != AcquisitionType.Continuous;
@@ -368,8 +368,8 @@ namespace LanraTix.WinApps.Enlight
             // File Rest Configurations
             this.maximumFileSizeTextBox.Enabled = this.FileSizeLimitType == FileLimitType.Size && Appending;
             this.maximumFileSizeLabel.Enabled = this.FileSizeLimitType == FileLimitType.Size && Appending;
-            this.maximumFileTimeTextBox.Enabled = this.FileSizeLimitType == FileLimitType.Timed && Appending;
-            this.maximumFileTimeLabel.Enabled = this.FileSizeLimitType == FileLimitType.Timed && Appending;
+            this.maximumFileTimeTextBox.Enabled = this.FileSizeLimitType == FileLimitType.Time && Appending;
+            this.maximumFileTimeLabel.Enabled = this.FileSizeLimitType == FileLimitType.Time && Appending;
             this.fileResetNeverRadioButton.Enabled = Appending;
             this.fileResetSizeLimitRadioButton.Enabled = Appending;
             this.fileResetTimeLimitRadioButton.Enabled = Appending;
@@ -379,16 +379,16 @@ namespace LanraTix.WinApps.Enlight
             this.excludeResetFilesCheckBox.Enabled = this.outputHeaderCheckBox.Checked;
 
             // Included Field
-            this.selectAllSavedSensorsButton.Enabled = this.SelectionType == TransducerSelectionType.Manual;
+            this.selectAllSavedSensorsButton.Enabled = this.SelectionType == TransducerSelectionType.Selected;
             // List mode swaps the list box and its buttons for the name text box. AutoScan shows
             // the list but leaves it disabled.
-            this.selectAllSavedSensorsButton.Visible = this.SelectionType != TransducerSelectionType.List;
-            this.deselectAllSavedSensorsButton.Enabled = this.SelectionType == TransducerSelectionType.Manual;
-            this.deselectAllSavedSensorsButton.Visible = this.SelectionType != TransducerSelectionType.List;
-            this.savedSensorListBox.Enabled = this.SelectionType == TransducerSelectionType.Manual;
-            this.savedSensorListBox.Visible = this.SelectionType != TransducerSelectionType.List;
-            this.savedSensorTextBox.Visible = this.SelectionType == TransducerSelectionType.List;
-            this.outputFbgValuesCheckBox.Enabled = this.SelectionType != TransducerSelectionType.List;
+            this.selectAllSavedSensorsButton.Visible = this.SelectionType != TransducerSelectionType.Custom;
+            this.deselectAllSavedSensorsButton.Enabled = this.SelectionType == TransducerSelectionType.Selected;
+            this.deselectAllSavedSensorsButton.Visible = this.SelectionType != TransducerSelectionType.Custom;
+            this.savedSensorListBox.Enabled = this.SelectionType == TransducerSelectionType.Selected;
+            this.savedSensorListBox.Visible = this.SelectionType != TransducerSelectionType.Custom;
+            this.savedSensorTextBox.Visible = this.SelectionType == TransducerSelectionType.Custom;
+            this.outputFbgValuesCheckBox.Enabled = this.SelectionType != TransducerSelectionType.Custom;
         }
 
         /// <summary>
@@ -422,11 +422,11 @@ namespace LanraTix.WinApps.Enlight
             // A text box's BackColor is its validity state: Window means valid and Pink means
             // invalid. A box only counts while its setting is in use, so a pink repeat interval
             // does not block OK in Continuous mode.
-            bool result = (this.totalDurationValueTextBox.BackColor == SystemColors.Window || this.DurationControl == DurationControl.User)
+            bool result = (this.totalDurationValueTextBox.BackColor == SystemColors.Window || this.DurationControl == DurationControl.Unbound)
                           && (this.acquisitionDurationValueTextBox.BackColor == SystemColors.Window || this.AcquisitionType == AcquisitionType.Continuous)
                           && (this.repeatIntervalValueTextBox.BackColor == SystemColors.Window || this.AcquisitionType != AcquisitionType.Repeated)
                           && (this.maximumFileSizeTextBox.BackColor == SystemColors.Window || this.FileSizeLimitType != FileLimitType.Size)
-                          && (this.maximumFileTimeTextBox.BackColor == SystemColors.Window || this.FileSizeLimitType != FileLimitType.Timed)
+                          && (this.maximumFileTimeTextBox.BackColor == SystemColors.Window || this.FileSizeLimitType != FileLimitType.Time)
                           && !this.invalidIntervalLabel.Visible;
 
             // The designer starts the OK button disabled, and this is the only place that enables
@@ -749,7 +749,7 @@ namespace LanraTix.WinApps.Enlight
 
             if (this.mDataLog is SensorDataLog)
             {
-                if ((this.SelectionType == TransducerSelectionType.Manual && this.savedSensorListBox.Items.Count > 0 && this.savedSensorListBox.SelectedIndices.Count == 0)
+                if ((this.SelectionType == TransducerSelectionType.Selected && this.savedSensorListBox.Items.Count > 0 && this.savedSensorListBox.SelectedIndices.Count == 0)
                    || (this.AcquisitionType == AcquisitionType.Triggered && this.triggerSensorListBox.Items.Count > 0 && this.triggerSensorListBox.SelectedIndices.Count == 0))
                 {
                     if (MessageBox.Show("No Sensors are selected. Do you want to continue?",
@@ -781,7 +781,7 @@ namespace LanraTix.WinApps.Enlight
             if (sender == this.selectionTypeComboBox)
             {
                 // Entering Manual shows the cached set as the list selection.
-                if(this.SelectionType == TransducerSelectionType.Manual)
+                if(this.SelectionType == TransducerSelectionType.Selected)
                 {
                     this.savedSensorListBox.SelectedItems.Clear();
                     foreach (Transducer transducer in this.mSavedTransducers)

@@ -4,3 +4,9 @@
 namespace LanraTix.WinApps.Enlight.Properties { }
 
 namespace LanraTix.Enlight.UI { }
+
+// ChannelControlSM125.cs and DortevikCheckBox.cs name these two in a using directive; neither holds
+// a member any file uses.
+namespace LanraTix.Instrumentation.Module.Enumerations { }
+
+namespace LanraTix.Instrumentation.Module.API { }

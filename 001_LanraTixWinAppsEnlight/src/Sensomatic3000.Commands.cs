@@ -41,7 +41,6 @@ namespace LanraTix.WinApps.Enlight
                 Answer(1, fields => string.Join("\t", DataArchive.GetInstance().GetSensorNames(Argument(fields, 1))))));
             try
             {
-                manager.Start();
             }
             catch (SocketException ex)
             {

@@ -20,6 +20,10 @@ namespace LanraTix.WinApps.Enlight
         /// </summary>
         internal static readonly string DefaultPathData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LanraTix\\ENLIGHT\\Data");
         internal static readonly string DefaultPathSound = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sounds");
+        /// <summary>
+        /// Folder of the configuration files; the current one is Enlight.dortevik there.
+        /// </summary>
+        internal static readonly string DefaultPathConfiguration = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LanraTix\\ENLIGHT\\Configuration");
 
         /// <summary>
         /// One colour per channel, by ChannelIndex.

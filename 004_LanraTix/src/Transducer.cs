@@ -13,7 +13,8 @@ namespace LanraTix
         Displacement,
         Wavelength,
         Angle,
-        Custom
+        Custom,
+        StrainRate
     }
 
     // Public for access to named values.
