@@ -230,15 +230,21 @@ namespace LanraTix.WinApps.Enlight
             base.OnFormClosing(e);
         }
 
-        protected override void OnFormClosed(FormClosedEventArgs e)
+        /// <summary>
+        /// The window's module and data logs leave their managers with it.
+        /// </summary>
+        protected override void Dispose(bool disposing)
         {
-            mEventLog.EventAdded -= EventLog_EventAdded;
-            mIndicatorTimer.Stop();
-            mSystemDatabaseLog.Stop();
-            UnloadConfiguration();
-            foreach (IDataLog dataLog in mDataLogs)
-                DataLogManager.GetInstance().RemoveItem(dataLog);
-            base.OnFormClosed(e);
+            if (disposing && mConfiguration != null)
+            {
+                mEventLog.EventAdded -= EventLog_EventAdded;
+                mIndicatorTimer.Stop();
+                mSystemDatabaseLog.Stop();
+                UnloadConfiguration();
+                foreach (IDataLog dataLog in mDataLogs)
+                    DataLogManager.GetInstance().RemoveItem(dataLog);
+            }
+            base.Dispose(disposing);
         }
 
         #endregion //Event Handlers
@@ -318,6 +324,8 @@ namespace LanraTix.WinApps.Enlight
             mConfigurationFileName = configurationFileName;
 
             DortevikModuleBase module = configuration.Module;
+            module.PeakWavelengthsUpdated += Module_Updated;
+            module.AmplitudeLevelsUpdated += Module_Updated;
             ModuleManager.GetInstance().AddItem(module);
             foreach (Channel channel in module.Channels)
             {
@@ -352,8 +360,6 @@ namespace LanraTix.WinApps.Enlight
                 control.ConfigureForInputDevice(mTouchScreenEnabled);
             foreach (ModuleUserControlBase control in ModuleControls())
                 control.Start();
-            module.PeakWavelengthsUpdated += Module_Updated;
-            module.AmplitudeLevelsUpdated += Module_Updated;
             if (configurationFileName != null && configuration.ModuleConfiguration.IsConnected)
                 ThreadPool.QueueUserWorkItem(state => module.Connect(module.TimeoutInSeconds * 1000));
 

@@ -57,6 +57,36 @@ namespace LanraTix.Tests
             return folder;
         }
 
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// A configuration file for the module type at 127.0.0.1:port, with every port enabled
+        /// for OneToFour; connected says whether the program connects on opening it.
+        /// </summary>
+        private static string WriteConfiguration(ModuleType moduleType, int port, MuxLevel muxLevel, bool connected, Action<Configuration> change = null)
+        {
+            var configuration = Configuration.Create(moduleType, 4, muxLevel);
+            configuration.ModuleConfiguration.IPAddress = "127.0.0.1";
+            configuration.ModuleConfiguration.Port = port;
+            configuration.ModuleConfiguration.MuxLevel = muxLevel;
+            configuration.ModuleConfiguration.IsConnected = connected;
+            foreach (var channel in configuration.ModuleConfiguration.Channels)
+                foreach (var portConfiguration in channel.Ports)
+                    portConfiguration.Enabled = portConfiguration.PortNumber <= channel.ChannelNumber + 4 * (int)muxLevel;
+            change?.Invoke(configuration);
+            string fileName = Path.Combine(NewFolder(), "test.dortevik");
+            using (var writer = new StreamWriter(fileName))
+                new System.Xml.Serialization.XmlSerializer(typeof(Configuration)).Serialize(writer, configuration);
+            return fileName;
+        }
+
         [Fact]
         public void EventListShowsWhatTheDisplayAlarmSettingsAllow()
         {
@@ -88,6 +118,92 @@ namespace LanraTix.Tests
             }
             Assert.Contains("ModuleConfigurationHyperion", File.ReadAllText(first));
             Assert.Equal(File.ReadAllText(first), File.ReadAllText(second));
+        }
+
+        [Fact]
+        public void PeakCountsShowTheDetectedPeaksOfEachPort()
+        {
+            int port = FreePort();
+            string standIn = Path.Combine(Path.GetDirectoryName(new Uri(typeof(DesktopTests).Assembly.CodeBase).LocalPath), "../../../../stubs/InstrumentStandIn/bin/Debug/InstrumentStandIn.exe");
+            using (var process = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --sm125-port {1} --sm130-port {2} --hyperion-port {3} --sm125-positions 4", standIn, port, FreePort(), FreePort()))
+                                              { UseShellExecute = false }))
+            {
+                try
+                {
+                    Thread.Sleep(1500);
+                    using (var window = new Sensomatic3000(WriteConfiguration(ModuleType.SM125, port, MuxLevel.OneToFour, true)))
+                    {
+                        Show(window, "Instrument");
+                        var channel = ModuleManager.GetInstance().Items.Last().Channels[1];
+                        var display = All(window).OfType<PeakWavelengthCountDisplay>().ElementAt(1);
+                        var labels = Enumerable.Range(1, 4).Select(i => Find<Label>(display, "port" + i + "PeakCountLabel")).ToArray();
+                        WaitFor(() => labels.All(label => label.Text != string.Empty && label.Text != "---" && label.Text != "0"));
+
+                        for (int i = 0; i < 4; i++)
+                        {
+                            Assert.True(labels[i].Visible);
+                            Assert.Equal(channel.Ports[i].DetectedPeakWavelengthCount.ToString(), labels[i].Text);
+                        }
+                    }
+                }
+                finally
+                {
+                    if (!process.HasExited)
+                        process.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void TransducerMonitorShowsATransducerInAlarm()
+        {
+            var transducer = new Transducer { ID = "T1", Expression = "12" };
+            transducer.SetAlarmLimits(0.0, 10.0);
+            string fileName = WriteConfiguration(ModuleType.SM125, 1, MuxLevel.OneToOne, false, configuration =>
+            {
+                configuration.Transducers.Add(transducer);
+                configuration.TransducerImageMonitorConfiguration.TransducerIndicators.Add(new TransducerIndicatorConfiguration { TransducerName = "T1", Visible = true });
+            });
+            using (var window = new Sensomatic3000(fileName))
+            {
+                Show(window, "Sensors");
+                TransducerManager.GetInstance().GetTransducer("T1").Update();
+                var indicator = All(window).OfType<TransducerIndicator>().Single();
+                var valueLabel = Find<Label>(indicator, "valueLabel");
+                WaitFor(() => valueLabel.Text != "---");
+
+                Assert.True(indicator.Visible);
+                Assert.Equal(12.0.ToString("F2"), valueLabel.Text);
+                Assert.Equal(System.Drawing.Color.Red, valueLabel.ForeColor);
+                Assert.Equal(System.Drawing.Color.Red, Find<NationalInstruments.UI.WindowsForms.Led>(indicator).OnColor);
+            }
+        }
+
+        [Fact]
+        public void ArchiveGraphPlotsTwoArchivedSensors()
+        {
+            using (var window = new Sensomatic3000())
+            {
+                var archive = DataArchive.GetInstance();
+                archive.SetDatabaseName("Archive", NewFolder());
+                var start = DateTime.Now.AddHours(-1);
+                for (int i = 0; i < 10; i++)
+                {
+                    archive.AddDataPoint(start.AddMinutes(i), "Strain 7", i);
+                    archive.AddDataPoint(start.AddMinutes(i), "Temperature", 20.0 + i);
+                }
+                Show(window, "Archive");
+                var names = Find<ListBox>(window, "nameListBox");
+                Assert.Equal(new[] { "Strain 7", "Temperature" }, names.Items.Cast<string>().OrderBy(n => n));
+                names.SetSelected(0, true);
+                names.SetSelected(1, true);
+                Find<Button>(window, "addButton").PerformClick();
+
+                var graph = Find<NationalInstruments.UI.WindowsForms.ScatterGraph>(window, "scatterGraph");
+                Assert.Equal(2, graph.Plots.Count);
+                Assert.Equal(Enumerable.Range(0, 10).Select(i => 20.0 + i), graph.FindScatterPlot("Temperature").GetYData());
+                Assert.Equal(10, graph.FindScatterPlot("Strain 7").GetXData().Length);
+            }
         }
     }
 }
