@@ -66,6 +66,7 @@ namespace LanraTix.WinApps.Enlight
         internal ModuleConfigurationHyperion()
         {
             ModuleType = ModuleType.Hyperion;
+            Port = Instrumentation.Module.Hyperion.HyperionModule.DefaultPort;
         }
 
         private int mDataInterleave = 1;

@@ -97,6 +97,8 @@ namespace LanraTix.WinApps.Enlight
                 DataLogManager.GetInstance().AddItem(dataLog);
             mSystemDatabaseLog = new SystemDatabaseLog();
 
+            // host: a new configuration's module takes the host's DefaultModuleIPAddress,
+            // DefaultModulePort and DefaultModuleTimeoutInSeconds; it is not connected either way.
             if (configurationFileName == null)
                 LoadConfiguration(Configuration.Create(mDefaultModuleType, Channel.MaxChannelCount, MuxLevel.OneToOne), null);
             else
