@@ -96,6 +96,7 @@ namespace LanraTix.WinApps.Enlight
             foreach (IDataLog dataLog in mDataLogs)
                 DataLogManager.GetInstance().AddItem(dataLog);
             mSystemDatabaseLog = new SystemDatabaseLog();
+            ModuleManager.GetInstance().ConfigurationChanged += ModuleManager_ConfigurationChanged;
 
             // host: a new configuration's module takes the host's DefaultModuleIPAddress,
             // DefaultModulePort and DefaultModuleTimeoutInSeconds; it is not connected either way.
@@ -181,6 +182,16 @@ namespace LanraTix.WinApps.Enlight
                 BeginInvoke(new UpdateDelegate(UpdatePeakViews));
         }
 
+        /// <summary>
+        /// A module, channel or port setting changed: the configuration has changed.
+        /// </summary>
+        private void ModuleManager_ConfigurationChanged(object sender, EventArgs e)
+        {
+            Configuration configuration = mConfiguration;
+            if (configuration != null)
+                configuration.SetStatus(true);
+        }
+
         private void Configuration_StatusChanged(object sender, EventArgs e)
         {
             if (InvokeRequired)
@@ -240,6 +251,7 @@ namespace LanraTix.WinApps.Enlight
             if (disposing && mConfiguration != null)
             {
                 mEventLog.EventAdded -= EventLog_EventAdded;
+                ModuleManager.GetInstance().ConfigurationChanged -= ModuleManager_ConfigurationChanged;
                 mIndicatorTimer.Stop();
                 mSystemDatabaseLog.Stop();
                 UnloadConfiguration();
@@ -392,7 +404,7 @@ namespace LanraTix.WinApps.Enlight
 
         /// <summary>
         /// The settings no part reads itself: the charts, the data archive and its system log, the
-        /// peak-detection panel and the monitor's image.
+        /// spectra's average count, the peak-detection panel and the monitor's image.
         /// </summary>
         private void ApplySettings(Configuration configuration)
         {
@@ -418,6 +430,8 @@ namespace LanraTix.WinApps.Enlight
             mSystemDatabaseLog.SetTruncateLimitInGigabytes(configuration.DataArchiveTruncateLimitInGigabytes);
             mSystemDatabaseLog.Start();
 
+            foreach (Port port in configuration.Module.Ports)
+                port.SpectralAverageCount = configuration.SpectralResponseAverageCount;
             mChannelControlPanel.Visible = configuration.ShowPeakDetectParameters;
             mTransducerImageMonitor.SetImage(configuration.TransducerImageMonitorImageBytes, configuration.TransducerImageMonitorFileName);
         }

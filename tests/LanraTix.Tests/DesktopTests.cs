@@ -121,6 +121,20 @@ namespace LanraTix.Tests
         }
 
         [Fact]
+        public void AChangedPeakDetectionSettingMarksTheConfigurationChanged()
+        {
+            using (var window = new Sensomatic3000(WriteConfiguration(ModuleType.SM125, 1, MuxLevel.OneToOne, false)))
+            {
+                Show(window, "Instrument");
+                Assert.DoesNotContain("*", window.Text);
+                Find<TextBox>(window, "thresholdTextBox").Text = "-40.00";
+                Application.DoEvents();
+
+                Assert.EndsWith("test.dortevik *", window.Text);
+            }
+        }
+
+        [Fact]
         public void PeakCountsShowTheDetectedPeaksOfEachPort()
         {
             int port = FreePort();
@@ -144,6 +158,8 @@ namespace LanraTix.Tests
                             Assert.True(labels[i].Visible);
                             Assert.Equal(channel.Ports[i].DetectedPeakWavelengthCount.ToString(), labels[i].Text);
                         }
+                        // Connecting sends the settings to the module; the configuration has not changed.
+                        Assert.DoesNotContain("*", window.Text);
                     }
                 }
                 finally
