@@ -66,6 +66,7 @@ namespace LanraTix.WinApps.Enlight
         internal ModuleConfigurationHyperion()
         {
             ModuleType = ModuleType.Hyperion;
+            Port = Instrumentation.Module.Hyperion.HyperionModule.DefaultPort;
         }
 
         private int mDataInterleave = 1;
@@ -248,7 +249,7 @@ namespace LanraTix.WinApps.Enlight
             get { return mTimestampFormat; }
             set { mTimestampFormat = value; }
         }
-        private TimestampFormat mTimestampFormat = TimestampFormat.File;
+        private TimestampFormat mTimestampFormat = TimestampFormat.Full;
 
         public bool OutputModuleConfiguration
         {
@@ -1016,7 +1017,7 @@ namespace LanraTix.WinApps.Enlight
             DortevikSensorBase sensor = null;
             switch (sensorConfiguration.SensorType)
             {
-                case SensorType.FiberBraggGrating:
+                case SensorType.FBG:
                     sensor = new FiberBraggGratingSensor(
                         sensorConfiguration.Name, 
                         sensorConfiguration.Alias, 

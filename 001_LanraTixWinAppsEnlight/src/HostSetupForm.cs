@@ -123,8 +123,8 @@ namespace LanraTix.WinApps.Enlight
                 System.Windows.Forms.MessageBox.Show("UpdateDataArchive failed: " + DortevikException.GetAllMessages(x));
                 DortevikEventLog.GetInstance().AddEvent(
                     this,
-                    DortevikEventType.DortevikHostAppEvent,
-                    DortevikEventSeverity.Error,
+                    DortevikEventType.Application,
+                    DortevikEventSeverity.Alarm,
                     string.Format("UpdateDataArchive failed: {0}", DortevikException.GetAllMessages(x)),
                     DateTime.Now);
             }

@@ -29,7 +29,7 @@ namespace LanraTix.WinApps.Enlight
         private string[] mStreamedSensorIDs = new string[0];
 
         /// <summary>
-        /// Registers the main window's commands and starts the command interface on its port.
+        /// Registers the main window's commands; the configuration starts the command interface.
         /// </summary>
         private void StartCommandInterface()
         {
@@ -68,15 +68,6 @@ namespace LanraTix.WinApps.Enlight
                 Answer(1, fields => string.Concat(ModuleManager.GetInstance().Items[0].Sensors.Select(s => s.Configuration + "\r\n")))));
             TransducerManager.GetInstance().TransducersUpdated += TransducerManager_TransducersUpdated;
             Disposed += (sender, e) => TransducerManager.GetInstance().TransducersUpdated -= TransducerManager_TransducersUpdated;
-            try
-            {
-                manager.Start();
-            }
-            catch (SocketException ex)
-            {
-                mEventLog.AddEvent(this, DortevikEventType.Application, DortevikEventSeverity.Warning,
-                    string.Format("The command interface could not listen on port {0}: {1}", manager.Port, ex.Message), DateTime.Now);
-            }
         }
 
         /// <summary>
