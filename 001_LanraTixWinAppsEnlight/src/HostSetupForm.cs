@@ -120,12 +120,12 @@ namespace LanraTix.WinApps.Enlight
             }
             catch (Exception x)
             {
-                System.Windows.Forms.MessageBox.Show("UpdateDataArchive failed: " + DortevikException.GetAllMessages(x));
+                System.Windows.Forms.MessageBox.Show("Update failed: " + DortevikException.GetAllMessages(x));
                 DortevikEventLog.GetInstance().AddEvent(
                     this,
                     DortevikEventType.Application,
                     DortevikEventSeverity.Alarm,
-                    string.Format("UpdateDataArchive failed: {0}", DortevikException.GetAllMessages(x)),
+                    string.Format("Update failed: {0}", DortevikException.GetAllMessages(x)),
                     DateTime.Now);
             }
             finally
@@ -197,7 +197,7 @@ namespace LanraTix.WinApps.Enlight
             this.updateButton.Name = "updateButton";
             this.updateButton.Size = new System.Drawing.Size(75, 30);
             this.updateButton.TabIndex = 9;
-            this.updateButton.Text = "UpdateDataArchive";
+            this.updateButton.Text = "Update";
             this.updateButton.UseVisualStyleBackColor = true;
             this.updateButton.Click += new System.EventHandler(this.updateButton_Click);
             // 
@@ -340,7 +340,7 @@ namespace LanraTix.WinApps.Enlight
             this.updateModuleCheckBox.Name = "updateModuleCheckBox";
             this.updateModuleCheckBox.Size = new System.Drawing.Size(123, 20);
             this.updateModuleCheckBox.TabIndex = 6;
-            this.updateModuleCheckBox.Text = "UpdateDataArchive Module";
+            this.updateModuleCheckBox.Text = "Update Module";
             this.updateModuleCheckBox.UseVisualStyleBackColor = true;
             // 
             // label1

@@ -1,0 +1,437 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using LanraTix.DataArchiving;
+using LanraTix.EventLogging;
+using LanraTix.Instrumentation.HostEnvironment;
+using LanraTix.Instrumentation.Module;
+using LanraTix.WinApps.Enlight;
+using LanraTix.WinApps.Enlight.Controls;
+using Microsoft.Win32;
+using Xunit;
+
+namespace LanraTix.Tests
+{
+    /// <summary>Part 001: the dialogs and tools the main window opens (channel settings, host, USB files, archive graph).</summary>
+    [Collection("Desktop")]
+    public class ToolDialogTests
+    {
+        /// <summary>Mono's registry store outlives the run: puts the host's settings back as they were.</summary>
+        private sealed class HostSettingsRestorer : IDisposable
+        {
+            // Mono drops every open handle on a key when a writable one on it is closed, so this one stays open.
+            private static readonly RegistryKey sKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\LanraTix\ENLIGHT\Host Environment");
+
+            private readonly Tuple<string, object, RegistryValueKind>[] mValues =
+                sKey.GetValueNames().Select(n => Tuple.Create(n, sKey.GetValue(n), sKey.GetValueKind(n))).ToArray();
+
+            public void Dispose()
+            {
+                foreach (string name in sKey.GetValueNames())
+                    sKey.DeleteValue(name);
+                foreach (var value in mValues)
+                    sKey.SetValue(value.Item1, value.Item2, value.Item3);
+            }
+        }
+
+        private static T Find<T>(Control parent, string name = null) where T : Control
+        {
+            return (name != null ? parent.Controls.Find(name, true).OfType<T>() : All(parent).OfType<T>()).First();
+        }
+
+        private static Control[] All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c))).ToArray();
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        private static void ClickMenu(Sensomatic3000 window, string menu, string item)
+        {
+            var menuItem = window.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == menu);
+            menuItem.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == item).PerformClick();
+        }
+
+        /// <summary>
+        /// Runs open, which shows a modal dialog, and drives the first shown form that matches
+        /// from the dialog's own message loop; a failure closes the dialog and is thrown here.
+        /// </summary>
+        private static void WithDialog(Action open, Func<Form, bool> match, Action<Form> drive)
+        {
+            Exception failure = null;
+            bool driven = false;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+                    if (form == null || driven)
+                        return;
+                    driven = true;
+                    timer.Stop();
+                    try
+                    {
+                        drive(form);
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                        form.Close();
+                    }
+                };
+                timer.Start();
+                open();
+                // A dialog shown when background work completes opens after open returns.
+                WaitFor(() => driven);
+            }
+            if (failure != null)
+                ExceptionDispatchInfo.Capture(failure).Throw();
+            Assert.True(driven, "No dialog was shown.");
+        }
+
+        private static void WithDialog<T>(Action open, Action<T> drive) where T : Form
+        {
+            WithDialog(open, f => f is T, f => drive((T)f));
+        }
+
+        /// <summary>Dismisses the message box the action shows and returns its text.</summary>
+        private static string WithMessageBox(Action open)
+        {
+            string text = null;
+            WithDialog(open, f => f.GetType().Name == "MessageBoxForm", f =>
+            {
+                text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) ?? f.Text;
+                f.Close();
+            });
+            return text;
+        }
+
+        /// <summary>Types the file name into the save dialog and presses Save.</summary>
+        private static void Save(Form dialog, string fileName)
+        {
+            All(dialog).OfType<ComboBox>().First(c => c.Text == string.Empty).Text = fileName;
+            All(dialog).OfType<Button>().First(b => b.Text == "Save").PerformClick();
+        }
+
+        /// <summary>A link clicked as a click on its first link raises it.</summary>
+        private static void Click(LinkLabel linkLabel)
+        {
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                             .Invoke(linkLabel, new object[] { new LinkLabelLinkClickedEventArgs(linkLabel.Links[0]) });
+        }
+
+        private static void PressKey(Form form, Keys key)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new KeyEventArgs(key) });
+        }
+
+        private static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        private static void Run(string command, string arguments)
+        {
+            using (var process = Process.Start(new ProcessStartInfo(command, arguments) { UseShellExecute = false }))
+            {
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+        }
+
+        /// <summary>Asks the instrument stand-in on 127.0.0.1 for a setting (text command, 10-digit length framing).</summary>
+        private static string Ask(int port, string command)
+        {
+            using (var client = new TcpClient())
+            {
+                client.ReceiveTimeout = 5000;
+                client.Connect(IPAddress.Loopback, port);
+                var request = Encoding.ASCII.GetBytes(command + "\n");
+                client.GetStream().Write(request, 0, request.Length);
+                int length = int.Parse(Read(client.GetStream(), 10));
+                return Read(client.GetStream(), length);
+            }
+        }
+
+        private static string Read(NetworkStream stream, int count)
+        {
+            var bytes = new byte[count];
+            for (int read = 0, n; read < count; read += n)
+                Assert.NotEqual(0, n = stream.Read(bytes, read, count - read));
+            return Encoding.ASCII.GetString(bytes);
+        }
+
+        [Fact]
+        public void ChannelSettingsTypedOnTheInstrumentViewReachTheModule()
+        {
+            const int offset = 400;
+            string output = Path.GetDirectoryName(new Uri(typeof(ToolDialogTests).Assembly.CodeBase).LocalPath);
+            string standIn = Path.GetFullPath(Path.Combine(output, "..", "..", "..", "..", "stubs", "InstrumentStandIn", "bin", Path.GetFileName(output), "InstrumentStandIn.exe"));
+            var configuration = Configuration.Create(ModuleType.SM130, 4, MuxLevel.OneToOne);
+            configuration.ModuleConfiguration.IPAddress = "127.0.0.1";
+            configuration.ModuleConfiguration.Port = 1852 + offset;
+            configuration.ModuleConfiguration.IsConnected = true;
+            string fileName = Path.Combine(NewFolder(), "sm130.dortevik");
+            using (var writer = new StreamWriter(fileName))
+                new System.Xml.Serialization.XmlSerializer(typeof(Configuration)).Serialize(writer, configuration);
+
+            using (var process = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --offset {1}", standIn, offset)) { UseShellExecute = false }))
+            {
+                try
+                {
+                    Thread.Sleep(1500);
+                    using (var window = new Sensomatic3000(fileName))
+                    {
+                        window.Show();
+                        var module = ModuleManager.GetInstance().Items.Last();
+                        WaitFor(() => module.IsConnected);
+                        Assert.True(module.IsConnected);
+                        var control = All(window).OfType<ChannelControlBase>().Single(c => c.Channel.ChannelNumber == 2);
+                        var boxes = All(control).OfType<TextBox>().ToArray();
+
+                        boxes[0].Text = "350";
+                        boxes[1].Text = "99";   // above the gain's range: pink, not sent
+                        Assert.Equal(Color.Pink, boxes[1].BackColor);
+                        boxes[1].Text = "4.5";
+
+                        Assert.Equal(SystemColors.Window, boxes[1].BackColor);
+                        Assert.Equal("350", Ask(1852 + offset, "GET_CH_NOISE_THRESH 2"));
+                        Assert.Equal(4.5, double.Parse(Ask(1852 + offset, "GET_CH_GAIN_DB 2"), System.Globalization.CultureInfo.InvariantCulture));
+                        Assert.EndsWith("sm130.dortevik *", window.Text);
+                    }
+                }
+                finally
+                {
+                    if (!process.HasExited)
+                        process.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void HostSetupWritesTheHostSettings()
+        {
+            using (new HostSettingsRestorer())
+            using (var window = new Sensomatic3000())
+            {
+                window.Show();
+                WithDialog<HostSetupForm>(() => ClickMenu(window, "&Host", "&Setup..."), form =>
+                {
+                    Find<ComboBox>(form, "muxLevelComboBox").SelectedItem = MuxLevel.OneToTwo.ToString();
+                    Assert.False(Find<CheckBox>(form, "updateModuleCheckBox").Checked);
+                    Find<Button>(form, "nicButton").PerformClick();
+                    Assert.NotEqual(string.Empty, Find<TextBox>(form, "nicInfoTextBox").Text);
+                    Find<Button>(form, "updateButton").PerformClick();
+                });
+                Assert.Equal(MuxLevel.OneToTwo, new EnlightHostBase().MuxLevelMaximum);
+            }
+        }
+
+        [Fact]
+        public void HostDateAndTimeZoneAreSetFromTheDialog()
+        {
+            using (var window = new Sensomatic3000())
+            {
+                var host = window.EnlightHost;
+                var before = host.CurrentTimeZone;
+                var zone = host.TimeZones.First(z => z.StandardName != before.StandardName);
+                window.Show();
+                try
+                {
+                    WithDialog<EditHostDateTimeForm>(() => ClickMenu(window, "&Host", "&Date/Time..."), form =>
+                    {
+                        var month = Find<TextBox>(form, "monthTextBox");
+                        var ok = Find<Button>(form, "okButton");
+                        month.Text = "13";
+                        Assert.Equal(Color.Pink, month.BackColor);
+                        Assert.False(ok.Enabled);
+                        month.Text = "7";
+                        Find<TextBox>(form, "dayTextBox").Text = "4";
+                        Find<TextBox>(form, "yearTextBox").Text = "2030";
+                        Find<TextBox>(form, "hourTextBox").Text = "9";
+                        Find<TextBox>(form, "minuteTextBox").Text = "05";
+                        Find<ComboBox>(form, "timeZoneComboBox").SelectedItem = zone;
+                        Assert.True(ok.Enabled);
+                        ok.PerformClick();
+                    });
+                    Assert.InRange(host.LocalTime, new DateTime(2030, 7, 4, 9, 5, 0), new DateTime(2030, 7, 4, 9, 6, 5));
+                    Assert.Equal(zone.StandardName, host.CurrentTimeZone.StandardName);
+                }
+                finally
+                {
+                    host.CurrentTimeZone = before;
+                    host.LocalTime = DateTime.Now;
+                }
+            }
+        }
+
+        [Fact]
+        public void HostNetworkAndNameAreSetFromTheDialog()
+        {
+            using (var window = new Sensomatic3000())
+            {
+                var host = window.EnlightHost;
+                string name = host.HostMachineName;
+                using (new HostSettingsRestorer())
+                    host.EnlightHostClass = EnlightHostClass.Integrated;
+                window.Show();
+                try
+                {
+                    WithDialog<EditHostIPSetupForm>(() => ClickMenu(window, "&Host", "&Network..."), form =>
+                    {
+                        var ok = Find<Button>(form, "okButton");
+                        var address = Find<TextBox>(form, "ipAddressTextBox");
+                        Find<CheckBox>(form, "dhcpCheckBox").Checked = false;
+                        address.Text = "10.0.1";
+                        Assert.Equal(Color.Pink, address.BackColor);
+                        Assert.False(ok.Enabled);
+                        address.Text = "192.0.2.44";
+                        Find<TextBox>(form, "subnetMaskTextBox").Text = "255.255.255.0";
+                        Find<TextBox>(form, "defaultGatewayTextBox").Text = "192.0.2.1";
+                        Find<TextBox>(form, "machineNameTextBox").Text = "ENLIGHT-TEST-6";
+                        Assert.True(ok.Enabled);
+                        ok.PerformClick();
+                    });
+                    Assert.True(host.RefreshHostNetworkInformation());
+                    Assert.False(host.HostDhcpEnabled);
+                    Assert.Equal("192.0.2.44", host.HostIPAddress);
+                    Assert.Equal("192.0.2.1", host.HostDefaultGateway);
+                    Assert.Equal("ENLIGHT-TEST-6", new EnlightHostBase().HostMachineName);
+                }
+                finally
+                {
+                    host.HostMachineName = name;
+                }
+            }
+        }
+
+        [Fact]
+        public void FilesAreCopiedToAndFromAMountedDrive()
+        {
+            string drive = NewFolder(), probe = "usb-probe-" + Guid.NewGuid().ToString("N");
+            File.WriteAllText(Path.Combine(drive, probe + ".mst"), "<SensorTemplateCollection />");
+            Directory.CreateDirectory(Sensomatic3000.DefaultPathConfiguration);
+            File.WriteAllText(Path.Combine(Sensomatic3000.DefaultPathConfiguration, probe + ".dortevik"), "<Configuration />");
+            Run("mount", string.Format("--bind \"{0}\" \"{0}\"", drive));
+            try
+            {
+                using (var window = new Sensomatic3000())
+                {
+                    window.Show();
+                    // The form lists the drives while it loads; it is driven once they are listed.
+                    WithDialog(() => ClickMenu(window, "&Tools", "&USB Files..."),
+                               f => f is ImportExportFileForm && Find<ComboBox>(f, "usbDriveComboBox").Items.Count > 0 && Find<Label>(f, "statusLabel").Text == string.Empty, form =>
+                    {
+                        var drives = Find<ComboBox>(form, "usbDriveComboBox");
+                        drives.SelectedItem = drives.Items.Cast<string>().Single(d => d.TrimEnd('/') == drive);
+                        var local = Find<ListBox>(form, "localFileListBox");
+                        var usb = Find<ListBox>(form, "usbFileListBox");
+
+                        Find<RadioButton>(form, "templateFileTypeRadioButton").Checked = true;
+                        usb.SelectedItem = probe + ".mst";
+                        Find<Button>(form, "copyToLocalButton").PerformClick();
+                        Assert.Contains(probe + ".mst", local.Items.Cast<string>());
+
+                        Find<RadioButton>(form, "configurationFileTypeRadioButton").Checked = true;
+                        local.SelectedItem = probe + ".dortevik";
+                        Find<Button>(form, "copyToUsbButton").PerformClick();
+                        Assert.Contains(probe + ".dortevik", usb.Items.Cast<string>());
+
+                        // A data sub-folder that does not exist turns pink.
+                        Find<RadioButton>(form, "dataFileTypeRadioButton").Checked = true;
+                        var subPath = Find<TextBox>(form, "subPathTextBox");
+                        subPath.Text = "1999\\13";
+                        Assert.Equal(Color.Pink, subPath.BackColor);
+                        Find<Button>(form, "doneButton").PerformClick();
+                    });
+                }
+                Assert.True(File.Exists(Path.Combine(Sensomatic3000.DefaultPathTemplates, probe + ".mst")));
+                Assert.Equal("<Configuration />", File.ReadAllText(Path.Combine(drive, probe + ".dortevik")));
+            }
+            finally
+            {
+                Run("umount", "\"" + drive + "\"");
+                Directory.Delete(drive, true);
+                File.Delete(Path.Combine(Sensomatic3000.DefaultPathTemplates, probe + ".mst"));
+                File.Delete(Path.Combine(Sensomatic3000.DefaultPathConfiguration, probe + ".dortevik"));
+            }
+        }
+
+        [Fact]
+        public void ArchiveGraphPlotsCopiesSavesImportsAndCompacts()
+        {
+            // The import and compact workers report on the thread that started them, as under Application.Run.
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try
+            {
+                using (var window = new Sensomatic3000())
+                {
+                    var archive = DataArchive.GetInstance();
+                    archive.SetDatabaseName("Archive", NewFolder());
+                    var start = DateTime.Now.AddHours(-1);
+                    for (int i = 0; i < 5; i++)
+                        archive.AddDataPoint(start.AddMinutes(i), "Pressure 3", 100.0 + i);
+                    window.Show();
+                    Find<TabControl>(window).SelectedTab = Find<TabPage>(window, "Archive");
+                    Application.DoEvents();
+                    var names = Find<ListBox>(window, "nameListBox");
+                    var graph = Find<NationalInstruments.UI.WindowsForms.ScatterGraph>(window, "scatterGraph");
+                    var divider = Find<TextBox>(window, "dividerTextBox");
+
+                    divider.Text = "0";
+                    Assert.Equal(Color.Pink, divider.BackColor);
+                    divider.Text = "1";
+                    names.SelectedItem = "Pressure 3";
+                    Click(Find<LinkLabel>(window, "archiveDisplayStatisticsLinkLabel"));
+                    Assert.Equal("5", Find<Label>(window, "numberOfPointsValueLabel").Text);
+                    Find<Button>(window, "addButton").PerformClick();
+                    Assert.Equal(1, graph.Plots.Count);
+
+                    Find<Button>(window, "copyDataToClipboardButton").PerformClick();
+                    Assert.Contains("104", Clipboard.GetText());
+                    Find<Button>(window, "copyImageToClipboardButton").PerformClick();
+                    Assert.True(Clipboard.ContainsImage());
+                    string saved = Path.Combine(NewFolder(), "archive.txt");
+                    WithDialog(() => Find<Button>(window, "saveButton").PerformClick(), f => f.Text == "Save As", f => Save(f, saved));
+                    Assert.Contains("104", File.ReadAllText(saved));
+
+                    names.SelectedItem = "Pressure 3";
+                    Find<Button>(window, "removeButton").PerformClick();
+                    Assert.Equal(0, graph.Plots.Count);
+
+                    // F9 shows the import link, F8 the compact link.
+                    Clipboard.SetText("Timestamp\tImported 8\n" + start.ToString("G", new System.Globalization.CultureInfo("en-US")) + "\t8.5\n");
+                    PressKey(window, Keys.F9);
+                    PressKey(window, Keys.F8);
+                    Assert.True(Find<LinkLabel>(window, "importLinkLabel").Visible);
+                    Assert.Equal("1 lines were imported successfully.", WithMessageBox(() => Click(Find<LinkLabel>(window, "importLinkLabel"))));
+                    Assert.Equal(8.5, archive.GetSensor("Imported 8", false).MaximumValue);
+                    Assert.Contains("compacted and repaired successfully", WithMessageBox(() => Click(Find<LinkLabel>(window, "compactAndRepairLinkLabel"))));
+                }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+        }
+    }
+}
