@@ -1111,6 +1111,7 @@ namespace LanraTix.Instrumentation.Module.SM125
                 if (helpCommandResponse.ToUpper().Contains("NOT IMPLEMENTED"))
                 {
                     UpdateFirmwareTFTP(filePathAndName);
+                    CommandConnection.Connect();
                     Reboot();
                 }
                 else
