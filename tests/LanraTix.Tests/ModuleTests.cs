@@ -4,6 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
+using LanraTix.DataArchiving;
+using LanraTix.DataLogging;
+using LanraTix.Instrumentation.DataLogging;
 using LanraTix.Instrumentation.Module;
 using LanraTix.Instrumentation.Module.Hyperion;
 using LanraTix.Instrumentation.Module.Module.Hyperion;
@@ -57,13 +60,11 @@ namespace LanraTix.Tests
                 Thread.Sleep(50);
         }
 
-        #endregion
-
-        [Theory]
-        [InlineData(ModuleType.SM125)]
-        [InlineData(ModuleType.SM130)]
-        [InlineData(ModuleType.Hyperion)]
-        public void ScanDeliversTheStandInsPeaksToPortsSensorsAndTransducers(ModuleType type)
+        /// <summary>
+        /// Connects a module of the type as the manager's only module, with a transducer on its sensor, scans during the job and
+        /// cleans up.
+        /// </summary>
+        private static void Scanning(ModuleType type, Action<DortevikModuleBase, FiberBraggGratingSensor, Transducer> job)
         {
             FiberBraggGratingSensor sensor;
             var module = NewModule(type, out sensor);
@@ -76,13 +77,75 @@ namespace LanraTix.Tests
             modules.AddItem(module);
             var transducer = new Transducer { ID = "Shift" + (int)type, Expression = $"({sensor.Alias} - {ModelPeak(0, 1)}) * 1000" };
             TransducerManager.GetInstance().AddItem(transducer);
-            int peakEvents = 0, levelEvents = 0;
-            module.PeakWavelengthsUpdated += (s, e) => peakEvents++;
-            module.AmplitudeLevelsUpdated += (s, e) => levelEvents++;
             try
             {
                 Assert.Equal(ModuleConnectResult.ConnectionEstablished, module.Connect(5000));
                 module.StartScan();
+                job(module, sensor, transducer);
+            }
+            finally
+            {
+                module.StopScan(5000);
+                module.CommandConnection.Close();
+                TransducerManager.GetInstance().RemoveItem(transducer);
+                modules.RemoveItem(module);
+            }
+        }
+
+        /// <summary>Waits until the module has raised its peak update event the given number of times more.</summary>
+        private static void WaitForPeakUpdates(DortevikModuleBase module, int count)
+        {
+            int updates = 0;
+            EventHandler<ModuleEventArgs> handler = (s, e) => updates++;
+            module.PeakWavelengthsUpdated += handler;
+            WaitUntil(() => updates >= count, 10);
+            module.PeakWavelengthsUpdated -= handler;
+            Assert.True(updates >= count, "peak updates " + updates);
+        }
+
+        /// <summary>A new folder as the data logs' storage path, file names without timestamps.</summary>
+        private static string NewLogFolder()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var logs = DataLogManager.GetInstance();
+            logs.LocalDataStoragePath = folder;
+            logs.AppendTimestampToFileName = false;
+            return folder;
+        }
+
+        /// <summary>Runs the data log while the job waits, stops it and gives the lines of its file.</summary>
+        private static string[] Logged(DataLogBase log, Action job)
+        {
+            var folder = NewLogFolder();
+            var logs = DataLogManager.GetInstance();
+            logs.AddItem(log);
+            try
+            {
+                log.Activate();
+                job();
+            }
+            finally
+            {
+                log.Stop();
+                logs.RemoveItem(log);
+            }
+            return File.ReadAllLines(Directory.GetFiles(folder, log.FileName + ".*", SearchOption.AllDirectories).Single());
+        }
+
+        #endregion
+
+        [Theory]
+        [InlineData(ModuleType.SM125)]
+        [InlineData(ModuleType.SM130)]
+        [InlineData(ModuleType.Hyperion)]
+        public void ScanDeliversTheStandInsPeaksToPortsSensorsAndTransducers(ModuleType type)
+        {
+            Scanning(type, (module, sensor, transducer) =>
+            {
+                int peakEvents = 0, levelEvents = 0;
+                module.PeakWavelengthsUpdated += (s, e) => peakEvents++;
+                module.AmplitudeLevelsUpdated += (s, e) => levelEvents++;
                 WaitUntil(() => peakEvents > 2 && levelEvents > 2 && module.Channels[1].Ports[0].SpectralResponse != null, 10);
                 Assert.True(module.StopScan(5000));
 
@@ -106,15 +169,9 @@ namespace LanraTix.Tests
                     Assert.Contains(expected, w => Math.Abs(top - x(w)) < x(w + 0.1) - x(w));
                 }
                 Assert.InRange(sensor.Wavelength.Value, ModelPeak(0, 1) - 0.07, ModelPeak(0, 1) + 0.07);
-                Assert.True(transducer.HasValue, transducer.ExpressionStatus + " " + transducer.ExpressionIsValid);
+                Assert.True(transducer.HasValue, transducer.ExpressionStatus);
                 Assert.Equal((sensor.Wavelength.Value - ModelPeak(0, 1)) * 1000, transducer.Current.Value, 3);
-            }
-            finally
-            {
-                module.StopScan(5000);
-                TransducerManager.GetInstance().RemoveItem(transducer);
-                modules.RemoveItem(module);
-            }
+            });
         }
 
         /// <summary>Connects a module of the type to the stand-in, runs the job, disconnects.</summary>
@@ -187,6 +244,133 @@ namespace LanraTix.Tests
                 Assert.False(module.IsConnected);
             });
             Assert.Contains(mStandIn.Output, line => line.Contains("SM125: reboot"));
+        }
+
+        [Theory]
+        [InlineData(ModuleType.SM125)]
+        [InlineData(ModuleType.SM130)]
+        [InlineData(ModuleType.Hyperion)]
+        public void PeakWavelengthDataLogWritesEachPortsPeaks(ModuleType type)
+        {
+            Scanning(type, (module, sensor, transducer) =>
+            {
+                WaitForPeakUpdates(module, 1);
+                var lines = Logged(new PeakWavelengthDataLog("HH:mm:ss.fff") { FileName = "Peaks" + type }, () => WaitForPeakUpdates(module, 3));
+
+                Assert.Contains("Timestamp\t" + string.Join("\t", module.Ports.Where(p => p.Enabled).Select(p => "# " + p)), lines);
+                var rows = lines.Where(l => l.Contains('\t') && char.IsDigit(l[0])).Select(l => l.Split('\t')).ToList();
+                Assert.True(rows.Count >= 3, string.Join("\n", lines));
+                foreach (var row in rows)
+                {
+                    // peak counts of ports 1-4, then the peaks of port 1 (on the SM125 each with its level)
+                    Assert.Equal(new[] { "3", "4", "3", "4" }, row.Skip(1).Take(4));
+                    int columns = type == ModuleType.SM125 ? 2 : 1;
+                    Assert.Equal(1 + 4 + 14 * columns, row.Length);
+                    for (int k = 0; k < 3; k++)
+                        Assert.InRange(double.Parse(row[5 + k * columns]), ModelPeak(0, k) - 0.07, ModelPeak(0, k) + 0.07);
+                }
+            });
+        }
+
+        [Fact]
+        public void SpectralResponseDataLogWritesEachPortsSpectrum()
+        {
+            Scanning(ModuleType.SM125, (module, sensor, transducer) =>
+            {
+                WaitForPeakUpdates(module, 1);
+                var lines = Logged(new SpectralResponseDataLog("HH:mm:ss.fff") { FileName = "Spectra" }, () => WaitForPeakUpdates(module, 3));
+
+                var response = module.Channels[0].Ports[0].SpectralResponse;
+                // a block per update: the timestamp line, then one line per enabled port (4), port 1 first
+                Assert.Contains($"Wavelength Start (nm): {response.WavelengthStart:F5}", lines);
+                var spectra = lines.Select(l => l.Split('\t')).Where(l => l.Length == response.ResponseData.Length).ToList();
+                Assert.True(spectra.Count >= 4 * 2, "spectra " + spectra.Count);
+                var levels = spectra[0].Select(double.Parse).ToArray();
+                double top = response.WavelengthStart + Array.IndexOf(levels, levels.Max()) * response.WavelengthDelta;
+                Assert.InRange(top, ModelPeak(0, 0) - 0.07, ModelPeak(0, 0) + 0.07);
+            });
+        }
+
+        [Fact]
+        public void SensorDataLogWritesTransducerAndSensorValues()
+        {
+            Scanning(ModuleType.Hyperion, (module, sensor, transducer) =>
+            {
+                WaitForPeakUpdates(module, 1);
+                var lines = Logged(new SensorDataLog("HH:mm:ss.fff") { FileName = "Sensors", SelectionType = TransducerSelectionType.All }, () => WaitForPeakUpdates(module, 3));
+
+                Assert.Contains($"Timestamp\t{transducer.ID}\t{sensor.Alias}", lines);
+                var rows = lines.Where(l => l.Contains('\t') && char.IsDigit(l[0])).Select(l => l.Split('\t')).ToList();
+                Assert.True(rows.Count >= 3, string.Join("\n", lines));
+                foreach (var row in rows)
+                    Assert.InRange((double.Parse(row[2]) - ModelPeak(0, 1)) * 1000 - double.Parse(row[1]), -0.02, 0.02);
+            });
+        }
+
+        [Fact]
+        public void TriggeredSensorDataLogStartsWithThePreTriggerScans()
+        {
+            var transducers = TransducerManager.GetInstance();
+            transducers.PreTriggerScanCount = 5;
+            try
+            {
+                Scanning(ModuleType.Hyperion, (module, sensor, transducer) =>
+                {
+                    transducer.SetAlarmLimits(-1000.0, 1000.0);
+                    var log = new SensorDataLog("HH:mm:ss.fff")
+                    {
+                        FileName = "Triggered", SelectionType = TransducerSelectionType.All, OutputFbgValues = false,
+                        AcquistionType = AcquisitionType.Triggered, IncludePreTriggerData = true, AcquisitionDuration = new Duration(30, DurationType.Seconds)
+                    };
+                    log.TriggerTransducers.Add(transducer);
+                    var before = new System.Collections.Generic.List<string>();
+                    EventHandler<ModuleEventArgs> keep = (s, e) => before.Add(module.TimeStamp.ToString("F6"));
+                    var lines = Logged(log, () =>
+                    {
+                        transducers.TransducersUpdated += keep;
+                        WaitForPeakUpdates(module, 6);
+                        transducers.TransducersUpdated -= keep;
+                        // the alarm band moves away from the value: the next update triggers the log
+                        transducer.SetAlarmLimits(2000.0, 3000.0);
+                        WaitForPeakUpdates(module, 3);
+                    });
+
+                    var rows = lines.Where(l => l.Contains('\t') && char.IsDigit(l[0])).Select(l => l.Split('\t')).ToList();
+                    Assert.True(rows.Count >= 5, string.Join("\n", lines));
+                    // the file begins with scans from before the trigger, oldest first
+                    var preTrigger = rows.TakeWhile(r => before.Contains(r[0])).Select(r => r[0]).ToList();
+                    Assert.True(preTrigger.Count >= 3, string.Join("\n", lines) + "\nbefore: " + string.Join(" ", before));
+                    Assert.Equal(preTrigger.OrderBy(t => double.Parse(t)), preTrigger);
+                });
+            }
+            finally
+            {
+                transducers.PreTriggerScanCount = 1;
+            }
+        }
+
+        [Fact]
+        public void SystemDatabaseLogArchivesSensorAndTransducerValues()
+        {
+            var folder = NewLogFolder();
+            var archive = DataArchive.GetInstance();
+            archive.SetDatabaseName("Archive", folder);
+            Scanning(ModuleType.SM130, (module, sensor, transducer) =>
+            {
+                WaitForPeakUpdates(module, 1);
+                var log = new SystemDatabaseLog();
+                log.SetUpdateIntervalInSeconds(1);
+                log.Start();
+                WaitUntil(() => archive.GetSensorNames("").Contains(transducer.ID) && archive.GetSensor(sensor.Name).NumberOfPoints >= 2, 6);
+                log.Stop();
+
+                var archived = archive.GetSensor(sensor.Name);
+                Assert.True(archived.NumberOfPoints >= 2);
+                Assert.InRange(archived.MinimumValue, ModelPeak(0, 1) - 0.07, ModelPeak(0, 1) + 0.07);
+                Assert.InRange(archived.MaximumValue, ModelPeak(0, 1) - 0.07, ModelPeak(0, 1) + 0.07);
+                var shift = archive.GetSensor(transducer.ID);
+                Assert.InRange(shift.MinimumValue, -70.0, 70.0);
+            });
         }
     }
 }
