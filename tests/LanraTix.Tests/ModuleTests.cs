@@ -191,6 +191,35 @@ namespace LanraTix.Tests
         }
 
         [Fact]
+        public void HyperionPortsAfterADisabledPortGetTheirOwnPeaks()
+        {
+            FiberBraggGratingSensor sensor;
+            var module = NewModule(ModuleType.Hyperion, out sensor);
+            module.Channels[1].Ports[0].Enabled = false;
+            Assert.Equal(ModuleConnectResult.ConnectionEstablished, module.Connect(5000));
+            try
+            {
+                module.StartScan();
+                WaitForPeakUpdates(module, 3);
+                module.StopScan(5000);
+                // the frame holds every channel's peaks: 3 on channel 3, 4 on channel 4
+                for (int channelIndex = 2; channelIndex < 4; channelIndex++)
+                {
+                    var port = module.Channels[channelIndex].Ports[0];
+                    var expected = Enumerable.Range(0, 3 + channelIndex % 2).Select(k => ModelPeak(channelIndex, k)).ToArray();
+                    Assert.Equal(expected.Length, port.DetectedPeakWavelengthCount);
+                    for (int k = 0; k < expected.Length; k++)
+                        Assert.InRange(port.PeakWavelengths[k], expected[k] - 0.07, expected[k] + 0.07);
+                }
+            }
+            finally
+            {
+                module.StopScan(5000);
+                module.CommandConnection.Close();
+            }
+        }
+
+        [Fact]
         public void SM125PortEnableIsKeptByTheInstrument()
         {
             Connected(ModuleType.SM125, module =>
