@@ -348,7 +348,7 @@ namespace LanraTix.Tests
                     transducer.SetAlarmLimits(-1000.0, 1000.0);
                     var log = new SensorDataLog("HH:mm:ss.fff")
                     {
-                        FileName = "Triggered", SelectionType = TransducerSelectionType.All, OutputFbgValues = false,
+                        FileName = "Triggered", SelectionType = TransducerSelectionType.All,
                         AcquistionType = AcquisitionType.Triggered, IncludePreTriggerData = true, AcquisitionDuration = new Duration(30, DurationType.Seconds)
                     };
                     log.TriggerTransducers.Add(transducer);
@@ -370,6 +370,8 @@ namespace LanraTix.Tests
                     var preTrigger = rows.TakeWhile(r => before.Contains(r[0])).Select(r => r[0]).ToList();
                     Assert.True(preTrigger.Count >= 3, string.Join("\n", lines) + "\nbefore: " + string.Join(" ", before));
                     Assert.Equal(preTrigger.OrderBy(t => double.Parse(t)), preTrigger);
+                    // with the sensor's wavelength beside the transducer
+                    Assert.All(rows, row => Assert.InRange((double.Parse(row[2]) - ModelPeak(0, 1)) * 1000 - double.Parse(row[1]), -0.02, 0.02));
                 });
             }
             finally

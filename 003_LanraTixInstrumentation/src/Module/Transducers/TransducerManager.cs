@@ -90,11 +90,13 @@ namespace LanraTix.Instrumentation.Module.Transducers
         public int PreTriggerScanCount
         {
             get { return mTimestampHistoryBuffer.Length; }
-            // The timestamp buffer and each transducer's history are resized together so that
-            // every history column stays the same length as the timestamp column.
+            // The timestamp buffer, each transducer's history and the sensors' histories are
+            // resized together so that every history column stays the same length as the
+            // timestamp column.
             set
             {
                 mTimestampHistoryBuffer.Length = value;
+                mModuleManager.HistoryCount = value;
                 foreach (Transducer transducer in Items)
                 {
                     transducer.HistoryCount = value;
