@@ -190,11 +190,14 @@ namespace LanraTix.Tests
             }
         }
 
-        [Fact]
-        public void HyperionPortsAfterADisabledPortGetTheirOwnPeaks()
+        [Theory]
+        [InlineData(ModuleType.SM125)]
+        [InlineData(ModuleType.SM130)]
+        [InlineData(ModuleType.Hyperion)]
+        public void PortsAfterADisabledPortGetTheirOwnPeaks(ModuleType type)
         {
             FiberBraggGratingSensor sensor;
-            var module = NewModule(ModuleType.Hyperion, out sensor);
+            var module = NewModule(type, out sensor);
             module.Channels[1].Ports[0].Enabled = false;
             Assert.Equal(ModuleConnectResult.ConnectionEstablished, module.Connect(5000));
             try
@@ -202,7 +205,7 @@ namespace LanraTix.Tests
                 module.StartScan();
                 WaitForPeakUpdates(module, 3);
                 module.StopScan(5000);
-                // the frame holds every channel's peaks: 3 on channel 3, 4 on channel 4
+                // the instrument sends every channel's peaks: 3 on channel 3, 4 on channel 4
                 for (int channelIndex = 2; channelIndex < 4; channelIndex++)
                 {
                     var port = module.Channels[channelIndex].Ports[0];

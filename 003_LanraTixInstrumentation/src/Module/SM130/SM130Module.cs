@@ -520,13 +520,13 @@ namespace LanraTix.Instrumentation.Module.SM130
                         mGranularity = BitConverter.ToUInt32( command.CommandResponse, mStatusHeaderGranularityOffset );
 
                         // Each port's frame is the header plus 4 bytes for every tracked peak of
-                        // each enabled port at that index. Example: ports with 3 and 2 peaks at
-                        // index 0 give 88+12+8 = 108.
+                        // each port of the module's channels at that index, enabled or not.
+                        // Example: ports with 3 and 2 peaks at index 0 give 88+12+8 = 108.
                         expectedCommandResponseSize = new int[] { mStatusHeaderSizeInBytes, mStatusHeaderSizeInBytes, mStatusHeaderSizeInBytes, mStatusHeaderSizeInBytes };
 
                         foreach ( Port p in Ports )
                         {
-                           if ( p.Channel.Enabled && p.Enabled )
+                           if ( p.Channel.ChannelIndex < NumberOfEnabledChannels )
                            {
                               wavelengths[p.SubChannelIndex] = new double[p.TrackedPeakWavelengthCount];
                               expectedCommandResponseSize[p.PortIndex] += ( p.TrackedPeakWavelengthCount * mCommandResponsePeakSizeInBytes );
