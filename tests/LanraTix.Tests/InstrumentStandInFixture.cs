@@ -10,7 +10,7 @@ namespace LanraTix.Tests
 {
     /// <summary>
     /// Runs one instrument stand-in (stubs/InstrumentStandIn, built beside the tests) for a test collection:
-    /// starts it, waits for its "ready" line, keeps its output and kills it on dispose. A subclass passes other
+    /// starts it, waits for its "StandIn: ready" line, keeps its output and kills it on dispose. A subclass passes other
     /// arguments (e.g. "--offset 200") to its own base constructor.
     /// </summary>
     public class InstrumentStandInFixture : IDisposable
@@ -36,7 +36,7 @@ namespace LanraTix.Tests
                     return;
                 lock (mOutput)
                     mOutput.Add(e.Data);
-                if (e.Data.Contains("ready"))
+                if (e.Data.Contains("StandIn: ready"))
                     ready.Set();
             };
             mProcess.OutputDataReceived += keep;
@@ -44,8 +44,14 @@ namespace LanraTix.Tests
             mProcess.Start();
             mProcess.BeginOutputReadLine();
             mProcess.BeginErrorReadLine();
-            if (!ready.Wait(20000))
+            // a stand-in that cannot start (e.g. a port in use) ends at once
+            var waited = Stopwatch.StartNew();
+            while (!ready.Wait(100) && !mProcess.HasExited && waited.ElapsedMilliseconds < 20000)
             {
+            }
+            if (!ready.IsSet)
+            {
+                Thread.Sleep(200);
                 Dispose();
                 throw new InvalidOperationException("The instrument stand-in did not get ready: " + string.Join(Environment.NewLine, Output));
             }

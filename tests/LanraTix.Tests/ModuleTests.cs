@@ -272,9 +272,7 @@ namespace LanraTix.Tests
             Connected(ModuleType.SM125, module =>
             {
                 module.UpdateFirmware(image);
-                var stored = Path.Combine(mStandIn.StoreDirectory, "SM125", "sm125_v2.110.bin");
-                Assert.True(File.Exists(stored), string.Join("\n", mStandIn.Output.Where(l => l.Contains("SM125: ") && !l.Contains("DUT"))));
-                Assert.Equal(content, File.ReadAllBytes(stored));
+                Assert.Equal(content, File.ReadAllBytes(Path.Combine(mStandIn.StoreDirectory, "SM125", "sm125_v2.110.bin")));
                 Assert.False(module.IsConnected);
             });
             Assert.Contains(mStandIn.Output, line => line.Contains("SM125: reboot"));
