@@ -29,37 +29,28 @@ namespace LanraTix.Tests
     /// The instrument stand-in (built beside the tests) started for the class with its ports moved
     /// by 200, and the first module pointed at its SM125 on 127.0.0.1:50200.
     /// </summary>
-    public sealed class InstrumentStandInFixture : IDisposable
+    public sealed class CommandInterfaceStandInFixture : InstrumentStandInFixture
     {
-        private readonly Process mProcess;
-
-        public InstrumentStandInFixture()
+        public CommandInterfaceStandInFixture()
+            : base("--offset 200")
         {
-            string output = Path.GetDirectoryName(new Uri(typeof(InstrumentStandInFixture).Assembly.CodeBase).LocalPath);
-            string exe = Path.GetFullPath(Path.Combine(output, "..", "..", "..", "..", "stubs", "InstrumentStandIn", "bin", Path.GetFileName(output), "InstrumentStandIn.exe"));
-            var ready = new ManualResetEventSlim();
-            mProcess = new Process { StartInfo = new ProcessStartInfo("mono", "\"" + exe + "\" --offset 200") { UseShellExecute = false, RedirectStandardOutput = true } };
-            mProcess.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("ready")) ready.Set(); };
-            mProcess.Start();
-            mProcess.BeginOutputReadLine();
-            Assert.True(ready.Wait(TimeSpan.FromSeconds(30)), "The instrument stand-in did not start: " + exe);
             var modules = ModuleManager.GetInstance();
             if (modules.NumberOfItems == 0)
                 modules.AddItem(new SM125Module());
             modules.Items[0].SetConnection(IPAddress.Loopback, 50200, 5);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            ModuleManager.GetInstance().Items[0].StopScan(5000);
-            mProcess.Kill();
-            mProcess.Dispose();
+            if (ModuleManager.GetInstance().NumberOfItems > 0)
+                ModuleManager.GetInstance().Items[0].StopScan(5000);
+            base.Dispose();
         }
     }
 
     /// <summary>Parts 004/001/005: the command-interface server with the main window's commands, through the client library.</summary>
     [Collection("CommandInterface")]
-    public class CommandInterfaceTests : IDisposable, IClassFixture<InstrumentStandInFixture>
+    public class CommandInterfaceTests : IDisposable, IClassFixture<CommandInterfaceStandInFixture>
     {
         private readonly Sensomatic3000 mWindow = new Sensomatic3000();
         private readonly CommandManager mManager = CommandManager.GetInstance();

@@ -63,7 +63,7 @@ namespace LanraTix.Tests
             get { lock (mOutput) return mOutput.ToArray(); }
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             if (!mProcess.HasExited)
                 mProcess.Kill();
