@@ -288,6 +288,7 @@ namespace LanraTix.WinApps.Enlight
             fileMenuItem.DropDownItems.Add("Save &As...", null, SaveAsMenuItem_Click);
             fileMenuItem.DropDownItems.Add("E&xit", null, (sender, e) => Close());
             menuStrip.Items.Add(fileMenuItem);
+            AddDialogMenus(menuStrip);
 
             // The module views get their module when it is added to the module manager, so they
             // are made first.

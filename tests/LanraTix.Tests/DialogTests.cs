@@ -1,0 +1,264 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using LanraTix.DataLogging;
+using LanraTix.EventLogging;
+using LanraTix.Instrumentation.Module;
+using LanraTix.Instrumentation.Module.Import;
+using LanraTix.Instrumentation.Module.Transducers;
+using LanraTix.WinApps.Enlight;
+using LanraTix.WinApps.Enlight.Controls;
+using Xunit;
+
+namespace LanraTix.Tests
+{
+    /// <summary>Part 001: the dialogs the main window opens from its menus, driven through their controls.</summary>
+    [Collection("Desktop")]
+    public class DialogTests
+    {
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return parent.Controls.Find(name, true).OfType<T>().First();
+        }
+
+        private static void Click(Sensomatic3000 window, string menuItemName)
+        {
+            Items(window.MainMenuStrip.Items).Single(item => item.Name == menuItemName).PerformClick();
+        }
+
+        private static ToolStripItem[] Items(ToolStripItemCollection items)
+        {
+            return items.Cast<ToolStripItem>().SelectMany(item => new[] { item }.Concat(item is ToolStripMenuItem ? Items(((ToolStripMenuItem)item).DropDownItems) : new ToolStripItem[0])).ToArray();
+        }
+
+        /// <summary>
+        /// Runs open, which shows a modal T, and drives the dialog from the UI loop once it shows;
+        /// a failure while driving closes the dialog and is rethrown here.
+        /// </summary>
+        private static void Drive<T>(Action open, Action<T> drive) where T : Form
+        {
+            Exception failure = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null)
+                    return;
+                timer.Stop();
+                try
+                {
+                    drive(form);
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                    form.Close();
+                }
+            };
+            timer.Start();
+            open();
+            timer.Dispose();
+            if (failure != null)
+                throw new Exception("Driving " + typeof(T).Name + " failed", failure);
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        private static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>An SM125 configuration at 127.0.0.1:port with the ports the mux level uses enabled.</summary>
+        private static string WriteConfiguration(int port, MuxLevel muxLevel, bool connected)
+        {
+            var configuration = Configuration.Create(ModuleType.SM125, 4, muxLevel);
+            configuration.ModuleConfiguration.IPAddress = "127.0.0.1";
+            configuration.ModuleConfiguration.Port = port;
+            configuration.ModuleConfiguration.MuxLevel = muxLevel;
+            configuration.ModuleConfiguration.IsConnected = connected;
+            foreach (var channel in configuration.ModuleConfiguration.Channels)
+                foreach (var portConfiguration in channel.Ports)
+                    portConfiguration.Enabled = portConfiguration.PortNumber <= channel.ChannelNumber + 4 * (int)muxLevel;
+            string fileName = Path.Combine(NewFolder(), "test.dortevik");
+            using (var writer = new StreamWriter(fileName))
+                new XmlSerializer(typeof(Configuration)).Serialize(writer, configuration);
+            return fileName;
+        }
+
+        [Fact]
+        public void NewSensorWithSubExpressionAndConstantIsUpdatedByTheScan()
+        {
+            int port = FreePort();
+            string standIn = Path.Combine(Path.GetDirectoryName(new Uri(typeof(DialogTests).Assembly.CodeBase).LocalPath), "../../../../stubs/InstrumentStandIn/bin/Debug/InstrumentStandIn.exe");
+            using (var process = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --sm125-port {1} --sm130-port {2} --hyperion-port {3}", standIn, port, FreePort(), FreePort()))
+                                              { UseShellExecute = false }))
+            {
+                try
+                {
+                    Thread.Sleep(1500);
+                    using (var window = new Sensomatic3000(WriteConfiguration(port, MuxLevel.OneToOne, true)))
+                    {
+                        window.Show();
+                        Drive<EditTransducerForm>(() => Click(window, "newSensorMenuItem"), form =>
+                        {
+                            Find<TextBox>(form, "idTextBox").Text = "Bridge1";
+                            Find<TextBox>(form, "nameTextBox").Text = "Bridge strain";
+                            Find<TextBox>(form, "constantNameTextBox").Text = "k";
+                            Find<TextBox>(form, "constantValueTextBox").Text = "3";
+                            Find<Button>(form, "constantUpdateButton").PerformClick();
+                            Find<TextBox>(form, "subExpression1IDTextBox").Text = "s1";
+                            Find<TextBox>(form, "subExpression1TextBox").Text = "k+1";
+                            Find<TextBox>(form, "expressionTextBox").Text = "k*2+s1";
+                            Find<TextBox>(form, "warningThresholdTextBox").Text = "0.9";
+                            Find<TextBox>(form, "averageCountTextBox").Text = "2";
+                            Find<TextBox>(form, "limitMinimumTextBox").Text = "12";
+                            Find<TextBox>(form, "limitMaximumTextBox").Text = "5";
+                            // A minimum above the maximum is refused.
+                            Assert.Equal(Color.Pink, Find<TextBox>(form, "limitMaximumTextBox").BackColor);
+                            Assert.False(Find<Button>(form, "okButton").Enabled);
+                            Find<TextBox>(form, "limitMinimumTextBox").Text = "-5";
+                            Assert.True(Find<Button>(form, "okButton").Enabled);
+                            Find<Button>(form, "okButton").PerformClick();
+                        });
+
+                        Transducer transducer = TransducerManager.GetInstance().GetTransducer("Bridge1");
+                        Assert.NotNull(transducer);
+                        WaitFor(() => transducer.HasValue);
+                        Assert.Equal(10.0, transducer.Current.Value, 6);
+                        Assert.Equal("Bridge strain", transducer.Name);
+                        Assert.Equal(new double?[] { -5.0, 5.0 }, new[] { transducer.AlarmLimitMinimum, transducer.AlarmLimitMaximum });
+                        Assert.Equal(0.9, transducer.WarningThreshold, 6);
+                        Assert.Equal(2, transducer.AverageCount);
+                        Assert.EndsWith(" *", window.Text);
+                    }
+                }
+                finally
+                {
+                    if (!process.HasExited)
+                        process.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void SensorFromTemplateTakesAnIdAndTheEditedConstants()
+        {
+            var template = new SensorTemplate { Model = "Bolt", MeasurementType = MeasurementType.Custom, Expression = "gain*2+offset" };
+            template.Constants.Add(new ConstantTemplate("gain", 1.5, false));
+            template.Constants.Add(new ConstantTemplate("offset", 0.5, true));
+            var templates = new SensorTemplateCollection { template };
+            string fileName = Path.Combine(NewFolder(), "bolt.mst");
+            using (var writer = new StreamWriter(fileName))
+                new XmlSerializer(typeof(SensorTemplateCollection)).Serialize(writer, templates);
+
+            using (var window = new Sensomatic3000())
+            {
+                window.Show();
+                Drive<ImportTransducerForm>(() => window.ImportTransducers(fileName), form =>
+                {
+                    var idTextBox = Find<TextBox>(form, "idTextBox");
+                    idTextBox.Text = "1bolt";
+                    // An ID starting with a digit is refused.
+                    Assert.Equal(Color.Pink, idTextBox.BackColor);
+                    Assert.False(Find<Button>(form, "okButton").Enabled);
+                    idTextBox.Text = "bolt 7";
+                    Find<TextBox>(form, "constant1TextBox").Text = "2.5";
+                    Assert.True(Find<Button>(form, "okButton").Enabled);
+                    Find<Button>(form, "okButton").PerformClick();
+                });
+
+                Transducer transducer = TransducerManager.GetInstance().GetTransducer("bolt_7");
+                Assert.NotNull(transducer);
+                Assert.Equal("gain*2+offset", transducer.Expression);
+                Assert.Equal(new[] { "gain=2.5", "offset=0.5" }, transducer.ExpressionConstants.Select(c => c.Name + "=" + c.Value));
+            }
+        }
+
+        [Fact]
+        public void EventLogSettingsAreAppliedAndTheStartedLogWritesItsFile()
+        {
+            using (var window = new Sensomatic3000())
+            {
+                window.Show();
+                string folder = NewFolder();
+                DataLogManager manager = DataLogManager.GetInstance();
+                manager.LocalDataStoragePath = folder;
+                IDataLog eventLog = manager.Items[4];
+                Drive<EditDataLogForm>(() => Click(window, "dataLog4SettingsMenuItem"), form =>
+                {
+                    Find<RadioButton>(form, "fileResetSizeLimitRadioButton").Checked = true;
+                    var sizeTextBox = Find<TextBox>(form, "maximumFileSizeTextBox");
+                    sizeTextBox.Text = "0";
+                    // A file size of 0 is refused.
+                    Assert.Equal(Color.Pink, sizeTextBox.BackColor);
+                    Assert.False(Find<Button>(form, "okButton").Enabled);
+                    sizeTextBox.Text = "250";
+                    Find<CheckBox>(form, "outputHeaderCheckBox").Checked = false;
+                    Find<Button>(form, "okButton").PerformClick();
+                });
+                Assert.Equal(FileLimitType.Size, eventLog.FileSizeLimitType);
+                Assert.Equal(250, eventLog.MaximumFileSizeInKiloBytes);
+                Assert.False(eventLog.OutputHeader);
+
+                Click(window, "dataLog4StartMenuItem");
+                WaitFor(() => eventLog.IsLogging);
+                DortevikEventLog.GetInstance().AddEvent(this, DortevikEventType.Application, DortevikEventSeverity.Warning, "logged by the dialog test", DateTime.Now);
+                Click(window, "dataLog4StopMenuItem");
+
+                Assert.False(eventLog.Enabled);
+                string[] files = Directory.GetFiles(folder, "*", SearchOption.AllDirectories);
+                Assert.Contains(files, file => File.ReadAllText(file).Contains("logged by the dialog test"));
+            }
+        }
+
+        [Fact]
+        public void SelectedPortIsShownInItsChannelsPeakTable()
+        {
+            using (var window = new Sensomatic3000(WriteConfiguration(1, MuxLevel.OneToTwo, false)))
+            {
+                window.Show();
+                DortevikModuleBase module = ModuleManager.GetInstance().Items.Last();
+                Port chosen = module.Channels[1].Ports[1];
+                Drive<SelectPortsForm>(() => Click(window, "selectPortsMenuItem"), form =>
+                {
+                    Find<Button>(form, "selectAllButton").PerformClick();
+                    // All ticks only the enabled ports: the second mux row is off.
+                    Assert.False(Find<CheckBox>(form, "channel9CheckBox").Checked);
+                    Assert.True(Find<CheckBox>(form, "channel8CheckBox").Checked);
+                    Find<Button>(form, "deselectAllButton").PerformClick();
+                    Find<CheckBox>(form, "channel6CheckBox").Checked = true;
+                    Find<Button>(form, "okButton").PerformClick();
+                });
+
+                Assert.Same(chosen, Find<PortComboBox>(window, "channel2PortComboBox").SelectedItem);
+                Assert.Same(chosen, Find<SpectralPeakListView>(window, "channel2SpectralPeakListView").Port);
+            }
+        }
+    }
+}
