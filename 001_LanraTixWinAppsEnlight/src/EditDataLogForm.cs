@@ -545,7 +545,8 @@ namespace LanraTix.WinApps.Enlight
                     this.triggerSensorListBox.SelectedItems.Add(transducer);
                 }
 
-                this.savedSensorTextBox.Lines = sensorDataLog.LoggedNames;
+                // Mono's Lines setter throws on null, which a log without a name list holds.
+                this.savedSensorTextBox.Lines = sensorDataLog.LoggedNames ?? new string[0];
             }
 
             // Assignment of control visibility based upon configuration of hardware.

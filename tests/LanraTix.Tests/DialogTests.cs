@@ -238,6 +238,29 @@ namespace LanraTix.Tests
         }
 
         [Fact]
+        public void SensorLogWithoutANameListTakesTheSelectedSensors()
+        {
+            using (var window = new Sensomatic3000())
+            {
+                window.Show();
+                var transducer = new Transducer { ID = "Logged1", Expression = "1" };
+                TransducerManager.GetInstance().AddItem(transducer);
+                var sensorLog = (LanraTix.Instrumentation.DataLogging.SensorDataLog)DataLogManager.GetInstance().Items[2];
+                Assert.Null(sensorLog.LoggedNames);
+                Drive<EditDataLogForm>(() => Click(window, "dataLog2SettingsMenuItem"), form =>
+                {
+                    Find<ComboBox>(form, "selectionTypeComboBox").SelectedItem = TransducerSelectionType.Selected;
+                    var list = Find<ListBox>(form, "savedSensorListBox");
+                    list.SetSelected(list.Items.IndexOf(transducer), true);
+                    Find<Button>(form, "okButton").PerformClick();
+                });
+
+                Assert.Equal(TransducerSelectionType.Selected, sensorLog.SelectionType);
+                Assert.Equal(new[] { transducer }, sensorLog.LoggedTransducers);
+            }
+        }
+
+        [Fact]
         public void SelectedPortIsShownInItsChannelsPeakTable()
         {
             using (var window = new Sensomatic3000(WriteConfiguration(1, MuxLevel.OneToTwo, false)))
