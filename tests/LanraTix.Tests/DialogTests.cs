@@ -129,6 +129,7 @@ namespace LanraTix.Tests
                         {
                             Find<TextBox>(form, "idTextBox").Text = "Bridge1";
                             Find<TextBox>(form, "nameTextBox").Text = "Bridge strain";
+                            Find<ComboBox>(form, "groupComboBox").SelectedItem = "Group 2";
                             Find<TextBox>(form, "constantNameTextBox").Text = "k";
                             Find<TextBox>(form, "constantValueTextBox").Text = "3";
                             Find<Button>(form, "constantUpdateButton").PerformClick();
@@ -152,6 +153,7 @@ namespace LanraTix.Tests
                         WaitFor(() => transducer.HasValue);
                         Assert.Equal(10.0, transducer.Current.Value, 6);
                         Assert.Equal("Bridge strain", transducer.Name);
+                        Assert.Equal("Group 2", transducer.GroupName);
                         Assert.Equal(new double?[] { -5.0, 5.0 }, new[] { transducer.AlarmLimitMinimum, transducer.AlarmLimitMaximum });
                         Assert.Equal(0.9, transducer.WarningThreshold, 6);
                         Assert.Equal(2, transducer.AverageCount);
