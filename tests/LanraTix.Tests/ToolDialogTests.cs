@@ -21,6 +21,12 @@ using Xunit;
 
 namespace LanraTix.Tests
 {
+    /// <summary>The instrument stand-in on ports moved by an offset no other test class uses.</summary>
+    public sealed class ToolDialogStandIn : InstrumentStandInFixture
+    {
+        public ToolDialogStandIn(int offset) : base("--offset " + offset) { }
+    }
+
     /// <summary>Part 001: the dialogs and tools the main window opens (channel settings, host, USB files, archive graph).</summary>
     [Collection("Desktop")]
     public class ToolDialogTests
@@ -110,11 +116,17 @@ namespace LanraTix.Tests
             WithDialog(open, f => f is T, f => drive((T)f));
         }
 
-        /// <summary>Dismisses the message box the action shows and returns its text.</summary>
-        private static string WithMessageBox(Action open)
+        /// <summary>
+        /// Clicks a link that starts background work on the window, dismisses the message box its
+        /// completion shows and returns its text. The work reports on the window's thread, as under
+        /// Application.Run: Mono installs its own context whenever a form is made, and that one posts
+        /// to the thread that first used it, which in a test run may be another test's thread.
+        /// </summary>
+        private static string WithMessageBox(Form window, LinkLabel link)
         {
             string text = null;
-            WithDialog(open, f => f.GetType().Name == "MessageBoxForm", f =>
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(window));
+            WithDialog(() => Click(link), f => f.GetType().Name == "MessageBoxForm", f =>
             {
                 text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) ?? f.Text;
                 f.Close();
@@ -139,6 +151,27 @@ namespace LanraTix.Tests
         private static void PressKey(Form form, Keys key)
         {
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new KeyEventArgs(key) });
+        }
+
+        /// <summary>Posts to the window's thread.</summary>
+        private sealed class WindowContext : SynchronizationContext
+        {
+            private readonly Control mControl;
+
+            public WindowContext(Control control)
+            {
+                mControl = control;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                mControl.BeginInvoke(d, state);
+            }
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                mControl.Invoke(d, state);
+            }
         }
 
         private static string NewFolder()
@@ -183,8 +216,6 @@ namespace LanraTix.Tests
         public void ChannelSettingsTypedOnTheInstrumentViewReachTheModule()
         {
             const int offset = 400;
-            string output = Path.GetDirectoryName(new Uri(typeof(ToolDialogTests).Assembly.CodeBase).LocalPath);
-            string standIn = Path.GetFullPath(Path.Combine(output, "..", "..", "..", "..", "stubs", "InstrumentStandIn", "bin", Path.GetFileName(output), "InstrumentStandIn.exe"));
             var configuration = Configuration.Create(ModuleType.SM130, 4, MuxLevel.OneToOne);
             configuration.ModuleConfiguration.IPAddress = "127.0.0.1";
             configuration.ModuleConfiguration.Port = 1852 + offset;
@@ -193,36 +224,25 @@ namespace LanraTix.Tests
             using (var writer = new StreamWriter(fileName))
                 new System.Xml.Serialization.XmlSerializer(typeof(Configuration)).Serialize(writer, configuration);
 
-            using (var process = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --offset {1}", standIn, offset)) { UseShellExecute = false }))
+            using (new ToolDialogStandIn(offset))
+            using (var window = new Sensomatic3000(fileName))
             {
-                try
-                {
-                    Thread.Sleep(1500);
-                    using (var window = new Sensomatic3000(fileName))
-                    {
-                        window.Show();
-                        var module = ModuleManager.GetInstance().Items.Last();
-                        WaitFor(() => module.IsConnected);
-                        Assert.True(module.IsConnected);
-                        var control = All(window).OfType<ChannelControlBase>().Single(c => c.Channel.ChannelNumber == 2);
-                        var boxes = All(control).OfType<TextBox>().ToArray();
+                window.Show();
+                var module = ModuleManager.GetInstance().Items.Last();
+                WaitFor(() => module.IsConnected);
+                Assert.True(module.IsConnected);
+                var control = All(window).OfType<ChannelControlBase>().Single(c => c.Channel.ChannelNumber == 2);
+                var boxes = All(control).OfType<TextBox>().ToArray();
 
-                        boxes[0].Text = "350";
-                        boxes[1].Text = "99";   // above the gain's range: pink, not sent
-                        Assert.Equal(Color.Pink, boxes[1].BackColor);
-                        boxes[1].Text = "4.5";
+                boxes[0].Text = "350";
+                boxes[1].Text = "99";   // above the gain's range
+                Assert.Equal(Color.Pink, boxes[1].BackColor);
+                boxes[1].Text = "4.5";
 
-                        Assert.Equal(SystemColors.Window, boxes[1].BackColor);
-                        Assert.Equal("350", Ask(1852 + offset, "GET_CH_NOISE_THRESH 2"));
-                        Assert.Equal(4.5, double.Parse(Ask(1852 + offset, "GET_CH_GAIN_DB 2"), System.Globalization.CultureInfo.InvariantCulture));
-                        Assert.EndsWith("sm130.dortevik *", window.Text);
-                    }
-                }
-                finally
-                {
-                    if (!process.HasExited)
-                        process.Kill();
-                }
+                Assert.Equal(SystemColors.Window, boxes[1].BackColor);
+                Assert.Equal("350", Ask(1852 + offset, "GET_CH_NOISE_THRESH 2"));
+                Assert.Equal(4.5, double.Parse(Ask(1852 + offset, "GET_CH_GAIN_DB 2"), System.Globalization.CultureInfo.InvariantCulture));
+                Assert.EndsWith("sm130.dortevik *", window.Text);
             }
         }
 
@@ -378,9 +398,7 @@ namespace LanraTix.Tests
         [Fact]
         public void ArchiveGraphPlotsCopiesSavesImportsAndCompacts()
         {
-            // The import and compact workers report on the thread that started them, as under Application.Run.
             var context = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             try
             {
                 using (var window = new Sensomatic3000())
@@ -423,9 +441,9 @@ namespace LanraTix.Tests
                     PressKey(window, Keys.F9);
                     PressKey(window, Keys.F8);
                     Assert.True(Find<LinkLabel>(window, "importLinkLabel").Visible);
-                    Assert.Equal("1 lines were imported successfully.", WithMessageBox(() => Click(Find<LinkLabel>(window, "importLinkLabel"))));
+                    Assert.Equal("1 lines were imported successfully.", WithMessageBox(window, Find<LinkLabel>(window, "importLinkLabel")));
                     Assert.Equal(8.5, archive.GetSensor("Imported 8", false).MaximumValue);
-                    Assert.Contains("compacted and repaired successfully", WithMessageBox(() => Click(Find<LinkLabel>(window, "compactAndRepairLinkLabel"))));
+                    Assert.Contains("compacted and repaired successfully", WithMessageBox(window, Find<LinkLabel>(window, "compactAndRepairLinkLabel")));
                 }
             }
             finally
