@@ -20,20 +20,16 @@ namespace LanraTix.CommandInterface
     {
         private readonly string mName;
         private readonly string mHelpText;
-        private readonly bool mGetSetCommand;
-        private readonly bool mStreamingCommand;
         private readonly EnlightCommandDelegate mCommandDelegate;
 
         /// <summary>
         /// getSetCommand marks one half of a GET/SET pair; streamingCommand a command that changes
-        /// the streaming of its own connection.
+        /// the streaming of its own connection. Nothing reads either mark, so neither is kept.
         /// </summary>
         public EnlightCommand(string name, string helpText, bool getSetCommand, bool streamingCommand, EnlightCommandDelegate commandDelegate)
         {
             mName = name;
             mHelpText = helpText;
-            mGetSetCommand = getSetCommand;
-            mStreamingCommand = streamingCommand;
             mCommandDelegate = commandDelegate;
         }
 
