@@ -28,9 +28,6 @@ namespace LanraTix.WinApps.Enlight
 
         // Taken from the host once it is started.
         private bool mTouchScreenEnabled;
-        private string mFullTimestampFormat;
-        private ModuleType mDefaultModuleType;
-        private bool mSoundAlarmSupported;
 
         private readonly ListView mEventListView = new ListView();
         private readonly DortevikEventLog mEventLog = DortevikEventLog.GetInstance();
@@ -87,14 +84,12 @@ namespace LanraTix.WinApps.Enlight
             StartCommandInterface();
             StartHost();
             mTouchScreenEnabled = mEnlightHost.VirtualKeyboardEnabledByDefault;
-            mFullTimestampFormat = mEnlightHost.FullTimestampFormat;
-            mDefaultModuleType = mEnlightHost.DefaultModuleType;
-            mSoundAlarmSupported = mEnlightHost.SoundAlarmSupported;
+            string fullTimestampFormat = mEnlightHost.FullTimestampFormat;
 
             // Configuration reads and writes the logs by position: response, peaks, sensors,
             // triggered sensors, events.
-            mDataLogs = new IDataLog[] { new SpectralResponseDataLog(mFullTimestampFormat), new PeakWavelengthDataLog(mFullTimestampFormat),
-                                         new SensorDataLog(mFullTimestampFormat), new SensorDataLog(mFullTimestampFormat), new DortevikEventDataLog() };
+            mDataLogs = new IDataLog[] { new SpectralResponseDataLog(fullTimestampFormat), new PeakWavelengthDataLog(fullTimestampFormat),
+                                         new SensorDataLog(fullTimestampFormat), new SensorDataLog(fullTimestampFormat), new DortevikEventDataLog() };
             foreach (IDataLog dataLog in mDataLogs)
                 DataLogManager.GetInstance().AddItem(dataLog);
             mSystemDatabaseLog = new SystemDatabaseLog();
@@ -103,7 +98,7 @@ namespace LanraTix.WinApps.Enlight
             // A new configuration's module takes the host's module settings; it is not connected.
             if (configurationFileName == null)
             {
-                Configuration configuration = Configuration.Create(mDefaultModuleType, Channel.MaxChannelCount, MuxLevel.OneToOne);
+                Configuration configuration = Configuration.Create(mEnlightHost.DefaultModuleType, Channel.MaxChannelCount, MuxLevel.OneToOne);
                 configuration.ModuleConfiguration.IPAddress = mEnlightHost.DefaultModuleIPAddress;
                 configuration.ModuleConfiguration.Port = mEnlightHost.DefaultModulePort;
                 configuration.ModuleConfiguration.TimeoutInSeconds = mEnlightHost.DefaultModuleTimeoutInSeconds;
@@ -368,7 +363,7 @@ namespace LanraTix.WinApps.Enlight
             configuration.LoadEmailServerConfiguration();
             configuration.LoadFtpServerConfiguration();
             configuration.LoadEventNotificationConfiguration();
-            if (mSoundAlarmSupported)
+            if (mEnlightHost.SoundAlarmSupported)
                 configuration.LoadSoundAlarmManagerConfiguration();
             configuration.LoadTransducerIndicators(mTransducerImageMonitor);
             ApplySettings(configuration);
