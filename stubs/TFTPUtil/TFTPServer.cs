@@ -20,20 +20,11 @@ namespace TFTPUtil
         public string EventString { get; private set; }
     }
 
+    /// <summary>
+    /// Raised when a transfer ends; SM125Module's handler reads nothing from it.
+    /// </summary>
     public class TFTPServerTransferEventArgs : EventArgs
     {
-        public TFTPServerTransferEventArgs(string fileName, IPEndPoint client, long bytesSent, bool completed)
-        {
-            FileName = fileName;
-            Client = client;
-            BytesSent = bytesSent;
-            Completed = completed;
-        }
-
-        public string FileName { get; private set; }
-        public IPEndPoint Client { get; private set; }
-        public long BytesSent { get; private set; }
-        public bool Completed { get; private set; }
     }
 
     /// <summary>
@@ -148,7 +139,6 @@ namespace TFTPUtil
 
                 byte[] content = File.ReadAllBytes(path);
                 Report(string.Format("Sending '{0}' ({1} bytes) to {2}.", fileName, content.Length, client));
-                long sent = 0;
                 for (ushort block = 1; ; block++)
                 {
                     int offset = (block - 1) * mBlockSize;
@@ -162,17 +152,16 @@ namespace TFTPUtil
                     if (!SendAndWaitForAck(transfer, client, packet, block))
                     {
                         Report(string.Format("Transfer of '{0}' to {1} timed out.", fileName, client));
-                        OnTransfer(new TFTPServerTransferEventArgs(fileName, client, sent, false));
+                        OnTransfer(new TFTPServerTransferEventArgs());
                         return;
                     }
-                    sent += length;
                     if (length < mBlockSize)
                     {
                         break;
                     }
                 }
                 Report(string.Format("Sent '{0}' to {1}.", fileName, client));
-                OnTransfer(new TFTPServerTransferEventArgs(fileName, client, sent, true));
+                OnTransfer(new TFTPServerTransferEventArgs());
             }
         }
 
