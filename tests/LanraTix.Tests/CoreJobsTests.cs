@@ -14,6 +14,7 @@ using LanraTix.Messaging.Recipient;
 using LanraTix.Notification;
 using LanraTix.WinApps.Enlight;
 using Xunit;
+using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
@@ -22,20 +23,6 @@ namespace LanraTix.Tests
     public class CoreJobsTests
     {
         #region Helpers
-
-        private static string NewFolder()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
-        private static void WaitUntil(Func<bool> condition, int seconds)
-        {
-            var stopwatch = Stopwatch.StartNew();
-            while (!condition() && stopwatch.Elapsed.TotalSeconds < seconds)
-                Thread.Sleep(100);
-        }
 
         /// <summary>Debian's SMTP (python3-aiosmtpd) or FTP (python3-pyftpdlib) server on a free loopback port.</summary>
         private sealed class LoopbackServer : IDisposable

@@ -6,6 +6,7 @@ using LanraTix.DataArchiving;
 using LanraTix.DataLogging;
 using LanraTix.EventLogging;
 using Xunit;
+using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
@@ -13,13 +14,6 @@ namespace LanraTix.Tests
     [Collection("DataArchive")]
     public class CoreTests
     {
-        private static string NewFolder()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
         [Fact]
         public void EventDataLogWritesEventsToItsFile()
         {

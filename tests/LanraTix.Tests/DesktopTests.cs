@@ -13,6 +13,7 @@ using LanraTix.Instrumentation.Module.Transducers;
 using LanraTix.WinApps.Enlight;
 using LanraTix.WinApps.Enlight.Controls;
 using Xunit;
+using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
@@ -24,67 +25,11 @@ namespace LanraTix.Tests
     [Collection("Desktop")]
     public class DesktopTests
     {
-        private static T Find<T>(Control parent, string name = null) where T : Control
-        {
-            return (name != null ? parent.Controls.Find(name, true).OfType<T>() : All(parent).OfType<T>()).First();
-        }
-
-        private static Control[] All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c))).ToArray();
-        }
-
         private static void Show(Sensomatic3000 window, string tab)
         {
             window.Show();
             Find<TabControl>(window).SelectedTab = Find<TabPage>(window, tab);
             Application.DoEvents();
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 200 && !condition(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-        }
-
-        private static string NewFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
-        /// <summary>
-        /// A configuration file for the module type at 127.0.0.1:port, with every port enabled
-        /// for OneToFour; connected says whether the program connects on opening it.
-        /// </summary>
-        private static string WriteConfiguration(ModuleType moduleType, int port, MuxLevel muxLevel, bool connected, Action<Configuration> change = null)
-        {
-            var configuration = Configuration.Create(moduleType, 4, muxLevel);
-            configuration.ModuleConfiguration.IPAddress = "127.0.0.1";
-            configuration.ModuleConfiguration.Port = port;
-            configuration.ModuleConfiguration.MuxLevel = muxLevel;
-            configuration.ModuleConfiguration.IsConnected = connected;
-            foreach (var channel in configuration.ModuleConfiguration.Channels)
-                foreach (var portConfiguration in channel.Ports)
-                    portConfiguration.Enabled = portConfiguration.PortNumber <= channel.ChannelNumber + 4 * (int)muxLevel;
-            change?.Invoke(configuration);
-            string fileName = Path.Combine(NewFolder(), "test.dortevik");
-            using (var writer = new StreamWriter(fileName))
-                new System.Xml.Serialization.XmlSerializer(typeof(Configuration)).Serialize(writer, configuration);
-            return fileName;
         }
 
         [Fact]

@@ -16,6 +16,7 @@ using LanraTix.Instrumentation.Module.Transducers;
 using LanraTix.WinApps.Enlight;
 using LanraTix.WinApps.Enlight.Controls;
 using Xunit;
+using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
@@ -23,11 +24,6 @@ namespace LanraTix.Tests
     [Collection("Desktop")]
     public class DialogTests
     {
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return parent.Controls.Find(name, true).OfType<T>().First();
-        }
-
         private static void Click(Sensomatic3000 window, string menuItemName)
         {
             Items(window.MainMenuStrip.Items).Single(item => item.Name == menuItemName).PerformClick();
@@ -36,79 +32,6 @@ namespace LanraTix.Tests
         private static ToolStripItem[] Items(ToolStripItemCollection items)
         {
             return items.Cast<ToolStripItem>().SelectMany(item => new[] { item }.Concat(item is ToolStripMenuItem ? Items(((ToolStripMenuItem)item).DropDownItems) : new ToolStripItem[0])).ToArray();
-        }
-
-        /// <summary>
-        /// Runs open, which shows a modal T, and drives the dialog from the UI loop once it shows;
-        /// a failure while driving closes the dialog and is rethrown here.
-        /// </summary>
-        private static void Drive<T>(Action open, Action<T> drive) where T : Form
-        {
-            Exception failure = null;
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form == null)
-                    return;
-                timer.Stop();
-                try
-                {
-                    drive(form);
-                }
-                catch (Exception ex)
-                {
-                    failure = ex;
-                    form.Close();
-                }
-            };
-            timer.Start();
-            open();
-            timer.Dispose();
-            if (failure != null)
-                throw new Exception("Driving " + typeof(T).Name + " failed", failure);
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 200 && !condition(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-        }
-
-        private static string NewFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
-        /// <summary>An SM125 configuration at 127.0.0.1:port with the ports the mux level uses enabled.</summary>
-        private static string WriteConfiguration(int port, MuxLevel muxLevel, bool connected)
-        {
-            var configuration = Configuration.Create(ModuleType.SM125, 4, muxLevel);
-            configuration.ModuleConfiguration.IPAddress = "127.0.0.1";
-            configuration.ModuleConfiguration.Port = port;
-            configuration.ModuleConfiguration.MuxLevel = muxLevel;
-            configuration.ModuleConfiguration.IsConnected = connected;
-            foreach (var channel in configuration.ModuleConfiguration.Channels)
-                foreach (var portConfiguration in channel.Ports)
-                    portConfiguration.Enabled = portConfiguration.PortNumber <= channel.ChannelNumber + 4 * (int)muxLevel;
-            string fileName = Path.Combine(NewFolder(), "test.dortevik");
-            using (var writer = new StreamWriter(fileName))
-                new XmlSerializer(typeof(Configuration)).Serialize(writer, configuration);
-            return fileName;
         }
 
         [Fact]
@@ -122,10 +45,10 @@ namespace LanraTix.Tests
                 try
                 {
                     Thread.Sleep(1500);
-                    using (var window = new Sensomatic3000(WriteConfiguration(port, MuxLevel.OneToOne, true)))
+                    using (var window = new Sensomatic3000(WriteConfiguration(ModuleType.SM125, port, MuxLevel.OneToOne, true)))
                     {
                         window.Show();
-                        Drive<EditTransducerForm>(() => Click(window, "newSensorMenuItem"), form =>
+                        WithDialog<EditTransducerForm>(() => Click(window, "newSensorMenuItem"), form =>
                         {
                             Find<TextBox>(form, "idTextBox").Text = "Bridge1";
                             Find<TextBox>(form, "nameTextBox").Text = "Bridge strain";
@@ -182,7 +105,7 @@ namespace LanraTix.Tests
             using (var window = new Sensomatic3000())
             {
                 window.Show();
-                Drive<ImportTransducerForm>(() => window.ImportTransducers(fileName), form =>
+                WithDialog<ImportTransducerForm>(() => window.ImportTransducers(fileName), form =>
                 {
                     var idTextBox = Find<TextBox>(form, "idTextBox");
                     idTextBox.Text = "1bolt";
@@ -212,7 +135,7 @@ namespace LanraTix.Tests
                 DataLogManager manager = DataLogManager.GetInstance();
                 manager.LocalDataStoragePath = folder;
                 IDataLog eventLog = manager.Items[4];
-                Drive<EditDataLogForm>(() => Click(window, "dataLog4SettingsMenuItem"), form =>
+                WithDialog<EditDataLogForm>(() => Click(window, "dataLog4SettingsMenuItem"), form =>
                 {
                     Find<RadioButton>(form, "fileResetSizeLimitRadioButton").Checked = true;
                     var sizeTextBox = Find<TextBox>(form, "maximumFileSizeTextBox");
@@ -249,7 +172,7 @@ namespace LanraTix.Tests
                 TransducerManager.GetInstance().AddItem(transducer);
                 var sensorLog = (LanraTix.Instrumentation.DataLogging.SensorDataLog)DataLogManager.GetInstance().Items[2];
                 Assert.Null(sensorLog.LoggedNames);
-                Drive<EditDataLogForm>(() => Click(window, "dataLog2SettingsMenuItem"), form =>
+                WithDialog<EditDataLogForm>(() => Click(window, "dataLog2SettingsMenuItem"), form =>
                 {
                     Find<ComboBox>(form, "selectionTypeComboBox").SelectedItem = TransducerSelectionType.Selected;
                     var list = Find<ListBox>(form, "savedSensorListBox");
@@ -265,12 +188,12 @@ namespace LanraTix.Tests
         [Fact]
         public void SelectedPortIsShownInItsChannelsPeakTable()
         {
-            using (var window = new Sensomatic3000(WriteConfiguration(1, MuxLevel.OneToTwo, false)))
+            using (var window = new Sensomatic3000(WriteConfiguration(ModuleType.SM125, 1, MuxLevel.OneToTwo, false)))
             {
                 window.Show();
                 DortevikModuleBase module = ModuleManager.GetInstance().Items.Last();
                 Port chosen = module.Channels[1].Ports[1];
-                Drive<SelectPortsForm>(() => Click(window, "selectPortsMenuItem"), form =>
+                WithDialog<SelectPortsForm>(() => Click(window, "selectPortsMenuItem"), form =>
                 {
                     Find<Button>(form, "selectAllButton").PerformClick();
                     // All ticks only the enabled ports: the second mux row is off.

@@ -13,6 +13,7 @@ using LanraTix.Instrumentation.Module.Transducers;
 using LanraTix.WinApps.Enlight;
 using Microsoft.Win32;
 using Xunit;
+using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
@@ -20,32 +21,9 @@ namespace LanraTix.Tests
     [Collection("CommandInterface")]
     public class HostEnvironmentTests
     {
-        private const string mHostKeyPath = @"SOFTWARE\LanraTix\ENLIGHT\Host Environment";
-
         /// <summary>reads back the GPIO lines (bits 0-7) and module power (bit 8) the native stand-in keeps</summary>
         [DllImport("libhoststandin.so")]
         private static extern int sp125StandInState();
-
-        /// <summary>
-        /// Mono's registry store outlives the run: puts the host's settings back as they were.
-        /// A host keeps what it read, so a setting can be restored as soon as it is set.
-        /// </summary>
-        private sealed class HostSettingsRestorer : IDisposable
-        {
-            // Mono drops every open handle on a key when a writable one on it is closed, so this one stays open.
-            private static readonly RegistryKey sKey = Registry.LocalMachine.CreateSubKey(mHostKeyPath);
-
-            private readonly Tuple<string, object, RegistryValueKind>[] mValues =
-                sKey.GetValueNames().Select(n => Tuple.Create(n, sKey.GetValue(n), sKey.GetValueKind(n))).ToArray();
-
-            public void Dispose()
-            {
-                foreach (string name in sKey.GetValueNames())
-                    sKey.DeleteValue(name);
-                foreach (var value in mValues)
-                    sKey.SetValue(value.Item1, value.Item2, value.Item3);
-            }
-        }
 
         private static byte[] SendCommand(int port, string command, out CommandStatus status)
         {
@@ -155,28 +133,6 @@ namespace LanraTix.Tests
                 }
             }
         }
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private static string Read(NetworkStream stream, int count)
-        {
-            var bytes = new byte[count];
-            int read = 0;
-            while (read < count)
-            {
-                int n = stream.Read(bytes, read, count - read);
-                Assert.NotEqual(0, n);
-                read += n;
-            }
-            return Encoding.ASCII.GetString(bytes);
-        }
-
         [Fact]
         public void PassThroughRelaysBytesBetweenClientAndModule()
         {

@@ -15,6 +15,7 @@ using LanraTix.Instrumentation.Module.SM130;
 using LanraTix.Instrumentation.Module.Sensor;
 using LanraTix.Instrumentation.Module.Transducers;
 using Xunit;
+using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
@@ -51,13 +52,6 @@ namespace LanraTix.Tests
             var port = module.Channels[0].Ports[0];
             sensor = new FiberBraggGratingSensor("Strain", "F" + (int)type, null, ModelPeak(0, 1), ModelPeak(0, 1) - 1.0, ModelPeak(0, 1) + 1.0, port);
             return module;
-        }
-
-        private static void WaitUntil(Func<bool> condition, int seconds)
-        {
-            var stopwatch = Stopwatch.StartNew();
-            while (!condition() && stopwatch.Elapsed.TotalSeconds < seconds)
-                Thread.Sleep(50);
         }
 
         /// <summary>
@@ -106,8 +100,7 @@ namespace LanraTix.Tests
         /// <summary>A new folder as the data logs' storage path, file names without timestamps.</summary>
         private static string NewLogFolder()
         {
-            var folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            var folder = NewFolder();
             var logs = DataLogManager.GetInstance();
             logs.LocalDataStoragePath = folder;
             logs.AppendTimestampToFileName = false;

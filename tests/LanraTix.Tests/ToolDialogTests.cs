@@ -18,6 +18,7 @@ using LanraTix.WinApps.Enlight;
 using LanraTix.WinApps.Enlight.Controls;
 using Microsoft.Win32;
 using Xunit;
+using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
@@ -31,89 +32,10 @@ namespace LanraTix.Tests
     [Collection("Desktop")]
     public class ToolDialogTests
     {
-        /// <summary>Mono's registry store outlives the run: puts the host's settings back as they were.</summary>
-        private sealed class HostSettingsRestorer : IDisposable
-        {
-            // Mono drops every open handle on a key when a writable one on it is closed, so this one stays open.
-            private static readonly RegistryKey sKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\LanraTix\ENLIGHT\Host Environment");
-
-            private readonly Tuple<string, object, RegistryValueKind>[] mValues =
-                sKey.GetValueNames().Select(n => Tuple.Create(n, sKey.GetValue(n), sKey.GetValueKind(n))).ToArray();
-
-            public void Dispose()
-            {
-                foreach (string name in sKey.GetValueNames())
-                    sKey.DeleteValue(name);
-                foreach (var value in mValues)
-                    sKey.SetValue(value.Item1, value.Item2, value.Item3);
-            }
-        }
-
-        private static T Find<T>(Control parent, string name = null) where T : Control
-        {
-            return (name != null ? parent.Controls.Find(name, true).OfType<T>() : All(parent).OfType<T>()).First();
-        }
-
-        private static Control[] All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c))).ToArray();
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 200 && !condition(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-        }
-
         private static void ClickMenu(Sensomatic3000 window, string menu, string item)
         {
             var menuItem = window.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == menu);
             menuItem.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == item).PerformClick();
-        }
-
-        /// <summary>
-        /// Runs open, which shows a modal dialog, and drives the first shown form that matches
-        /// from the dialog's own message loop; a failure closes the dialog and is thrown here.
-        /// </summary>
-        private static void WithDialog(Action open, Func<Form, bool> match, Action<Form> drive)
-        {
-            Exception failure = null;
-            bool driven = false;
-            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
-            {
-                timer.Tick += (sender, e) =>
-                {
-                    var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
-                    if (form == null || driven)
-                        return;
-                    driven = true;
-                    timer.Stop();
-                    try
-                    {
-                        drive(form);
-                    }
-                    catch (Exception ex)
-                    {
-                        failure = ex;
-                        form.Close();
-                    }
-                };
-                timer.Start();
-                open();
-                // A dialog shown when background work completes opens after open returns.
-                WaitFor(() => driven);
-            }
-            if (failure != null)
-                ExceptionDispatchInfo.Capture(failure).Throw();
-            Assert.True(driven, "No dialog was shown.");
-        }
-
-        private static void WithDialog<T>(Action open, Action<T> drive) where T : Form
-        {
-            WithDialog(open, f => f is T, f => drive((T)f));
         }
 
         /// <summary>
@@ -174,13 +96,6 @@ namespace LanraTix.Tests
             }
         }
 
-        private static string NewFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
         private static void Run(string command, string arguments)
         {
             using (var process = Process.Start(new ProcessStartInfo(command, arguments) { UseShellExecute = false }))
@@ -202,14 +117,6 @@ namespace LanraTix.Tests
                 int length = int.Parse(Read(client.GetStream(), 10));
                 return Read(client.GetStream(), length);
             }
-        }
-
-        private static string Read(NetworkStream stream, int count)
-        {
-            var bytes = new byte[count];
-            for (int read = 0, n; read < count; read += n)
-                Assert.NotEqual(0, n = stream.Read(bytes, read, count - read));
-            return Encoding.ASCII.GetString(bytes);
         }
 
         [Fact]
