@@ -83,35 +83,22 @@ namespace LanraTix.Tests
         public void PeakCountsShowTheDetectedPeaksOfEachPort()
         {
             int port = FreePort();
-            string standIn = Path.Combine(Path.GetDirectoryName(new Uri(typeof(DesktopTests).Assembly.CodeBase).LocalPath), "../../../../stubs/InstrumentStandIn/bin/Debug/InstrumentStandIn.exe");
-            using (var process = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --sm125-port {1} --sm130-port {2} --hyperion-port {3} --sm125-positions 4", standIn, port, FreePort(), FreePort()))
-                                              { UseShellExecute = false }))
+            using (new InstrumentStandIn(string.Format("--sm125-port {0} --sm130-port {1} --hyperion-port {2} --sm125-positions 4", port, FreePort(), FreePort())))
+            using (var window = new Sensomatic3000(WriteConfiguration(ModuleType.SM125, port, MuxLevel.OneToFour, true)))
             {
-                try
-                {
-                    Thread.Sleep(1500);
-                    using (var window = new Sensomatic3000(WriteConfiguration(ModuleType.SM125, port, MuxLevel.OneToFour, true)))
-                    {
-                        Show(window, "Instrument");
-                        var channel = ModuleManager.GetInstance().Items.Last().Channels[1];
-                        var display = All(window).OfType<PeakWavelengthCountDisplay>().ElementAt(1);
-                        var labels = Enumerable.Range(1, 4).Select(i => Find<Label>(display, "port" + i + "PeakCountLabel")).ToArray();
-                        WaitFor(() => labels.All(label => label.Text != string.Empty && label.Text != "---" && label.Text != "0"));
+                Show(window, "Instrument");
+                var channel = ModuleManager.GetInstance().Items.Last().Channels[1];
+                var display = All(window).OfType<PeakWavelengthCountDisplay>().ElementAt(1);
+                var labels = Enumerable.Range(1, 4).Select(i => Find<Label>(display, "port" + i + "PeakCountLabel")).ToArray();
+                WaitFor(() => labels.All(label => label.Text != string.Empty && label.Text != "---" && label.Text != "0"));
 
-                        for (int i = 0; i < 4; i++)
-                        {
-                            Assert.True(labels[i].Visible);
-                            Assert.Equal(channel.Ports[i].DetectedPeakWavelengthCount.ToString(), labels[i].Text);
-                        }
-                        // Connecting sends the settings to the module; the configuration has not changed.
-                        Assert.DoesNotContain("*", window.Text);
-                    }
-                }
-                finally
+                for (int i = 0; i < 4; i++)
                 {
-                    if (!process.HasExited)
-                        process.Kill();
+                    Assert.True(labels[i].Visible);
+                    Assert.Equal(channel.Ports[i].DetectedPeakWavelengthCount.ToString(), labels[i].Text);
                 }
+                // Connecting sends the settings to the module; the configuration has not changed.
+                Assert.DoesNotContain("*", window.Text);
             }
         }
 

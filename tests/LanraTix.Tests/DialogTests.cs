@@ -38,56 +38,43 @@ namespace LanraTix.Tests
         public void NewSensorWithSubExpressionAndConstantIsUpdatedByTheScan()
         {
             int port = FreePort();
-            string standIn = Path.Combine(Path.GetDirectoryName(new Uri(typeof(DialogTests).Assembly.CodeBase).LocalPath), "../../../../stubs/InstrumentStandIn/bin/Debug/InstrumentStandIn.exe");
-            using (var process = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --sm125-port {1} --sm130-port {2} --hyperion-port {3}", standIn, port, FreePort(), FreePort()))
-                                              { UseShellExecute = false }))
+            using (new InstrumentStandIn(string.Format("--sm125-port {0} --sm130-port {1} --hyperion-port {2}", port, FreePort(), FreePort())))
+            using (var window = new Sensomatic3000(WriteConfiguration(ModuleType.SM125, port, MuxLevel.OneToOne, true)))
             {
-                try
+                window.Show();
+                WithDialog<EditTransducerForm>(() => Click(window, "newSensorMenuItem"), form =>
                 {
-                    Thread.Sleep(1500);
-                    using (var window = new Sensomatic3000(WriteConfiguration(ModuleType.SM125, port, MuxLevel.OneToOne, true)))
-                    {
-                        window.Show();
-                        WithDialog<EditTransducerForm>(() => Click(window, "newSensorMenuItem"), form =>
-                        {
-                            Find<TextBox>(form, "idTextBox").Text = "Bridge1";
-                            Find<TextBox>(form, "nameTextBox").Text = "Bridge strain";
-                            Find<ComboBox>(form, "groupComboBox").SelectedItem = "Group 2";
-                            Find<TextBox>(form, "constantNameTextBox").Text = "k";
-                            Find<TextBox>(form, "constantValueTextBox").Text = "3";
-                            Find<Button>(form, "constantUpdateButton").PerformClick();
-                            Find<TextBox>(form, "subExpression1IDTextBox").Text = "s1";
-                            Find<TextBox>(form, "subExpression1TextBox").Text = "k+1";
-                            Find<TextBox>(form, "expressionTextBox").Text = "k*2+s1";
-                            Find<TextBox>(form, "warningThresholdTextBox").Text = "0.9";
-                            Find<TextBox>(form, "averageCountTextBox").Text = "2";
-                            Find<TextBox>(form, "limitMinimumTextBox").Text = "12";
-                            Find<TextBox>(form, "limitMaximumTextBox").Text = "5";
-                            // A minimum above the maximum is refused.
-                            Assert.Equal(Color.Pink, Find<TextBox>(form, "limitMaximumTextBox").BackColor);
-                            Assert.False(Find<Button>(form, "okButton").Enabled);
-                            Find<TextBox>(form, "limitMinimumTextBox").Text = "-5";
-                            Assert.True(Find<Button>(form, "okButton").Enabled);
-                            Find<Button>(form, "okButton").PerformClick();
-                        });
+                    Find<TextBox>(form, "idTextBox").Text = "Bridge1";
+                    Find<TextBox>(form, "nameTextBox").Text = "Bridge strain";
+                    Find<ComboBox>(form, "groupComboBox").SelectedItem = "Group 2";
+                    Find<TextBox>(form, "constantNameTextBox").Text = "k";
+                    Find<TextBox>(form, "constantValueTextBox").Text = "3";
+                    Find<Button>(form, "constantUpdateButton").PerformClick();
+                    Find<TextBox>(form, "subExpression1IDTextBox").Text = "s1";
+                    Find<TextBox>(form, "subExpression1TextBox").Text = "k+1";
+                    Find<TextBox>(form, "expressionTextBox").Text = "k*2+s1";
+                    Find<TextBox>(form, "warningThresholdTextBox").Text = "0.9";
+                    Find<TextBox>(form, "averageCountTextBox").Text = "2";
+                    Find<TextBox>(form, "limitMinimumTextBox").Text = "12";
+                    Find<TextBox>(form, "limitMaximumTextBox").Text = "5";
+                    // A minimum above the maximum is refused.
+                    Assert.Equal(Color.Pink, Find<TextBox>(form, "limitMaximumTextBox").BackColor);
+                    Assert.False(Find<Button>(form, "okButton").Enabled);
+                    Find<TextBox>(form, "limitMinimumTextBox").Text = "-5";
+                    Assert.True(Find<Button>(form, "okButton").Enabled);
+                    Find<Button>(form, "okButton").PerformClick();
+                });
 
-                        Transducer transducer = TransducerManager.GetInstance().GetTransducer("Bridge1");
-                        Assert.NotNull(transducer);
-                        WaitFor(() => transducer.HasValue);
-                        Assert.Equal(10.0, transducer.Current.Value, 6);
-                        Assert.Equal("Bridge strain", transducer.Name);
-                        Assert.Equal("Group 2", transducer.GroupName);
-                        Assert.Equal(new double?[] { -5.0, 5.0 }, new[] { transducer.AlarmLimitMinimum, transducer.AlarmLimitMaximum });
-                        Assert.Equal(0.9, transducer.WarningThreshold, 6);
-                        Assert.Equal(2, transducer.AverageCount);
-                        Assert.EndsWith(" *", window.Text);
-                    }
-                }
-                finally
-                {
-                    if (!process.HasExited)
-                        process.Kill();
-                }
+                Transducer transducer = TransducerManager.GetInstance().GetTransducer("Bridge1");
+                Assert.NotNull(transducer);
+                WaitFor(() => transducer.HasValue);
+                Assert.Equal(10.0, transducer.Current.Value, 6);
+                Assert.Equal("Bridge strain", transducer.Name);
+                Assert.Equal("Group 2", transducer.GroupName);
+                Assert.Equal(new double?[] { -5.0, 5.0 }, new[] { transducer.AlarmLimitMinimum, transducer.AlarmLimitMaximum });
+                Assert.Equal(0.9, transducer.WarningThreshold, 6);
+                Assert.Equal(2, transducer.AverageCount);
+                Assert.EndsWith(" *", window.Text);
             }
         }
 

@@ -71,6 +71,12 @@ namespace LanraTix.Tests
         }
     }
 
+    /// <summary>An instrument stand-in of its own, with the arguments given (e.g. "--offset 400").</summary>
+    public sealed class InstrumentStandIn : InstrumentStandInFixture
+    {
+        public InstrumentStandIn(string arguments) : base(arguments) { }
+    }
+
     /// <summary>The tests that use the stand-in on its default ports; they share its one process and run alone.</summary>
     [CollectionDefinition("InstrumentStandIn", DisableParallelization = true)]
     public class InstrumentStandInCollection : ICollectionFixture<InstrumentStandInFixture> { }

@@ -22,12 +22,6 @@ using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
-    /// <summary>The instrument stand-in on ports moved by an offset no other test class uses.</summary>
-    public sealed class ToolDialogStandIn : InstrumentStandInFixture
-    {
-        public ToolDialogStandIn(int offset) : base("--offset " + offset) { }
-    }
-
     /// <summary>Part 001: the dialogs and tools the main window opens (channel settings, host, USB files, archive graph).</summary>
     [Collection("Desktop")]
     public class ToolDialogTests
@@ -131,7 +125,7 @@ namespace LanraTix.Tests
             using (var writer = new StreamWriter(fileName))
                 new System.Xml.Serialization.XmlSerializer(typeof(Configuration)).Serialize(writer, configuration);
 
-            using (new ToolDialogStandIn(offset))
+            using (new InstrumentStandIn("--offset " + offset))
             using (var window = new Sensomatic3000(fileName))
             {
                 window.Show();
