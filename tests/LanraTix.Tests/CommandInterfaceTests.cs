@@ -18,6 +18,7 @@ using LanraTix.Instrumentation.Module.Sensor;
 using LanraTix.Instrumentation.Module.Transducers;
 using LanraTix.WinApps.Enlight;
 using Xunit;
+using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
@@ -59,10 +60,7 @@ namespace LanraTix.Tests
 
         public CommandInterfaceTests()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort();
             mManager.Stop();
             mManager.Port = port;
             mManager.Start();
@@ -100,7 +98,7 @@ namespace LanraTix.Tests
         [Fact]
         public void DataArchiveIsBrowsedWithinTheStoragePath()
         {
-            var root = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
+            var root = NewFolder();
             var today = DateTime.Today;
             var month = Path.Combine(root, today.Year.ToString("d04"), today.Month.ToString("d02"));
             Directory.CreateDirectory(month);

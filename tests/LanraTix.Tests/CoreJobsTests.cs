@@ -33,10 +33,7 @@ namespace LanraTix.Tests
 
             private LoopbackServer(Func<int, string, string> arguments)
             {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
+                Port = FreePort();
                 mProcess = Process.Start(new ProcessStartInfo("/usr/bin/python3", arguments(Port, Folder)) { UseShellExecute = false });
                 WaitUntil(() => { try { using (new TcpClient("127.0.0.1", Port)) return true; } catch (SocketException) { return false; } }, 10);
             }

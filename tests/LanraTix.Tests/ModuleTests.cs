@@ -257,8 +257,7 @@ namespace LanraTix.Tests
         [Fact]
         public void SM125FirmwareIsFetchedByTheInstrumentOverTftp()
         {
-            var folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            var folder = NewFolder();
             var image = Path.Combine(folder, "sm125_v2.110.bin");
             var content = Enumerable.Range(0, 1500).Select(i => (byte)(i * 7)).ToArray();
             File.WriteAllBytes(image, content);
