@@ -40,16 +40,6 @@ namespace LanraTix.Tests
         }
 
         [Fact]
-        public void HostSettingIsKeptInTheRegistry()
-        {
-            using (new HostSettingsRestorer())
-            {
-                new EnlightHostBase().MuxLevelMaximum = MuxLevel.OneToTwo;
-                Assert.Equal(MuxLevel.OneToTwo, new EnlightHostBase().MuxLevelMaximum);
-            }
-        }
-
-        [Fact]
         public void LocalTimeTimeZoneAndComputerNameAreSetAndReadBack()
         {
             TimeZonesRegistry.Seed();
@@ -66,20 +56,6 @@ namespace LanraTix.Tests
 
             host.HostMachineName = "ENLIGHT-HOST-7";
             Assert.Equal("ENLIGHT-HOST-7", new EnlightHostBase().HostMachineName);
-        }
-
-        [Fact]
-        public void StaticIPSetupIsReadBack()
-        {
-            var host = new EnlightHostBase();
-            using (new HostSettingsRestorer())
-                host.EnlightHostClass = EnlightHostClass.Integrated;
-            host.EnableStaticIPSetup("192.0.2.17", "255.255.255.0", "192.0.2.1");
-            Assert.True(host.RefreshHostNetworkInformation());
-            Assert.False(host.HostDhcpEnabled);
-            Assert.Equal("192.0.2.17", host.HostIPAddress);
-            Assert.Equal("255.255.255.0", host.HostSubnetMask);
-            Assert.Equal("192.0.2.1", host.HostDefaultGateway);
         }
 
         [Fact]

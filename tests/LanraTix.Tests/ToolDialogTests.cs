@@ -234,6 +234,7 @@ namespace LanraTix.Tests
                     Assert.True(host.RefreshHostNetworkInformation());
                     Assert.False(host.HostDhcpEnabled);
                     Assert.Equal("192.0.2.44", host.HostIPAddress);
+                    Assert.Equal("255.255.255.0", host.HostSubnetMask);
                     Assert.Equal("192.0.2.1", host.HostDefaultGateway);
                     Assert.Equal("ENLIGHT-TEST-6", new EnlightHostBase().HostMachineName);
                 }
