@@ -25,13 +25,6 @@ namespace LanraTix.Tests
     [Collection("Desktop")]
     public class DesktopTests
     {
-        private static void Show(Sensomatic3000 window, string tab)
-        {
-            window.Show();
-            Find<TabControl>(window).SelectedTab = Find<TabPage>(window, tab);
-            Application.DoEvents();
-        }
-
         [Fact]
         public void EventListShowsWhatTheDisplayAlarmSettingsAllow()
         {

@@ -72,6 +72,14 @@ namespace LanraTix.Tests
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c))).ToArray();
         }
 
+        /// <summary>Shows the window on the named tab.</summary>
+        public static void Show(Form window, string tab)
+        {
+            window.Show();
+            Find<TabControl>(window).SelectedTab = Find<TabPage>(window, tab);
+            Application.DoEvents();
+        }
+
         /// <summary>
         /// Runs open, which shows a modal dialog, and drives the first shown form that matches
         /// from the dialog's own message loop; a failure closes the dialog and is thrown here.

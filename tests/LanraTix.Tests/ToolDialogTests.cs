@@ -310,9 +310,7 @@ namespace LanraTix.Tests
                     var start = DateTime.Now.AddHours(-1);
                     for (int i = 0; i < 5; i++)
                         archive.AddDataPoint(start.AddMinutes(i), "Pressure 3", 100.0 + i);
-                    window.Show();
-                    Find<TabControl>(window).SelectedTab = Find<TabPage>(window, "Archive");
-                    Application.DoEvents();
+                    Show(window, "Archive");
                     var names = Find<ListBox>(window, "nameListBox");
                     var graph = Find<NationalInstruments.UI.WindowsForms.ScatterGraph>(window, "scatterGraph");
                     var divider = Find<TextBox>(window, "dividerTextBox");
