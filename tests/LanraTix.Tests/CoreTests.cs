@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using LanraTix.DataArchiving;
 using LanraTix.DataLogging;
 using LanraTix.EventLogging;

@@ -11,7 +11,6 @@ using LanraTix.Instrumentation.HostEnvironment.StandIns;
 using LanraTix.Instrumentation.Module;
 using LanraTix.Instrumentation.Module.Transducers;
 using LanraTix.WinApps.Enlight;
-using Microsoft.Win32;
 using Xunit;
 using static LanraTix.Tests.TestHelpers;
 

@@ -1,9 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Threading;
 using LanraTix.DataArchiving;
 using LanraTix.DataLogging;
 using LanraTix.Instrumentation.DataLogging;

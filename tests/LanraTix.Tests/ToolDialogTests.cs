@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -16,7 +15,6 @@ using LanraTix.Instrumentation.HostEnvironment;
 using LanraTix.Instrumentation.Module;
 using LanraTix.WinApps.Enlight;
 using LanraTix.WinApps.Enlight.Controls;
-using Microsoft.Win32;
 using Xunit;
 using static LanraTix.Tests.TestHelpers;
 
