@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using LanraTix.DataLogging;
@@ -14,6 +13,7 @@ using LanraTix.Messaging.Recipient;
 using LanraTix.Notification;
 using LanraTix.WinApps.Enlight;
 using Xunit;
+using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
@@ -22,20 +22,6 @@ namespace LanraTix.Tests
     public class CoreJobsTests
     {
         #region Helpers
-
-        private static string NewFolder()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
-        private static void WaitUntil(Func<bool> condition, int seconds)
-        {
-            var stopwatch = Stopwatch.StartNew();
-            while (!condition() && stopwatch.Elapsed.TotalSeconds < seconds)
-                Thread.Sleep(100);
-        }
 
         /// <summary>Debian's SMTP (python3-aiosmtpd) or FTP (python3-pyftpdlib) server on a free loopback port.</summary>
         private sealed class LoopbackServer : IDisposable
@@ -46,10 +32,7 @@ namespace LanraTix.Tests
 
             private LoopbackServer(Func<int, string, string> arguments)
             {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
+                Port = FreePort();
                 mProcess = Process.Start(new ProcessStartInfo("/usr/bin/python3", arguments(Port, Folder)) { UseShellExecute = false });
                 WaitUntil(() => { try { using (new TcpClient("127.0.0.1", Port)) return true; } catch (SocketException) { return false; } }, 10);
             }

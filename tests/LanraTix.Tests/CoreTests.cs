@@ -1,11 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using LanraTix.DataArchiving;
 using LanraTix.DataLogging;
 using LanraTix.EventLogging;
 using Xunit;
+using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
@@ -13,13 +13,6 @@ namespace LanraTix.Tests
     [Collection("DataArchive")]
     public class CoreTests
     {
-        private static string NewFolder()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
         [Fact]
         public void EventDataLogWritesEventsToItsFile()
         {

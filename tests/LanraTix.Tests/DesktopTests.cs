@@ -1,10 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using System.Windows.Forms;
 using LanraTix.DataArchiving;
 using LanraTix.EventLogging;
@@ -13,6 +9,7 @@ using LanraTix.Instrumentation.Module.Transducers;
 using LanraTix.WinApps.Enlight;
 using LanraTix.WinApps.Enlight.Controls;
 using Xunit;
+using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
@@ -24,69 +21,6 @@ namespace LanraTix.Tests
     [Collection("Desktop")]
     public class DesktopTests
     {
-        private static T Find<T>(Control parent, string name = null) where T : Control
-        {
-            return (name != null ? parent.Controls.Find(name, true).OfType<T>() : All(parent).OfType<T>()).First();
-        }
-
-        private static Control[] All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c))).ToArray();
-        }
-
-        private static void Show(Sensomatic3000 window, string tab)
-        {
-            window.Show();
-            Find<TabControl>(window).SelectedTab = Find<TabPage>(window, tab);
-            Application.DoEvents();
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 200 && !condition(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-        }
-
-        private static string NewFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "lanratix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
-        /// <summary>
-        /// A configuration file for the module type at 127.0.0.1:port, with every port enabled
-        /// for OneToFour; connected says whether the program connects on opening it.
-        /// </summary>
-        private static string WriteConfiguration(ModuleType moduleType, int port, MuxLevel muxLevel, bool connected, Action<Configuration> change = null)
-        {
-            var configuration = Configuration.Create(moduleType, 4, muxLevel);
-            configuration.ModuleConfiguration.IPAddress = "127.0.0.1";
-            configuration.ModuleConfiguration.Port = port;
-            configuration.ModuleConfiguration.MuxLevel = muxLevel;
-            configuration.ModuleConfiguration.IsConnected = connected;
-            foreach (var channel in configuration.ModuleConfiguration.Channels)
-                foreach (var portConfiguration in channel.Ports)
-                    portConfiguration.Enabled = portConfiguration.PortNumber <= channel.ChannelNumber + 4 * (int)muxLevel;
-            change?.Invoke(configuration);
-            string fileName = Path.Combine(NewFolder(), "test.dortevik");
-            using (var writer = new StreamWriter(fileName))
-                new System.Xml.Serialization.XmlSerializer(typeof(Configuration)).Serialize(writer, configuration);
-            return fileName;
-        }
-
         [Fact]
         public void EventListShowsWhatTheDisplayAlarmSettingsAllow()
         {
@@ -138,35 +72,22 @@ namespace LanraTix.Tests
         public void PeakCountsShowTheDetectedPeaksOfEachPort()
         {
             int port = FreePort();
-            string standIn = Path.Combine(Path.GetDirectoryName(new Uri(typeof(DesktopTests).Assembly.CodeBase).LocalPath), "../../../../stubs/InstrumentStandIn/bin/Debug/InstrumentStandIn.exe");
-            using (var process = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --sm125-port {1} --sm130-port {2} --hyperion-port {3} --sm125-positions 4", standIn, port, FreePort(), FreePort()))
-                                              { UseShellExecute = false }))
+            using (new InstrumentStandIn(string.Format("--sm125-port {0} --sm130-port {1} --hyperion-port {2} --sm125-positions 4", port, FreePort(), FreePort())))
+            using (var window = new Sensomatic3000(WriteConfiguration(ModuleType.SM125, port, MuxLevel.OneToFour, true)))
             {
-                try
-                {
-                    Thread.Sleep(1500);
-                    using (var window = new Sensomatic3000(WriteConfiguration(ModuleType.SM125, port, MuxLevel.OneToFour, true)))
-                    {
-                        Show(window, "Instrument");
-                        var channel = ModuleManager.GetInstance().Items.Last().Channels[1];
-                        var display = All(window).OfType<PeakWavelengthCountDisplay>().ElementAt(1);
-                        var labels = Enumerable.Range(1, 4).Select(i => Find<Label>(display, "port" + i + "PeakCountLabel")).ToArray();
-                        WaitFor(() => labels.All(label => label.Text != string.Empty && label.Text != "---" && label.Text != "0"));
+                Show(window, "Instrument");
+                var channel = ModuleManager.GetInstance().Items.Last().Channels[1];
+                var display = All(window).OfType<PeakWavelengthCountDisplay>().ElementAt(1);
+                var labels = Enumerable.Range(1, 4).Select(i => Find<Label>(display, "port" + i + "PeakCountLabel")).ToArray();
+                WaitFor(() => labels.All(label => label.Text != string.Empty && label.Text != "---" && label.Text != "0"));
 
-                        for (int i = 0; i < 4; i++)
-                        {
-                            Assert.True(labels[i].Visible);
-                            Assert.Equal(channel.Ports[i].DetectedPeakWavelengthCount.ToString(), labels[i].Text);
-                        }
-                        // Connecting sends the settings to the module; the configuration has not changed.
-                        Assert.DoesNotContain("*", window.Text);
-                    }
-                }
-                finally
+                for (int i = 0; i < 4; i++)
                 {
-                    if (!process.HasExited)
-                        process.Kill();
+                    Assert.True(labels[i].Visible);
+                    Assert.Equal(channel.Ports[i].DetectedPeakWavelengthCount.ToString(), labels[i].Text);
                 }
+                // Connecting sends the settings to the module; the configuration has not changed.
+                Assert.DoesNotContain("*", window.Text);
             }
         }
 

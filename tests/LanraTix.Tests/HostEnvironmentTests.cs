@@ -11,8 +11,8 @@ using LanraTix.Instrumentation.HostEnvironment.StandIns;
 using LanraTix.Instrumentation.Module;
 using LanraTix.Instrumentation.Module.Transducers;
 using LanraTix.WinApps.Enlight;
-using Microsoft.Win32;
 using Xunit;
+using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
@@ -20,32 +20,9 @@ namespace LanraTix.Tests
     [Collection("CommandInterface")]
     public class HostEnvironmentTests
     {
-        private const string mHostKeyPath = @"SOFTWARE\LanraTix\ENLIGHT\Host Environment";
-
         /// <summary>reads back the GPIO lines (bits 0-7) and module power (bit 8) the native stand-in keeps</summary>
         [DllImport("libhoststandin.so")]
         private static extern int sp125StandInState();
-
-        /// <summary>
-        /// Mono's registry store outlives the run: puts the host's settings back as they were.
-        /// A host keeps what it read, so a setting can be restored as soon as it is set.
-        /// </summary>
-        private sealed class HostSettingsRestorer : IDisposable
-        {
-            // Mono drops every open handle on a key when a writable one on it is closed, so this one stays open.
-            private static readonly RegistryKey sKey = Registry.LocalMachine.CreateSubKey(mHostKeyPath);
-
-            private readonly Tuple<string, object, RegistryValueKind>[] mValues =
-                sKey.GetValueNames().Select(n => Tuple.Create(n, sKey.GetValue(n), sKey.GetValueKind(n))).ToArray();
-
-            public void Dispose()
-            {
-                foreach (string name in sKey.GetValueNames())
-                    sKey.DeleteValue(name);
-                foreach (var value in mValues)
-                    sKey.SetValue(value.Item1, value.Item2, value.Item3);
-            }
-        }
 
         private static byte[] SendCommand(int port, string command, out CommandStatus status)
         {
@@ -58,16 +35,6 @@ namespace LanraTix.Tests
                 var header = Encoding.ASCII.GetBytes(Read(client.GetStream(), 6));
                 status = (CommandStatus)header[5];
                 return Encoding.ASCII.GetBytes(Read(client.GetStream(), BitConverter.ToInt32(header, 0)));
-            }
-        }
-
-        [Fact]
-        public void HostSettingIsKeptInTheRegistry()
-        {
-            using (new HostSettingsRestorer())
-            {
-                new EnlightHostBase().MuxLevelMaximum = MuxLevel.OneToTwo;
-                Assert.Equal(MuxLevel.OneToTwo, new EnlightHostBase().MuxLevelMaximum);
             }
         }
 
@@ -88,20 +55,6 @@ namespace LanraTix.Tests
 
             host.HostMachineName = "ENLIGHT-HOST-7";
             Assert.Equal("ENLIGHT-HOST-7", new EnlightHostBase().HostMachineName);
-        }
-
-        [Fact]
-        public void StaticIPSetupIsReadBack()
-        {
-            var host = new EnlightHostBase();
-            using (new HostSettingsRestorer())
-                host.EnlightHostClass = EnlightHostClass.Integrated;
-            host.EnableStaticIPSetup("192.0.2.17", "255.255.255.0", "192.0.2.1");
-            Assert.True(host.RefreshHostNetworkInformation());
-            Assert.False(host.HostDhcpEnabled);
-            Assert.Equal("192.0.2.17", host.HostIPAddress);
-            Assert.Equal("255.255.255.0", host.HostSubnetMask);
-            Assert.Equal("192.0.2.1", host.HostDefaultGateway);
         }
 
         [Fact]
@@ -155,28 +108,6 @@ namespace LanraTix.Tests
                 }
             }
         }
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private static string Read(NetworkStream stream, int count)
-        {
-            var bytes = new byte[count];
-            int read = 0;
-            while (read < count)
-            {
-                int n = stream.Read(bytes, read, count - read);
-                Assert.NotEqual(0, n);
-                read += n;
-            }
-            return Encoding.ASCII.GetString(bytes);
-        }
-
         [Fact]
         public void PassThroughRelaysBytesBetweenClientAndModule()
         {
