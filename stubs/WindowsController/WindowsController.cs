@@ -1,5 +1,5 @@
 // Stand-in for Org.Mentalis.Utilities.WindowsController, which EnlightHostBase calls to reboot or
-// shut down Windows: only ExitWindows. It records what was asked and changes nothing on this
+// shut down Windows: only ExitWindows. It reports what was asked and changes nothing on this
 // machine. RestartOptions is internal to part 002 (EnlightHost.cs), so this file is compiled into it.
 using System;
 
@@ -7,16 +7,8 @@ namespace Org.Mentalis.Utilities
 {
     internal static class WindowsController
     {
-        /// <summary>the last restart asked for, null while none was</summary>
-        internal static RestartOptions? LastRequest { get; private set; }
-
-        /// <summary>whether the last restart asked for was forced</summary>
-        internal static bool LastRequestForced { get; private set; }
-
         internal static void ExitWindows(RestartOptions how, bool force)
         {
-            LastRequest = how;
-            LastRequestForced = force;
             Console.Error.WriteLine("Host stand-in: {0}{1} asked; this machine is left running.", how, force ? " (forced)" : "");
         }
     }
