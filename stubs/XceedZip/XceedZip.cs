@@ -1,13 +1,14 @@
 // Stand-in for the Xceed zip reader/writer, which no registry serves: only the members that
-// DortevikFtpMessageHandler calls, writing a real zip through System.IO.Compression.
+// DortevikFtpMessageHandler calls, writing a real zip through System.IO.Compression. It asks only
+// for Deflated at Highest, which is written as Optimal.
 using System;
 using System.IO;
 using System.IO.Compression;
 
 namespace Xceed.Compression
 {
-    public enum CompressionMethod { Stored, Deflated }
-    public enum CompressionLevel { Lowest, Normal, Highest }
+    public enum CompressionMethod { Deflated }
+    public enum CompressionLevel { Highest }
 }
 
 namespace Xceed.Zip.ReaderWriter
@@ -24,13 +25,9 @@ namespace Xceed.Zip.ReaderWriter
         public ZipItemLocalHeader(string fileName, CompressionMethod compressionMethod, Xceed.Compression.CompressionLevel compressionLevel)
         {
             FileName = fileName;
-            CompressionMethod = compressionMethod;
-            CompressionLevel = compressionLevel;
         }
 
         public string FileName { get; private set; }
-        public CompressionMethod CompressionMethod { get; private set; }
-        public Xceed.Compression.CompressionLevel CompressionLevel { get; private set; }
     }
 
     /// <summary>Writes items one after the other into a zip on a stream that stays open.</summary>
@@ -47,10 +44,7 @@ namespace Xceed.Zip.ReaderWriter
         public void WriteItemLocalHeader(ZipItemLocalHeader header)
         {
             CloseItem();
-            var level = header.CompressionMethod == CompressionMethod.Stored ? System.IO.Compression.CompressionLevel.NoCompression
-                : header.CompressionLevel == Xceed.Compression.CompressionLevel.Lowest ? System.IO.Compression.CompressionLevel.Fastest
-                : System.IO.Compression.CompressionLevel.Optimal;
-            mItemStream = mArchive.CreateEntry(header.FileName, level).Open();
+            mItemStream = mArchive.CreateEntry(header.FileName, System.IO.Compression.CompressionLevel.Optimal).Open();
         }
 
         public void WriteItemData(byte[] buffer, int offset, int count)
