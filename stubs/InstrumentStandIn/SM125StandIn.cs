@@ -195,7 +195,6 @@ namespace InstrumentStandIn
                 string directory = Path.Combine(Program.StoreDirectory, Device);
                 Directory.CreateDirectory(directory);
                 File.WriteAllBytes(Path.Combine(directory, Path.GetFileName(fileName)), image);
-                mSettings.Set("LOADED_SYSTEM_IMAGE", new string[0], fileName + " " + image.Length.ToString(Program.Invariant));
                 Program.Log(Device, string.Format(Program.Invariant, "system image {0} loaded over TFTP from {1}:{2}, {3} bytes", fileName, server, port, image.Length));
                 return "OK " + image.Length.ToString(Program.Invariant);
             }

@@ -116,7 +116,6 @@ namespace InstrumentStandIn
             Directory.CreateDirectory(directory);
             using (FileStream file = File.Create(Path.Combine(directory, fileName)))
                 file.Write(body, start, length);
-            mSettings.Set("LOADED_FIRMWARE", new string[0], fileName + " " + length.ToString(Program.Invariant));
             Program.Log(Device, string.Format(Program.Invariant, "firmware {0} received over HTTP, {1} bytes", fileName, length));
             return "OK";
         }
