@@ -428,7 +428,6 @@ namespace InstrumentStandIn
                 case "UpdateSystem":
                     Directory.CreateDirectory(directory);
                     File.WriteAllBytes(Path.Combine(directory, "UpdateSystem.bin"), argumentBytes);
-                    mSettings.Set("LastSystemUpdate", new string[0], argumentBytes.Length.ToString(Program.Invariant));
                     message = "System update received, " + argumentBytes.Length + " bytes";
                     return null;
                 case "WriteToFirmwareUpgradeFile":
@@ -443,7 +442,6 @@ namespace InstrumentStandIn
                     string upgrade = Path.GetFileName(string.Join(" ", arguments).Trim('\''));
                     if (!File.Exists(Path.Combine(directory, upgrade)))
                         throw new FileNotFoundException("No firmware upgrade file " + upgrade);
-                    mSettings.Set("AppliedFirmwareUpgradeFile", new string[0], upgrade);
                     message = "Firmware upgrade file " + upgrade + " applied";
                     return null;
             }
