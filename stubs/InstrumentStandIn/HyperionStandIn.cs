@@ -344,7 +344,6 @@ namespace InstrumentStandIn
                 Program.Log(Device, command + (binary ? " (" + argumentBytes.Length + " bytes)" : arguments.Length > 0 ? " " + string.Join(" ", arguments) : string.Empty));
 
             double t = FbgModel.Now;
-            string directory = Path.Combine(Program.StoreDirectory, Device);
             switch (command)
             {
                 case "IsReady":
@@ -426,21 +425,19 @@ namespace InstrumentStandIn
                     message = "Rebooting";
                     return null;
                 case "UpdateSystem":
-                    Directory.CreateDirectory(directory);
-                    File.WriteAllBytes(Path.Combine(directory, "UpdateSystem.bin"), argumentBytes);
+                    File.WriteAllBytes(Program.StorePath(Device, "UpdateSystem.bin"), argumentBytes);
                     message = "System update received, " + argumentBytes.Length + " bytes";
                     return null;
                 case "WriteToFirmwareUpgradeFile":
                     // byte 0: 0 = new file, 1 = append; byte 1: name length; name; data
                     string file = Path.GetFileName(Encoding.ASCII.GetString(argumentBytes, 2, argumentBytes[1]));
-                    Directory.CreateDirectory(directory);
-                    using (FileStream stream = new FileStream(Path.Combine(directory, file), argumentBytes[0] == 0 ? FileMode.Create : FileMode.Append))
+                    using (FileStream stream = new FileStream(Program.StorePath(Device, file), argumentBytes[0] == 0 ? FileMode.Create : FileMode.Append))
                         stream.Write(argumentBytes, 2 + argumentBytes[1], argumentBytes.Length - 2 - argumentBytes[1]);
                     message = "Written to " + file;
                     return null;
                 case "ApplyFirmwareUpgradeFile":
                     string upgrade = Path.GetFileName(string.Join(" ", arguments).Trim('\''));
-                    if (!File.Exists(Path.Combine(directory, upgrade)))
+                    if (!File.Exists(Program.StorePath(Device, upgrade)))
                         throw new FileNotFoundException("No firmware upgrade file " + upgrade);
                     message = "Firmware upgrade file " + upgrade + " applied";
                     return null;

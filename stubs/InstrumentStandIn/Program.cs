@@ -126,6 +126,17 @@ namespace InstrumentStandIn
             thread.Start();
         }
 
+        /// <summary>
+        /// The path of a file the device keeps under the store directory (&lt;device&gt;/&lt;file&gt;); the
+        /// device's folder is created when absent.
+        /// </summary>
+        internal static string StorePath(string device, string fileName)
+        {
+            string directory = Path.Combine(StoreDirectory, device);
+            Directory.CreateDirectory(directory);
+            return Path.Combine(directory, fileName);
+        }
+
         internal static string Format(double value)
         {
             return value.ToString("0.0000", Invariant);

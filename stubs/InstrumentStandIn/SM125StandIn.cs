@@ -192,9 +192,7 @@ namespace InstrumentStandIn
                 IPAddress server = IPAddress.Parse(mSettings.Get("SERVER_IP_ADDRESS") ?? "127.0.0.1");
                 int port = mSettings.GetInt("SERVER_IP_PORT", 69);
                 byte[] image = TftpRead(new IPEndPoint(server, port), fileName);
-                string directory = Path.Combine(Program.StoreDirectory, Device);
-                Directory.CreateDirectory(directory);
-                File.WriteAllBytes(Path.Combine(directory, Path.GetFileName(fileName)), image);
+                File.WriteAllBytes(Program.StorePath(Device, Path.GetFileName(fileName)), image);
                 Program.Log(Device, string.Format(Program.Invariant, "system image {0} loaded over TFTP from {1}:{2}, {3} bytes", fileName, server, port, image.Length));
                 return "OK " + image.Length.ToString(Program.Invariant);
             }

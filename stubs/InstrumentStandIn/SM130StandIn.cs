@@ -112,9 +112,7 @@ namespace InstrumentStandIn
                 start = headerEnd + 4;
                 length = dataEnd - start;
             }
-            string directory = Path.Combine(Program.StoreDirectory, Device);
-            Directory.CreateDirectory(directory);
-            using (FileStream file = File.Create(Path.Combine(directory, fileName)))
+            using (FileStream file = File.Create(Program.StorePath(Device, fileName)))
                 file.Write(body, start, length);
             Program.Log(Device, string.Format(Program.Invariant, "firmware {0} received over HTTP, {1} bytes", fileName, length));
             return "OK";
