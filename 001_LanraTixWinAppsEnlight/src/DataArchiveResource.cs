@@ -25,12 +25,13 @@ namespace LanraTix.WinApps.Enlight
             return Assembly.GetExecutingAssembly().GetManifestResourceStream("LanraTix.WinApps.Enlight.ENLIGHT.html");
         }
 
+        [OperationContract]
         [WebGet(UriTemplate = "ENLIGHT.xap")]
         Stream GetSilverlightXapFile()
         {
             WebOperationContext.Current.OutgoingResponse.ContentType = "application/silverlight-2";
 
-            return Assembly.GetExecutingAssembly().GetManifestResourceStream("LanraTix.WinApps.Enlight.ENLIGHT.html");
+            return Assembly.GetExecutingAssembly().GetManifestResourceStream("LanraTix.WinApps.Enlight.ENLIGHT.xap");
         }
 
     }
