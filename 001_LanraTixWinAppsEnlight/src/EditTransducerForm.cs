@@ -416,7 +416,7 @@ namespace LanraTix.WinApps.Enlight {
 
 			if (sender == idTextBox || Array.IndexOf(mSubExpressionIDTextBoxes, textBox) > -1 || Array.IndexOf(mSubExpressionTextBoxes, textBox) > -1 || sender == nameTextBox || sender == descriptionTextBox || sender == expressionTextBox || sender == constantNameTextBox) {
 				text = Sensomatic3000.ShowKeyboard(textBox);
-			} else if (sender == limitMaximumTextBox || sender == limitMinimumTextBox || sender == referenceTextBox || sender == warningThresholdTextBox || sender == constantValueTextBox) {
+			} else if (sender == limitMaximumTextBox || sender == limitMinimumTextBox || sender == referenceTextBox || sender == warningThresholdTextBox || sender == constantValueTextBox || sender == sensorReferenceValueTextBox || sender == transducerReferenceValueTextBox) {
 				text = Sensomatic3000.ShowKeypad(textBox, true, true);
 			} else if (sender == averageCountTextBox) {
 				text = Sensomatic3000.ShowKeypad(textBox, false, false);
@@ -479,11 +479,12 @@ namespace LanraTix.WinApps.Enlight {
 				}
 				textBox.BackColor = SystemColors.Window;
 				// A valid edit on one limit clears the partner's pink, because a min > max
-				// conflict can be settled from either box.
-				if (sender == limitMinimumTextBox) {
+				// conflict can be settled from either box. A partner holding non-numeric text stays pink.
+				double partnerLimit;
+				if (sender == limitMinimumTextBox && (limitMaximumTextBox.Text == string.Empty || double.TryParse(limitMaximumTextBox.Text, out partnerLimit))) {
 					limitMaximumTextBox.BackColor = SystemColors.Window;
 				}
-				if (sender == limitMaximumTextBox) {
+				if (sender == limitMaximumTextBox && (limitMinimumTextBox.Text == string.Empty || double.TryParse(limitMinimumTextBox.Text, out partnerLimit))) {
 					limitMinimumTextBox.BackColor = SystemColors.Window;
 				}
 				limitMaximumErrorLabel.Visible = false;
@@ -531,6 +532,8 @@ namespace LanraTix.WinApps.Enlight {
 				referenceTextBox.BackColor == SystemColors.Window &&
 				limitMinimumTextBox.BackColor == SystemColors.Window &&
 				limitMaximumTextBox.BackColor == SystemColors.Window &&
+				!string.IsNullOrEmpty(averageCountTextBox.Text) &&
+				averageCountTextBox.BackColor == SystemColors.Window &&
 				!string.IsNullOrEmpty(expressionTextBox.Text) &&
 				expressionTextBox.BackColor == SystemColors.Window;
 
