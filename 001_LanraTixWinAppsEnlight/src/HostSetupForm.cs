@@ -108,6 +108,8 @@ namespace LanraTix.WinApps.Enlight
                     }
                     catch
                     {
+                        this.DialogResult = System.Windows.Forms.DialogResult.None;
+                        throw;
                     }
                 }
                 
