@@ -78,12 +78,19 @@ namespace LanraTix.WinApps.Enlight
                 // Directory.GetFiles takes only one pattern, so the ';'-separated list is searched
                 // one pattern at a time. Items are grouped by pattern, so for Data all .txt names
                 // come before the image names.
-                foreach (string filter in mFileSearchString.Split(new[] {';'}, StringSplitOptions.RemoveEmptyEntries))
+                try
                 {
-                    foreach (string filePath in Directory.GetFiles(path, filter))
+                    foreach (string filter in mFileSearchString.Split(new[] {';'}, StringSplitOptions.RemoveEmptyEntries))
                     {
-                        listBox.Items.Add(Path.GetFileName(filePath));
+                        foreach (string filePath in Directory.GetFiles(path, filter))
+                        {
+                            listBox.Items.Add(Path.GetFileName(filePath));
+                        }
                     }
+                }
+                catch (IOException)
+                {
+                    // The folder or drive is no longer reachable; the list is left empty.
                 }
             }
         }
@@ -121,7 +128,15 @@ namespace LanraTix.WinApps.Enlight
                 default:
                     dataFileTypeRadioButton.Checked = true;
                     // An empty sub-path makes Path.Combine return mDataFilePath itself.
-                    mLocalFilePath = Path.Combine(mDataFilePath, subPathTextBox.Text);
+                    try
+                    {
+                        var dataPath = Path.Combine(mDataFilePath, subPathTextBox.Text);
+                        mLocalFilePath = Directory.Exists(dataPath) ? dataPath : mDataFilePath;
+                    }
+                    catch (ArgumentException)
+                    {
+                        mLocalFilePath = mDataFilePath;
+                    }
                     // Data shows both text files and images: "*.txt;*.jpg;*.bmp;*.gif".
                     mFileSearchString = string.Format("{0};{1}", DataFileSearchString, ImageFileSearchString);
                     break;
