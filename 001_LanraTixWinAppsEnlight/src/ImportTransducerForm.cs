@@ -116,7 +116,7 @@ namespace LanraTix.WinApps.Enlight
             get
             {
                 // Spaces become underscores, so "strain gauge" is stored as "strain_gauge". The
-                // name checks in inputTextBox_TextChanged test the raw text, before this
+                // name checks in inputTextBox_TextChanged test the name after this
                 // replacement.
                 return string.IsNullOrEmpty(idTextBox.Text) ? string.Empty : idTextBox.Text.Replace(" ", "_");
             }
@@ -145,7 +145,7 @@ namespace LanraTix.WinApps.Enlight
             {
                 // Constants are read positionally: template constant i takes the value in text box
                 // i, parsed with the current culture.
-                constants[i] = new TransducerConstant(mSensorTemplate.Constants[i].Name, Convert.ToDouble(constantTextBoxes[i].Text));
+                constants[i] = new TransducerConstant(mSensorTemplate.Constants[i].Name, Convert.ToDouble(constantTextBoxes[i].Text.Replace(" ", "")));
             }
             return constants;
         }
@@ -397,10 +397,10 @@ namespace LanraTix.WinApps.Enlight
                     if (textBox.Text == string.Empty)
                         throw new Exception("Sensor name must not be empty.");
 
-                    if (mTransducerManager.Contains(textBox.Text))
+                    if (mTransducerManager.Contains(ID))
                         throw new Exception("Sensor name must be unique.");
 
-                    if (mModuleManager.Items[0].Sensors[textBox.Text] != null)
+                    if (mModuleManager.Items[0].Sensors[ID] != null)
                         throw new Exception("Sensor name cannot be the same as existing FBG.");
 
                     // After upper-casing, only A to Z are accepted as the first character. Digits,
