@@ -24,6 +24,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
 
         private TcpListener mTcpListener;
         private Collection<PassThroughConnection> mPassThroughConnections;
+        private readonly object mPassThroughConnectionsLock = new object();
 
         private IPEndPoint mModuleIPEndPoint;
         private IPEndPoint mExternalIPEndPoint;
@@ -44,12 +45,11 @@ namespace LanraTix.Instrumentation.HostEnvironment
         {
             // Setup Array of incomming tcpclient
             mPassThroughConnections = new Collection<PassThroughConnection>();
-            // On a restart the listener object is reused; stopping it first keeps Start from
-            // throwing because it is already listening.
-            if (mTcpListener == null)
-                mTcpListener = new TcpListener(mExternalIPEndPoint);
-            else
+            // On a restart any previous listener is stopped and a new one is created for the
+            // current external endpoint.
+            if (mTcpListener != null)
                 mTcpListener.Stop();
+            mTcpListener = new TcpListener(mExternalIPEndPoint);
             mTcpListener.Start();
             
             while (mActive)
@@ -58,16 +58,19 @@ namespace LanraTix.Instrumentation.HostEnvironment
                 // mActive go false within about one polling interval (200 ms).
                 if (this.mTcpListener.Pending())
                 {
-                    // If the module connect fails, the accepted client is neither added nor
-                    // closed, and the error is swallowed so the accept loop keeps running.
+                    // If the module connect fails, the accepted client is not added; both sockets
+                    // are closed and the error is swallowed so the accept loop keeps running.
+                    TcpClient clientTcpClient = null;
+                    TcpClient moduleTcpClient = null;
                     try
                     {
-                        TcpClient clientTcpClient = mTcpListener.AcceptTcpClient();
-                        TcpClient moduleTcpClient = new TcpClient();
+                        clientTcpClient = mTcpListener.AcceptTcpClient();
+                        moduleTcpClient = new TcpClient();
                         moduleTcpClient.Connect(mModuleIPEndPoint);
 
                         PassThroughConnection newPassThroughConnection = new PassThroughConnection(clientTcpClient, moduleTcpClient);
-                        mPassThroughConnections.Add(newPassThroughConnection);
+                        lock (mPassThroughConnectionsLock)
+                            mPassThroughConnections.Add(newPassThroughConnection);
 
                         // Create threads that relay data in each direction
 
@@ -83,6 +86,10 @@ namespace LanraTix.Instrumentation.HostEnvironment
                     }
                     catch (Exception)
                     {
+                        if (clientTcpClient != null)
+                            clientTcpClient.Close();
+                        if (moduleTcpClient != null)
+                            moduleTcpClient.Close();
                     }
                 }
                 else
@@ -129,13 +136,18 @@ namespace LanraTix.Instrumentation.HostEnvironment
                 // The 200 ms timeout gives queued data that long to be sent before the socket is
                 // closed.
                 passThroughConnection.ModuleTcpClient.GetStream().Close(mDefaultPollingIntervalInMilliseconds);
+            }
+            lock (mPassThroughConnectionsLock)
+            {
                 passThroughConnection.ModuleTcpClient.Close();
+                passThroughConnection.ClientTcpClient.Close();
+                mPassThroughConnections.Remove(passThroughConnection);
             }
         }
 
         /// <summary>
-        /// Relays module to client. It never closes either client, so cleanup of the client side
-        /// falls to Stop or to the peer.
+        /// Relays module to client. It never closes either client, so cleanup falls to
+        /// ReceiveClientData or to Stop.
         /// </summary>
         private void SendClientData(Object parameter)
         {
@@ -194,6 +206,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
             {
                 this.mActive = false;
 
+                lock (mPassThroughConnectionsLock)
                 for (int index = mPassThroughConnections.Count - 1; index >= 0; index--)
                 {
                     if (mPassThroughConnections[index].ClientTcpClient != null)
