@@ -476,7 +476,7 @@ namespace LanraTix.Instrumentation.DataLogging
                             foreach (OpticalSensorBase sensor in mOpticalSensors)
                             {
                                 // Only Bragg grating sensors supply a Level value. Other sensors
-                                // always take a single column, even when power is measured.
+                                // get the default value in the level column when power is measured.
                                 if (sensor is FiberBraggGratingSensor)
                                 {
                                     FiberBraggGratingSensor fbgSensor = sensor as FiberBraggGratingSensor;
@@ -492,7 +492,7 @@ namespace LanraTix.Instrumentation.DataLogging
                                 }
                                 else
                                 {
-                                    scanHistory.AppendFormat("{0}\t", sensor.Current.HasValue ? sensor.Current.Value.ToString("F5") : DefaultNullValueAsString);
+                                    scanHistory.AppendFormat(Module.PowerMeasurementSupported ? "{0}\t{1}\t" : "{0}\t", sensor.Current.HasValue ? sensor.Current.Value.ToString("F5") : DefaultNullValueAsString, DefaultNullValueAsString);
                                 }
                             }
                         }
@@ -526,7 +526,7 @@ namespace LanraTix.Instrumentation.DataLogging
             }
             catch (Exception e)
             {
-                LogDortevikEvent(string.Format("Sensor data logging failed to update: " + DortevikException.GetAllMessages(e)), DortevikEventSeverity.Warning);
+                LogDortevikEvent(string.Format("Sensor data logging failed to update: {0}", DortevikException.GetAllMessages(e)), DortevikEventSeverity.Warning);
             }
         }
 
