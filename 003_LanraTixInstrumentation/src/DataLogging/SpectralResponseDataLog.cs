@@ -28,11 +28,11 @@ namespace LanraTix.Instrumentation.DataLogging
             get
             {
                 StringBuilder builder = new StringBuilder(base.Header);
-                if (base.OutputLoggingDetails)
+                if (base.OutputLoggingDetails && (this.mPorts.Count > 0) && (this.mPorts[0].SpectralResponse != null))
                 {
                     // Start, delta and point count come from the first captured port only, so all
-                    // ports are assumed to share one wavelength grid. With no enabled ports,
-                    // indexing the empty collection throws.
+                    // ports are assumed to share one wavelength grid. With no enabled port, or no
+                    // response yet, these details are left out.
                     builder.AppendFormat("Wavelength Start (nm): {0}\r\n", this.mPorts[0].SpectralResponse.WavelengthStart.ToString("F5"));
                     builder.AppendFormat("Wavelength Delta (nm): {0:F4}\r\n", this.mPorts[0].SpectralResponse.WavelengthDelta);
                     builder.AppendFormat("Number of Points: {0}\r\n", this.mPorts[0].SpectralResponse.ResponseData.Length);
@@ -117,9 +117,9 @@ namespace LanraTix.Instrumentation.DataLogging
                                 builder.AppendFormat("{0}\t", num.ToString("F2"));
                             }
                         }
-                        // Drops the trailing character of the builder; after an empty port this
-                        // removes the separator ending the previous line instead of a tab.
-                        if (builder.Length > 0)
+                        // Drops the trailing tab of the builder; after an empty port there is no
+                        // tab, so nothing is removed.
+                        if ((builder.Length > 0) && (builder[builder.Length - 1] == '\t'))
                         {
                             builder.Remove(builder.Length - 1, 1);
                         }
@@ -130,7 +130,7 @@ namespace LanraTix.Instrumentation.DataLogging
             }
             catch (Exception exception)
             {
-                base.LogDortevikEvent(string.Format("Peak wavelength data logging failed to update: " + DortevikException.GetAllMessages(exception), new object[0]), LanraTix.EventLogging.DortevikEventSeverity.Alarm);
+                base.LogDortevikEvent(string.Format("Peak wavelength data logging failed to update: {0}", DortevikException.GetAllMessages(exception)), LanraTix.EventLogging.DortevikEventSeverity.Alarm);
             }
         }
 
