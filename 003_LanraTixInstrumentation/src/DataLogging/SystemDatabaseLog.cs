@@ -105,7 +105,10 @@ namespace LanraTix.Instrumentation.DataLogging
                 }
             }
 
-            RestartArchiving();
+            if (mIsEnabled)
+            {
+                RestartArchiving();
+            }
         }
 
         private void TruncateDataArchive()
@@ -154,10 +157,10 @@ namespace LanraTix.Instrumentation.DataLogging
 
         public void Stop()
         {
+            mIsEnabled = false;
+
             mUpdateTimer.Stop();
             mTruncateTimer.Stop();
-
-            mIsEnabled = false;
         }
 
         public void SetUpdateIntervalInSeconds(int updateIntervalInSeconds)
