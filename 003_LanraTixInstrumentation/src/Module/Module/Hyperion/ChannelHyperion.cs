@@ -115,7 +115,7 @@ namespace LanraTix.Instrumentation.Module.Module.Hyperion
             }
             catch
             {
-                retVal = true;
+                retVal = false;
             }
 
             return retVal;
