@@ -83,7 +83,7 @@ namespace LanraTix.Instrumentation.Module.SM130
             }
             catch
             {
-                success = true;
+                success = false;
             }
 
             return success;
@@ -146,7 +146,7 @@ namespace LanraTix.Instrumentation.Module.SM130
             }
             catch
             {
-                success = true;
+                success = false;
             }
 
             return success;
