@@ -9,8 +9,8 @@ namespace LanraTix.Instrumentation.Module.Sensor
 
         public OpticalSensorCollection()
         {
-            // Scratch buffer reused on every update to avoid allocation; it holds at most 256
-            // sensors that report a shift.
+            // Scratch buffer reused on every update to avoid allocation; it starts with room for
+            // 256 sensors that report a shift and grows when more are needed.
             mShiftedOpticalSensors = new FiberBraggGratingSensor[256];
         }
 
@@ -67,7 +67,11 @@ namespace LanraTix.Instrumentation.Module.Sensor
             // shifted flag only after all others have claimed their peaks.
             foreach (var sensor in this.Items.OfType<FiberBraggGratingSensor>())
                 if (!sensor.Update(wavelengths, count, false))
+                {
+                    if (shiftedCount == mShiftedOpticalSensors.Length)
+                        System.Array.Resize(ref mShiftedOpticalSensors, shiftedCount * 2);
                     mShiftedOpticalSensors[shiftedCount++] = sensor;
+                }
 
             for (var i = 0; i < shiftedCount; i++)
                 mShiftedOpticalSensors[i].Update(wavelengths, count, true);
