@@ -45,12 +45,12 @@ namespace LanraTix.Instrumentation.Module.Transducers
         }
 
         /// <summary>
-        /// The hash is case-sensitive while Equals ignores case, so names differing only in case
-        /// can hash apart.
+        /// The hash ignores case under the current culture, as Equals does, so names differing
+        /// only in case hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return Name.GetHashCode();
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(Name);
         }
     }
 
