@@ -37,7 +37,7 @@ namespace LanraTix.Instrumentation.Module.Transducers
 
         public override int GetHashCode()
         {
-            return Name.GetHashCode();
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(Name);
         }
 
         public override string ToString()
