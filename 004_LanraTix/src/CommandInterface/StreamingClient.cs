@@ -76,7 +76,7 @@ namespace LanraTix.CommandInterface
             {
                 // The reset runs only when the first test holds, and comparing it with zero is
                 // then always true.
-                return (++mDividerCounter == mDivider) && (0 == (mDividerCounter = 0));
+                return (++mDividerCounter >= mDivider) && (0 == (mDividerCounter = 0));
             }
         }
 
