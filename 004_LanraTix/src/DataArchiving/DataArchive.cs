@@ -412,9 +412,9 @@ namespace LanraTix.DataArchiving
             {
                 connection = new SqlCeConnection(this.mSqlCeConnectionString);
                 connection.Open();
-                // Replace removes every occurrence of the prefix, not only the leading one.
+                // Only the leading prefix is removed; the filter guarantees every name begins with it.
                 var result = from row in connection.GetSchema("Tables").Select(string.Format("TABLE_NAME LIKE '{0}%'", _DataTableNamePrefix))
-                             let name = ((string)row["TABLE_NAME"]).Replace(_DataTableNamePrefix, string.Empty)
+                             let name = ((string)row["TABLE_NAME"]).Substring(_DataTableNamePrefix.Length)
                              orderby name ascending
                              select name;
                 if (string.IsNullOrEmpty(filter))
