@@ -689,7 +689,10 @@ namespace LanraTix.DataLogging
             {
                 lock (mWriteLock)
                 {
-                    mStreamWriter.WriteLine(line);
+                    if (IsLogging && mStreamWriter != null)
+                    {
+                        mStreamWriter.WriteLine(line);
+                    }
                 }
 
                 // Updated outside the write lock, so concurrent callers can miss increments.
