@@ -147,10 +147,9 @@ namespace LanraTix.Messaging
                 else
                 {
                     // Attempt to send the email message.
+                    MailMessage mailMessage = null;
                     try
                     {
-                        MailMessage mailMessage = null;
-
                         // Credentials live on the shared client, so they are set and used inside
                         // one lock. That stops another send from swapping them between setup and
                         // Send.
@@ -216,6 +215,12 @@ namespace LanraTix.Messaging
                     {
                         LogDortevikEvent(String.Format("Attempt to e-mail emailMessage to '{0}' failed with the following exception: {1}", 
                             emailMessage.EmailAddress, DortevikException.GetAllMessages(e)), DortevikEventSeverity.Warning);
+                    }
+                    finally
+                    {
+                        // Disposing the message releases its attachment files.
+                        if (mailMessage != null)
+                            mailMessage.Dispose();
                     }
                 }
             }
