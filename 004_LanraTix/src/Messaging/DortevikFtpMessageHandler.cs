@@ -198,6 +198,7 @@ namespace LanraTix.Messaging
                         // surfaces here as an exception, which is logged and leaves the result
                         // false so the manager can retry.
                         FtpWebResponse response = (FtpWebResponse)request.GetResponse();
+                        response.Close();
 
                         LogDortevikEvent(String.Format("The file named '{0}' was sent via FTP to '{1}'.", ftpMessage.FileName, HostAddress),
                             DortevikEventSeverity.Information);
