@@ -201,7 +201,7 @@ namespace LanraTix.Messaging
                 {
                     mNewMessages.Add(message);
                     // Only one transmit thread runs at a time. A message added while it runs is
-                    // picked up by its outer while loop.
+                    // picked up by its outer while loop or by a thread it starts before exiting.
                     if (mTransmittingNewMessages == false)
                     {
                         mTransmittingNewMessages = true;
@@ -356,21 +356,38 @@ namespace LanraTix.Messaging
             Thread.CurrentThread.Name = "Transmit New Messages Thread";
             Thread.CurrentThread.IsBackground = true;
 
-            // mNewMessages is read and shrunk here without mMessageLock while Submit adds to it
-            // under the lock, so concurrent Add and RemoveAt can interleave.
+            // mNewMessages items are read and removed here under mMessageLock, as Submit adds to
+            // it under the lock; Send runs without holding it.
             while (mNewMessages.Count > 0)
             {
                 // Transmit each of the pending emailMessages.
                 for (int i = mNewMessages.Count - 1; i >= 0; i--)
                 {
+                    IDortevikMessage message;
+                    lock (mMessageLock)
+                    {
+                        message = mNewMessages[i];
+                    }
+                    bool sent = false;
+                    try
+                    {
+                        sent = Send(message);
+                    }
+                    catch (Exception ex)
+                    {
+                        LogDortevikEvent("Failed to transmit emailMessage: " + DortevikException.GetAllMessages(ex), DortevikEventSeverity.Alarm);
+                    }
                     // Cache all failed transmissions for a later retry.
-                    if (Send(mNewMessages[i]) == false)
+                    if (sent == false)
                     {
                         lock (mMessageLock)
                         {
                             // The retry clock starts at the first failure. A message that fails
                             // for more than 7 days is dropped by the retry handler.
-                            mMessageDictionary.Add(mNewMessages[i], DateTime.Now);
+                            if (mMessageDictionary.ContainsKey(message) == false)
+                            {
+                                mMessageDictionary.Add(message, DateTime.Now);
+                            }
 
                             // Start the retransmit timer if necessary.
                             if (mRetryTimer.Enabled == false)
@@ -379,7 +396,10 @@ namespace LanraTix.Messaging
                             }
                         }
                     }
-                    mNewMessages.RemoveAt(i);
+                    lock (mMessageLock)
+                    {
+                        mNewMessages.RemoveAt(i);
+                    }
                 }        
             }
 
@@ -387,8 +407,15 @@ namespace LanraTix.Messaging
             // flag still set, or finds it cleared and starts a new thread.
             lock (mMessageLock)
             {
-                // Clear the thread busy flag.
-                mTransmittingNewMessages = false;
+                if (mNewMessages.Count > 0)
+                {
+                    new Thread(new ThreadStart(TransmitNewMessages)).Start();
+                }
+                else
+                {
+                    // Clear the thread busy flag.
+                    mTransmittingNewMessages = false;
+                }
             }
 
         }
