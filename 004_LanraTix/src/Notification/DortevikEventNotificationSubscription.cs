@@ -139,13 +139,14 @@ namespace LanraTix.Notification {
         }
 
         /// <summary>
-        /// The returned delegate runs the service's MessageFilter on the message before sending it.
+        /// The returned delegate runs the service's MessageFilter, when one is set, on the message before sending it.
         /// </summary>
         public override Action<DortevikEventCollection> GetNotificationStrategy() {
             return delegate(DortevikEventCollection Events) {
                 IDortevikMessage AggregatedEventMessage = this.CreateMessage(Events);
                 if (AggregatedEventMessage != null) {
-                    DortevikEventNotificationService.GetInstance().MessageFilter(AggregatedEventMessage);
+                    if (DortevikEventNotificationService.GetInstance().MessageFilter != null)
+                        DortevikEventNotificationService.GetInstance().MessageFilter(AggregatedEventMessage);
                     this.TransmitMessage(AggregatedEventMessage);
                 }
             };
