@@ -61,8 +61,12 @@ namespace LanraTix.Notification {
 
         protected void NotifySubscriptions(TItem item) {
             if (Enabled) {
-                // Iterates a read-only wrapper over the live list without taking the lock.
-                foreach (IDortevikNotificationSubscription subscription in Subscriptions) {
+                // Iterates a copy of the list taken under the lock.
+                IDortevikNotificationSubscription[] snapshot;
+                lock (mSubscriptions) {
+                    snapshot = mSubscriptions.ToArray();
+                }
+                foreach (IDortevikNotificationSubscription subscription in snapshot) {
                     if (subscription.Enabled) {
                         if (subscription is IDortevikNotificationSubscription<TItem>) {
                             Action<TItem> notificationAction = ((IDortevikNotificationSubscription<TItem>)subscription).GetNotificationStrategy();
@@ -115,10 +119,12 @@ namespace LanraTix.Notification {
         /// </summary>
         public TSubscription GetSubscription<TSubscription>(DortevikNotificationSubscriptionToken token) where TSubscription : IDortevikNotificationSubscription {
             IDortevikNotificationSubscription subscription = null;
-            foreach (IDortevikNotificationSubscription notificationSubscription in Subscriptions) {
-                if ((notificationSubscription is TSubscription) && (notificationSubscription.SubscriptionToken == token)) {
-                    subscription = notificationSubscription;
-                    break;
+            lock (mSubscriptions) {
+                foreach (IDortevikNotificationSubscription notificationSubscription in mSubscriptions) {
+                    if ((notificationSubscription is TSubscription) && (notificationSubscription.SubscriptionToken == token)) {
+                        subscription = notificationSubscription;
+                        break;
+                    }
                 }
             }
             return (TSubscription)subscription;
@@ -126,9 +132,11 @@ namespace LanraTix.Notification {
 
         public ReadOnlyCollection<TSubscription> GetSubscriptions<TSubscription>() where TSubscription : IDortevikNotificationSubscription {
             Collection<TSubscription> subscriptions = new Collection<TSubscription>();
-            foreach (IDortevikNotificationSubscription subscription in mSubscriptions) {
-                if (subscription is TSubscription) {
-                    subscriptions.Add((TSubscription)subscription);
+            lock (mSubscriptions) {
+                foreach (IDortevikNotificationSubscription subscription in mSubscriptions) {
+                    if (subscription is TSubscription) {
+                        subscriptions.Add((TSubscription)subscription);
+                    }
                 }
             }
             return new ReadOnlyCollection<TSubscription>(subscriptions);
@@ -179,10 +187,14 @@ namespace LanraTix.Notification {
         }
 
         public void UnsubscribeAll<TSubscription>() where TSubscription : IDortevikNotificationSubscription {
-            // Walks backwards because Unsubscribe removes from the same list.
-            for (int index = mSubscriptions.Count - 1; index >= 0; index--) {
-                if (mSubscriptions[index] is TSubscription)
-                    Unsubscribe(mSubscriptions[index].SubscriptionToken);
+            // Walks a copy taken under the lock backwards, because Unsubscribe removes from the live list.
+            IDortevikNotificationSubscription[] snapshot;
+            lock (mSubscriptions) {
+                snapshot = mSubscriptions.ToArray();
+            }
+            for (int index = snapshot.Length - 1; index >= 0; index--) {
+                if (snapshot[index] is TSubscription)
+                    Unsubscribe(snapshot[index].SubscriptionToken);
             }
         }
 
