@@ -251,7 +251,9 @@ namespace LanraTix.Enlight.Communication
             }
             if (this.mResponseStatus == EnlightResponseStatus.Success)
             {
-                return this.mResponseBytes;
+                byte[] result = new byte[this.mResponseLength];
+                Buffer.BlockCopy(this.mResponseBytes, 0, result, 0, this.mResponseLength);
+                return result;
             }
             else
             {
