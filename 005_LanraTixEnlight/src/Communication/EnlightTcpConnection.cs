@@ -141,7 +141,8 @@ namespace LanraTix.Enlight.Communication
                //    bytes read plus offset to select the appropriate place in the
                //    total buffer to place the bytes, and count of bytes read to
                //    remove the data that has already been read.
-               mNumberOfBytesRead += mSocket.Receive(buffer, offset + mNumberOfBytesRead, count - mNumberOfBytesRead, SocketFlags.None);
+               int bytesReceived = mSocket.Receive(buffer, offset + mNumberOfBytesRead, count - mNumberOfBytesRead, SocketFlags.None);
+               mNumberOfBytesRead += bytesReceived;
                
                // Check to make sure the connection is still open and data is 
                //    flowing by looping ten times while receiving 0 bytes each loop.
@@ -155,7 +156,7 @@ namespace LanraTix.Enlight.Communication
                // For the purposes of detecting dead connections, reads of 0 bytes by
                //    the application will indicate that the connection is active but
                //    there is no data to be read.
-               if (mNumberOfBytesRead == 0 && ++mZeroByteReadCount == 10)
+               if (bytesReceived == 0 && ++mZeroByteReadCount == 10)
                {
                   throw new Exception("Zero bytes read 10 times in EnlightTcpConnection.Receive().");
                }
