@@ -135,7 +135,7 @@ namespace LanraTix.Instrumentation.DataLogging
                             }
                         }
                     }
-                    if (builder.Length > 0)
+                    if ((builder.Length > 0) && (builder[builder.Length - 1] == '\t'))
                     {
                         builder.Remove(builder.Length - 1, 1);
                     }
@@ -144,7 +144,7 @@ namespace LanraTix.Instrumentation.DataLogging
             }
             catch (Exception exception)
             {
-                base.LogDortevikEvent(string.Format("Peak wavelength data logging failed to update: " + DortevikException.GetAllMessages(exception), new object[0]), LanraTix.EventLogging.DortevikEventSeverity.Alarm);
+                base.LogDortevikEvent(string.Format("Peak wavelength data logging failed to update: {0}", DortevikException.GetAllMessages(exception)), LanraTix.EventLogging.DortevikEventSeverity.Alarm);
             }
         }
 
