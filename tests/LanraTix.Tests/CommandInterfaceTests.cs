@@ -229,6 +229,51 @@ namespace LanraTix.Tests
         }
 
         [Fact]
+        public void AReplyCutOffByTheServerFailsTheCommand()
+        {
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            try
+            {
+                var controller = new EnlightController(IPAddress.Loopback, ((IPEndPoint)server.LocalEndpoint).Port, 5);
+                var call = System.Threading.Tasks.Task.Run(() => controller.GetVersion());
+                using (var connection = server.AcceptTcpClient())
+                {
+                    connection.GetStream().Read(new byte[64], 0, 64);
+                    connection.GetStream().Write(new byte[] { 16, 0, 0 }, 0, 3);
+                }
+                Assert.Throws<AggregateException>(() => call.Wait(10000));
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void ALoweredStreamingDividerStillPassesEveryNthScan()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                using (var connection = new TcpClient("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port))
+                {
+                    var client = new StreamingClient(connection) { Divider = 5 };
+                    Assert.False(client.IncrementIsDivider || client.IncrementIsDivider || client.IncrementIsDivider);
+                    client.Divider = 2;
+                    Assert.True(client.IncrementIsDivider);
+                    Assert.False(client.IncrementIsDivider);
+                    Assert.True(client.IncrementIsDivider);
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void UnknownCommandAndMissingArgumentAnswerWithTheirStatus()
         {
             using (var client = new TcpClient())

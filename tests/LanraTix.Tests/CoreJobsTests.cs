@@ -103,6 +103,29 @@ namespace LanraTix.Tests
                 var mails = server.Mails();
                 Assert.Contains(mails, m => m.Contains("Subject: Sent now") && m.Contains("first line<br/>second line"));
                 Assert.Contains(mails, m => m.Contains("Subject: Sent in the background") && m.Contains("To: operator@localhost"));
+
+                // A message that fails again while it waits for its retry does not stop later ones.
+                var handler = manager.GetRegisteredHandler<IDortevikEmailMessage>();
+                int failures = 0;
+                EventHandler<DortevikLoggingEventArgs> onEvent = (sender, e) => { if (e.Item.Source == handler && e.Item.Description.Contains("failed")) Interlocked.Increment(ref failures); };
+                DortevikEventLog.GetInstance().EventAdded += onEvent;
+                ((DortevikEmailMessageHandler)handler).Port = FreePort();
+                var failing = manager.CreateMessage<IDortevikEmailMessage>();
+                failing.EmailAddress = "operator@localhost";
+                failing.Subject = "Not sent";
+                manager.Submit(failing);
+                WaitUntil(() => failures == 1, 10);
+                manager.Submit(failing);
+                WaitUntil(() => failures == 2, 10);
+                DortevikEventLog.GetInstance().EventAdded -= onEvent;
+                UseSmtpServer(server);
+                var later = manager.CreateMessage<IDortevikEmailMessage>();
+                later.EmailAddress = "operator@localhost";
+                later.Subject = "Sent after the failures";
+                manager.Submit(later);
+                WaitUntil(() => server.Mails().Any(m => m.Contains("Subject: Sent after the failures")), 10);
+                Assert.Contains(server.Mails(), m => m.Contains("Subject: Sent after the failures"));
+                manager.Reset();
             }
         }
 

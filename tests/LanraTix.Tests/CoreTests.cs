@@ -30,6 +30,10 @@ namespace LanraTix.Tests
             Assert.Equal(new[] { 0L, 1, 2 }.Select(m => start.AddMinutes(m).Ticks), set.Timestamps);
             Assert.Equal(new double[] { 0, 1, 2, 0, 10.5, 21 }, set.Values.Cast<double>());
             Assert.Equal(new[] { "S]2", "T1" }, archive.GetSensorNames("").OrderBy(n => n, StringComparer.Ordinal));
+
+            // A name that holds the table prefix keeps it.
+            archive.AddDataPoints(start.AddMinutes(5), new[] { new NamedDataPoint("RAW_DATA_1", 1.0) });
+            Assert.Contains("RAW_DATA_1", archive.GetSensorNames(""));
         }
     }
 }

@@ -50,6 +50,9 @@ namespace LanraTix.Tests
                     Find<TextBox>(form, "subExpression1TextBox").Text = "k+1";
                     Find<TextBox>(form, "expressionTextBox").Text = "k*2+s1";
                     Find<TextBox>(form, "warningThresholdTextBox").Text = "0.9";
+                    // An empty average count is refused.
+                    Find<TextBox>(form, "averageCountTextBox").Text = "";
+                    Assert.False(Find<Button>(form, "okButton").Enabled);
                     Find<TextBox>(form, "averageCountTextBox").Text = "2";
                     Find<TextBox>(form, "limitMinimumTextBox").Text = "12";
                     Find<TextBox>(form, "limitMaximumTextBox").Text = "5";
@@ -58,6 +61,13 @@ namespace LanraTix.Tests
                     Assert.False(Find<Button>(form, "okButton").Enabled);
                     Find<TextBox>(form, "limitMinimumTextBox").Text = "-5";
                     Assert.True(Find<Button>(form, "okButton").Enabled);
+                    // A maximum that is no number stays refused when a valid minimum is typed.
+                    Find<TextBox>(form, "limitMaximumTextBox").Text = "x";
+                    Find<TextBox>(form, "limitMinimumTextBox").Text = "-6";
+                    Assert.Equal(Color.Pink, Find<TextBox>(form, "limitMaximumTextBox").BackColor);
+                    Assert.False(Find<Button>(form, "okButton").Enabled);
+                    Find<TextBox>(form, "limitMaximumTextBox").Text = "5";
+                    Find<TextBox>(form, "limitMinimumTextBox").Text = "-5";
                     Find<Button>(form, "okButton").PerformClick();
                 });
 

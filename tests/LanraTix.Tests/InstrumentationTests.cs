@@ -30,6 +30,12 @@ namespace LanraTix.Tests
             port.Update(new[] { 1530.2, 1540.1 }, 2);
             Assert.Null(sensor.Wavelength);
             Assert.Equal(1, lost);
+
+            // More than 256 sensors without their peak are all retried.
+            for (int i = 0; i < 300; i++)
+                new FiberBraggGratingSensor("Strain", "M" + i, null, 1560.0 + i * 0.1, 1559.96 + i * 0.1, 1560.04 + i * 0.1, port);
+            port.Update(new[] { 1530.2, 1535.4, 1540.1 }, 3);
+            Assert.Equal(1535.4, sensor.Wavelength.Value, 9);
         }
 
         [Fact]

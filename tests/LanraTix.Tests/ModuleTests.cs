@@ -312,6 +312,17 @@ namespace LanraTix.Tests
         [Fact]
         public void SpectralResponseDataLogWritesEachPortsSpectrum()
         {
+            // A log started before the first spectrum leaves the wavelength details out.
+            var modules = ModuleManager.GetInstance();
+            foreach (var other in modules.Items.ToList())
+                modules.RemoveItem(other);
+            var unscanned = DortevikModuleBase.Create(ModuleType.SM125);
+            modules.AddItem(unscanned);
+            var header = Logged(new SpectralResponseDataLog("HH:mm:ss.fff") { FileName = "NoSpectra" }, () => { });
+            modules.RemoveItem(unscanned);
+            Assert.Contains(header, l => l.StartsWith("Culture: "));
+            Assert.DoesNotContain(header, l => l.StartsWith("Wavelength Start"));
+
             Scanning(ModuleType.SM125, (module, sensor, transducer) =>
             {
                 WaitForPeakUpdates(module, 1);

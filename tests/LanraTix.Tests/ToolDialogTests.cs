@@ -299,6 +299,9 @@ namespace LanraTix.Tests
                         var subPath = Find<TextBox>(form, "subPathTextBox");
                         subPath.Text = "1999\\13";
                         Assert.Equal(Color.Pink, subPath.BackColor);
+                        // Coming back to Data lists the data folder instead of failing on the missing one.
+                        Find<RadioButton>(form, "imageFileTypeRadioButton").Checked = true;
+                        Find<RadioButton>(form, "dataFileTypeRadioButton").Checked = true;
                         Find<Button>(form, "doneButton").PerformClick();
                     });
                 }
