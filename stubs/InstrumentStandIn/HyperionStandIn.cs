@@ -1,7 +1,7 @@
 // Stand-in for the Hyperion interrogator (device), part of the instrument stand-in program: the
 // binary command protocol as HyperionModule builds and reads it, and its three data streams.
 //
-// Frame layout (all integers little-endian), the one HyperionCommand (part 003) uses:
+// Frame layout (all integers little-endian), the one HyperionCommand (LanraTix.Instrumentation) uses:
 //   request  (client -> instrument):
 //     byte 0      options (CommandOptions: 1 SuppressMessage, 2 SuppressContent, 4 Compress; 0 = none)
 //     bytes 1-2   N = u16 length of the command name

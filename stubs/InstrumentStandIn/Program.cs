@@ -1,6 +1,6 @@
 // Stand-in for the SM125, SM130 and Hyperion interrogators (devices). No instrument is on this
-// machine, so this program listens on loopback (127.0.0.1) and answers each module class of part
-// 003 the way it reads its instrument: the SM125 and SM130 text commands with their 10-digit
+// machine, so this program listens on loopback (127.0.0.1) and answers each module class of
+// LanraTix.Instrumentation the way it reads its instrument: the SM125 and SM130 text commands with their 10-digit
 // length framing, and the Hyperion binary commands and streams. Peaks and spectra are computed
 // from a simple model (a few FBG peaks per port drifting slowly with time), never canned.
 // Settings sent to it are kept, so the GET form of a command answers the value that was set.

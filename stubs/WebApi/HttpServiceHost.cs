@@ -1,5 +1,5 @@
 // Stand-in for the WCF Web API preview (Microsoft.ApplicationServer.Http), which no registry serves: only the members
-// that 006 calls (HttpServiceHost with AddDefaultEndpoints, HttpBinding, HttpResponseMessage<T>, ContentReadStream),
+// that LanraTix.WebInterface calls (HttpServiceHost with AddDefaultEndpoints, HttpBinding, HttpResponseMessage<T>, ContentReadStream),
 // doing the work over Mono's WCF web programming model (System.ServiceModel.Web). HttpBehavior (also usable from a
 // config file through HttpBehaviorElement) picks the operation by HTTP method and the most literal UriTemplate, binds
 // path and query values (one that cannot be converted answers 400 Bad Request), hands a request body to Stream and

@@ -1,6 +1,6 @@
 // Stand-in for Org.Mentalis.Utilities.WindowsController, which EnlightHostBase calls to reboot or
 // shut down Windows: only ExitWindows. It reports what was asked and changes nothing on this
-// machine. RestartOptions is internal to part 002 (EnlightHost.cs), so this file is compiled into it.
+// machine. RestartOptions is internal to LanraTix.Instrumentation.HostEnvironment (EnlightHost.cs), so this file is compiled into it.
 using System;
 
 namespace Org.Mentalis.Utilities

@@ -49,7 +49,7 @@ namespace LanraTix.Tests
         }
     }
 
-    /// <summary>Parts 004/001/005: the command-interface server with the main window's commands, through the client library.</summary>
+    /// <summary>LanraTix, LanraTix.WinApps.Enlight and LanraTix.Enlight: the command-interface server with the main window's commands, through the client library.</summary>
     [Collection("CommandInterface")]
     public class CommandInterfaceTests : IDisposable, IClassFixture<CommandInterfaceStandInFixture>
     {

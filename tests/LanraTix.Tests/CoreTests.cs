@@ -7,7 +7,7 @@ using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
-    /// <summary>Part 004: the data archive.</summary>
+    /// <summary>LanraTix: the data archive.</summary>
     [Collection("DataArchive")]
     public class CoreTests
     {

@@ -17,7 +17,7 @@ namespace LanraTix.Tests
     [CollectionDefinition("Desktop", DisableParallelization = true)]
     public class DesktopCollection { }
 
-    /// <summary>Part 001: the desktop program's main window.</summary>
+    /// <summary>LanraTix.WinApps.Enlight: the desktop program's main window.</summary>
     [Collection("Desktop")]
     public class DesktopTests
     {

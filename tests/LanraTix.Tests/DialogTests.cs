@@ -16,7 +16,7 @@ using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
-    /// <summary>Part 001: the dialogs the main window opens from its menus, driven through their controls.</summary>
+    /// <summary>LanraTix.WinApps.Enlight: the dialogs the main window opens from its menus, driven through their controls.</summary>
     [Collection("Desktop")]
     public class DialogTests
     {

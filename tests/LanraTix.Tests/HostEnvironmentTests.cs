@@ -14,7 +14,7 @@ using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
-    /// <summary>Part 002: the host environment. It shares the command interface and the host's registry key, so it runs with the command-interface tests.</summary>
+    /// <summary>LanraTix.Instrumentation.HostEnvironment: the host environment. It shares the command interface and the host's registry key, so it runs with the command-interface tests.</summary>
     [Collection("CommandInterface")]
     public class HostEnvironmentTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace LanraTix.Tests
 {
-    /// <summary>Part 003: sensors on ports, expression transducers, analysis helpers.</summary>
+    /// <summary>LanraTix.Instrumentation: sensors on ports, expression transducers, analysis helpers.</summary>
     public class InstrumentationTests
     {
         [Fact]

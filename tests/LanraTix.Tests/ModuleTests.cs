@@ -17,7 +17,7 @@ using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
-    /// <summary>Part 003: the three module types against the instrument stand-in: connect, scan, settings, maintenance, data logs.</summary>
+    /// <summary>LanraTix.Instrumentation: the three module types against the instrument stand-in: connect, scan, settings, maintenance, data logs.</summary>
     [Collection("InstrumentStandIn")]
     public class ModuleTests
     {

@@ -21,7 +21,7 @@ using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
-    /// <summary>Part 001: the dialogs and tools the main window opens (channel settings, host, USB files, archive graph).</summary>
+    /// <summary>LanraTix.WinApps.Enlight: the dialogs and tools the main window opens (channel settings, host, USB files, archive graph).</summary>
     [Collection("Desktop")]
     public class ToolDialogTests
     {

@@ -16,9 +16,9 @@ using static LanraTix.Tests.TestHelpers;
 
 namespace LanraTix.Tests
 {
-    /// <summary>Part 004's jobs: e-mail and FTP messaging, event notification, sound alarms, timed data logging, recipients.</summary>
+    /// <summary>LanraTix: e-mail and FTP messaging, event notification, sound alarms, timed data logging, recipients.</summary>
     [Collection("DataArchive")]
-    public class CoreJobsTests
+    public class MessagingAndNotificationTests
     {
         #region Helpers
 
