@@ -363,36 +363,36 @@ namespace LanraTix.Instrumentation.HostEnvironment
             mCommandManager.AddCommandHandler(new EnlightCommand("#GET_HOST_TYPE",
                                                                                 "Get the type of the host environment on which ENLIGHT is executing (UserDesktop, SI325, SI330, SM225, SM230, SI225, SI230, SI725, SI730, SP125, SP130).",
                                                                                 true, false,
-                                                                                new EnlightCommandDelegate(this.XetHostType)));
+                                                                                new EnlightCommandDelegate(this.GetOrSetHostType)));
 
             mCommandManager.AddCommandHandler(new EnlightCommand("#SET_HOST_TYPE",
                                                                                 "Set the type of the host environment on which ENLIGHT is executing (UserDesktop, SI325, SI330, SM225, SM230, SI225, SI230, SI725, SI730, SP125, SP130).",
                                                                                 true, 
                                                                                 false,
-                                                                                new EnlightCommandDelegate(this.XetHostType)));
+                                                                                new EnlightCommandDelegate(this.GetOrSetHostType)));
 
             mCommandManager.AddCommandHandler(new EnlightCommand("#GET_HOST_NAME",
                                                                                 "Get the name of the host machine on which ENLIGHT is executing.",
                                                                                 true, 
                                                                                 false,
-                                                                                new EnlightCommandDelegate(this.XetHostName)));
+                                                                                new EnlightCommandDelegate(this.GetOrSetHostName)));
 
             mCommandManager.AddCommandHandler(new EnlightCommand("#SET_HOST_NAME",
                                                                                 "Set the name of the host machine on which ENLIGHT is executing.",
                                                                                 true, 
                                                                                 false,
-                                                                                new EnlightCommandDelegate(this.XetHostName)));
+                                                                                new EnlightCommandDelegate(this.GetOrSetHostName)));
             mCommandManager.AddCommandHandler(new EnlightCommand("#GET_MUX_LEVEL_MAXIMUM",
                                                                                 "Get the maximum (not current) Mux Level available to the Module (1 - One to One, 2 - One to Two, 4 - One to Four).",
                                                                                 true, 
                                                                                 false,
-                                                                                new EnlightCommandDelegate(this.XetMuxLevelMaximum)));
+                                                                                new EnlightCommandDelegate(this.GetOrSetMuxLevelMaximum)));
 
             mCommandManager.AddCommandHandler(new EnlightCommand("#SET_MUX_LEVEL_MAXIMUM",
                                                                                 "Set the maximum (not current) Mux Level available to the Module (1 - One to One, 2 - One to Two, 4 - One to Four).",
                                                                                 true, 
                                                                                 false,
-                                                                                new EnlightCommandDelegate(this.XetMuxLevelMaximum)));
+                                                                                new EnlightCommandDelegate(this.GetOrSetMuxLevelMaximum)));
 
             if ((this.EnlightHostType == EnlightHostType.SI325) ||
                 (this.EnlightHostType == EnlightHostType.SI330))
@@ -1357,7 +1357,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
             }
         }
 
-        private CommandStatus XetHostType(string[] commandFields, out byte[] responseBytes)
+        private CommandStatus GetOrSetHostType(string[] commandFields, out byte[] responseBytes)
         {
             CommandStatus status;
 
@@ -1389,7 +1389,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
             return status;
         }
 
-        private CommandStatus XetHostName(string[] commandFields, out byte[] responseBytes)
+        private CommandStatus GetOrSetHostName(string[] commandFields, out byte[] responseBytes)
         {
             CommandStatus status;
 
@@ -1423,7 +1423,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
             return status;
         }
 
-        private CommandStatus XetMuxLevelMaximum(string[] commandFields, out byte[] responseBytes)
+        private CommandStatus GetOrSetMuxLevelMaximum(string[] commandFields, out byte[] responseBytes)
         {
             CommandStatus status;
 
@@ -1620,38 +1620,38 @@ namespace LanraTix.Instrumentation.HostEnvironment
         public string GetNicInfo()
         {
             // Only 5% of what is availble in CIM_ADAPTERS
-            StringBuilder gay = new StringBuilder(1000);
+            StringBuilder nicInfo = new StringBuilder(1000);
 
             try
             {
-                foreach(ROOT.CIMV2.Win32.NetworkAdapterSetting ns in ROOT.CIMV2.Win32.NetworkAdapterSetting.GetInstances())
+                foreach(ROOT.CIMV2.Win32.NetworkAdapterSetting adapterSetting in ROOT.CIMV2.Win32.NetworkAdapterSetting.GetInstances())
                 {
-                    ROOT.CIMV2.Win32.NetworkAdapter na = new ROOT.CIMV2.Win32.NetworkAdapter(ns.Element);
-                    ROOT.CIMV2.Win32.NetworkAdapterConfiguration nc = new ROOT.CIMV2.Win32.NetworkAdapterConfiguration(ns.Setting);
+                    ROOT.CIMV2.Win32.NetworkAdapter adapter = new ROOT.CIMV2.Win32.NetworkAdapter(adapterSetting.Element);
+                    ROOT.CIMV2.Win32.NetworkAdapterConfiguration adapterConfiguration = new ROOT.CIMV2.Win32.NetworkAdapterConfiguration(adapterSetting.Setting);
 
                     try
                     {
-                        gay.AppendLine(ns.Element.ToString());
-                        gay.AppendLine(ns.Setting.ToString());
-                        gay.AppendLine(na.Name.ToString());
-                        gay.AppendLine(na.Description.ToString());
-                        gay.AppendLine(nc.Description.ToString());
-                        gay.AppendLine(na.ToString());
-                        gay.AppendLine(nc.ToString());
-                        if (nc.IPEnabled)
-                            gay.AppendLine(na.ServiceName.ToString());
-                        if (nc.IPEnabled)
-                            gay.AppendLine(na.NetConnectionID.ToString());
+                        nicInfo.AppendLine(adapterSetting.Element.ToString());
+                        nicInfo.AppendLine(adapterSetting.Setting.ToString());
+                        nicInfo.AppendLine(adapter.Name.ToString());
+                        nicInfo.AppendLine(adapter.Description.ToString());
+                        nicInfo.AppendLine(adapterConfiguration.Description.ToString());
+                        nicInfo.AppendLine(adapter.ToString());
+                        nicInfo.AppendLine(adapterConfiguration.ToString());
+                        if (adapterConfiguration.IPEnabled)
+                            nicInfo.AppendLine(adapter.ServiceName.ToString());
+                        if (adapterConfiguration.IPEnabled)
+                            nicInfo.AppendLine(adapter.NetConnectionID.ToString());
                     }
                     catch
                     {
                     }
-                    gay.AppendLine();
+                    nicInfo.AppendLine();
                 }
             }
             catch { }
 
-            return gay.ToString();
+            return nicInfo.ToString();
         }
 
         /// <summary>

@@ -195,7 +195,7 @@ namespace LanraTix.WinApps.Enlight
             set { this.maximumFileSizeTextBox.Text = value.ToString(); }
         }
 
-        internal double MaximumFileTimeInSeconds
+        internal double MaximumFileTimeInMinutes
         {
             get { return Convert.ToDouble(this.maximumFileTimeTextBox.Text); }
             set { this.maximumFileTimeTextBox.Text = value.ToString("F1"); }
@@ -472,7 +472,7 @@ namespace LanraTix.WinApps.Enlight
 
             this.FileSizeLimitType = this.mDataLog.FileSizeLimitType;
             this.MaximumFileSizeInKiloBytes = this.mDataLog.MaximumFileSizeInKiloBytes;
-            this.MaximumFileTimeInSeconds = this.mDataLog.MaximumFileTimeInMinutes;
+            this.MaximumFileTimeInMinutes = this.mDataLog.MaximumFileTimeInMinutes;
 
             this.IncludePreTriggerData = this.mDataLog.IncludePreTriggerData;
 

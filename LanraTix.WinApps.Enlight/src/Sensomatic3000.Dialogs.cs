@@ -141,7 +141,7 @@ namespace LanraTix.WinApps.Enlight
                 if (form.FileSizeLimitType == FileLimitType.Size)
                     dataLog.MaximumFileSizeInKiloBytes = form.MaximumFileSizeInKiloBytes;
                 if (form.FileSizeLimitType == FileLimitType.Time)
-                    dataLog.MaximumFileTimeInMinutes = form.MaximumFileTimeInSeconds;
+                    dataLog.MaximumFileTimeInMinutes = form.MaximumFileTimeInMinutes;
                 dataLog.IncludePreTriggerData = form.IncludePreTriggerData;
                 dataLog.OutputHeader = form.OutputHeader;
                 dataLog.OutputLoggingDetails = form.OutputLoggingDetails;

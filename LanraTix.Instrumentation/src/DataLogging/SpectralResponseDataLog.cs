@@ -112,9 +112,9 @@ namespace LanraTix.Instrumentation.DataLogging
                         // port order.
                         if (port.Enabled && (port.SpectralResponse != null))
                         {
-                            foreach (double num in port.SpectralResponse.ResponseData)
+                            foreach (double level in port.SpectralResponse.ResponseData)
                             {
-                                builder.AppendFormat("{0}\t", num.ToString("F2"));
+                                builder.AppendFormat("{0}\t", level.ToString("F2"));
                             }
                         }
                         // Drops the trailing tab of the builder; after an empty port there is no

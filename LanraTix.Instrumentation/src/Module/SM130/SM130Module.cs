@@ -1285,11 +1285,11 @@ namespace LanraTix.Instrumentation.Module.SM130
 
                   for ( int subChannelIndex = 0; subChannelIndex < Channel.MaxChannelCount; subChannelIndex++ )
                   {
-                     short countInt16 = BitConverter.ToInt16( response, respLengthOffset );
+                     short peakCount = BitConverter.ToInt16( response, respLengthOffset );
                      respLengthOffset += 2;
 
-                     subChannelWavelengths = new double[countInt16];
-                     for ( int peakWavelengthIndex = 0; peakWavelengthIndex < countInt16; peakWavelengthIndex++ )
+                     subChannelWavelengths = new double[peakCount];
+                     for ( int peakWavelengthIndex = 0; peakWavelengthIndex < peakCount; peakWavelengthIndex++ )
                      {
                         subChannelWavelengths[peakWavelengthIndex] = (double)BitConverter.ToInt32( response, respOffset ) / granularity;
                         respOffset += 4;

@@ -45,18 +45,18 @@ namespace LanraTix.Instrumentation.Module.Sensor
 
         public FiberBraggGratingSensor Find(double wavelength)
         {
-            FiberBraggGratingSensor spectralPeak = null;
+            FiberBraggGratingSensor match = null;
 
             // Returns the first matching sensor in collection order, or null when no sensor claims
             // the wavelength.
             foreach (var sensor in this.Items.OfType<FiberBraggGratingSensor>())
                 if (sensor.IsSensorPeak(wavelength))
                 {
-                    spectralPeak = sensor;
+                    match = sensor;
                     break;
                 }
 
-            return spectralPeak;
+            return match;
         }
 
         internal void Update(double[] wavelengths, int count)
