@@ -92,7 +92,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
 		{
 			get
 			{
-				return (Int32)ExecuteBatteryCommand(BatteryCommand.AverageTimeToFull);
+				return ExecuteBatteryCommand(BatteryCommand.AverageTimeToFull);
 			}
 		}
 
@@ -100,7 +100,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
 		{
 			get
 			{
-				return (Int32)ExecuteBatteryCommand(BatteryCommand.AverageTimeToEmpty);
+				return ExecuteBatteryCommand(BatteryCommand.AverageTimeToEmpty);
 			}
 		}
 
@@ -108,13 +108,11 @@ namespace LanraTix.Instrumentation.HostEnvironment
 		{
 			get
 			{
-				Int32 percentRemaining = 0;
-				Int32 capacityRemaining = (Int32)ExecuteBatteryCommand(BatteryCommand.RemainingCapacity);
-				Int32 capacityFullCharge = (Int32)ExecuteBatteryCommand(BatteryCommand.FullChargeCapacity);
+				Int32 capacityRemaining = ExecuteBatteryCommand(BatteryCommand.RemainingCapacity);
+				Int32 capacityFullCharge = ExecuteBatteryCommand(BatteryCommand.FullChargeCapacity);
 				// The product is taken before dividing, so integer division keeps precision: 750
 				// of 1000 gives 75. A full-charge capacity of zero throws DivideByZeroException.
-				percentRemaining = (Int32)(100 * capacityRemaining / capacityFullCharge);
-				return (Int32)percentRemaining;
+				return 100 * capacityRemaining / capacityFullCharge;
 			}
 		}
 
@@ -122,7 +120,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
 		{
 			get
 			{
-				return (Int32)ExecuteBatteryCommand(BatteryCommand.RemainingCapacity);
+				return ExecuteBatteryCommand(BatteryCommand.RemainingCapacity);
 			}
 		}
 
@@ -130,7 +128,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
 		{
 			get
 			{
-				return (Int32)ExecuteBatteryCommand(BatteryCommand.FullChargeCapacity);
+				return ExecuteBatteryCommand(BatteryCommand.FullChargeCapacity);
 			}
 		}
 
@@ -138,7 +136,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
 		{
 			get
 			{
-				return (Int32)ExecuteBatteryCommand(BatteryCommand.Current);
+				return ExecuteBatteryCommand(BatteryCommand.Current);
 			}
 		}
 
@@ -146,7 +144,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
 		{
 			get
 			{
-				return (Int32)ExecuteBatteryCommand(BatteryCommand.RelativeStateOfCharge);
+				return ExecuteBatteryCommand(BatteryCommand.RelativeStateOfCharge);
 			}
 		}
 
@@ -169,7 +167,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
 		internal void SetModulePower(bool enabled)
 		{
 			// Sends "RL11" to enable and "RL10" to disable.
-			string powerCommand = string.Format("RL1{0}", (Int32)(enabled == true ? 1 : 0));
+			string powerCommand = string.Format("RL1{0}", enabled == true ? 1 : 0);
 			ExecuteCommand(powerCommand);
 		}
 

@@ -159,8 +159,7 @@ namespace LanraTix.Instrumentation.DataLogging
         {
             // Test uses the count before incrementing, so the first update is written and then
             // every SaveInterval-th one.
-            long num = this.mUpdateCount++;
-            if ((num % ((long)base.SaveInterval)) == 0L)
+            if (this.mUpdateCount++ % base.SaveInterval == 0)
             {
                 this.Update();
             }

@@ -146,8 +146,7 @@ namespace LanraTix.Instrumentation.DataLogging
             // Post-increment tests the count before this update, so the first update is always
             // written. A SaveInterval of 3 writes updates 0, 3, 6 and so on; zero would throw on
             // the modulo.
-            long num = this.mUpdateCount++;
-            if ((num % ((long)base.SaveInterval)) == 0L)
+            if (this.mUpdateCount++ % base.SaveInterval == 0)
             {
                 this.Update();
             }

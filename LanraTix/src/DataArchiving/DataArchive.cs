@@ -327,21 +327,21 @@ namespace LanraTix.DataArchiving
                 connection = new SqlCeConnection(this.mSqlCeConnectionString);
                 connection.Open();
                 command = connection.CreateCommand();
-                command.CommandText = (string)(string.Format("SELECT [{0}{1}].Timestamp", _DataTableNamePrefix, EscapeIdentifier(names[0])));
+                command.CommandText = string.Format("SELECT [{0}{1}].Timestamp", _DataTableNamePrefix, EscapeIdentifier(names[0]));
                 // The loop starts at 0, so column i+1 of the reader holds the value of names[i],
                 // including the first one.
                 for (int index = 0; index < names.Length; ++index)
-                    command.CommandText += (string)(string.Format(", [{0}{1}].Value", _DataTableNamePrefix, EscapeIdentifier(names[index])));
-                command.CommandText += (string)(string.Format(" FROM [{0}{1}]", _DataTableNamePrefix, EscapeIdentifier(names[0])));
+                    command.CommandText += string.Format(", [{0}{1}].Value", _DataTableNamePrefix, EscapeIdentifier(names[index]));
+                command.CommandText += string.Format(" FROM [{0}{1}]", _DataTableNamePrefix, EscapeIdentifier(names[0]));
                 for (int index = 1; index < names.Length; ++index)
-                    command.CommandText += (string)(string.Format(" INNER JOIN [{0}{1}] ON [{0}{1}].Timestamp = [{0}{2}].Timestamp", _DataTableNamePrefix, EscapeIdentifier(names[index]), EscapeIdentifier(names[0])));
-                command.CommandText += (string)(string.Format(" WHERE ( [{0}{1}].Timestamp BETWEEN {2} AND {3} )", _DataTableNamePrefix, EscapeIdentifier(names[0]), startTimestamp, stopTimestamp));
+                    command.CommandText += string.Format(" INNER JOIN [{0}{1}] ON [{0}{1}].Timestamp = [{0}{2}].Timestamp", _DataTableNamePrefix, EscapeIdentifier(names[index]), EscapeIdentifier(names[0]));
+                command.CommandText += string.Format(" WHERE ( [{0}{1}].Timestamp BETWEEN {2} AND {3} )", _DataTableNamePrefix, EscapeIdentifier(names[0]), startTimestamp, stopTimestamp);
                 if (removeRowsWithNaN)
                 {
                     for (int index = 0; index < names.Length; ++index)
-                        command.CommandText += (string)(string.Format(" AND [{0}{1}].Value IS NOT NULL", _DataTableNamePrefix, EscapeIdentifier(names[index]), EscapeIdentifier(names[0])));
+                        command.CommandText += string.Format(" AND [{0}{1}].Value IS NOT NULL", _DataTableNamePrefix, EscapeIdentifier(names[index]), EscapeIdentifier(names[0]));
                 }
-                command.CommandText += (string)(string.Format(" ORDER BY [{0}{1}].Timestamp ASC", _DataTableNamePrefix, EscapeIdentifier(names[0])));
+                command.CommandText += string.Format(" ORDER BY [{0}{1}].Timestamp ASC", _DataTableNamePrefix, EscapeIdentifier(names[0]));
                 dataReader = command.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
                 var timestampsInTicks = new List<Int64>();
                 var data = new List<double>[names.Length];
@@ -449,7 +449,7 @@ namespace LanraTix.DataArchiving
                         connection = new SqlCeConnection(this.mSqlCeConnectionString);
                         connection.Open();
                         command = connection.CreateCommand();
-                        command.CommandText = (string)(string.Format("SELECT MIN(Timestamp), MAX(Timestamp), MIN(Value), MAX(Value), Count(*) FROM [{0}{1}]", _DataTableNamePrefix, EscapeIdentifier(sensorName)));
+                        command.CommandText = string.Format("SELECT MIN(Timestamp), MAX(Timestamp), MIN(Value), MAX(Value), Count(*) FROM [{0}{1}]", _DataTableNamePrefix, EscapeIdentifier(sensorName));
                         dataReader = command.ExecuteReader(System.Data.CommandBehavior.SingleRow);
                         if (dataReader.Read())
                         {
@@ -508,7 +508,7 @@ namespace LanraTix.DataArchiving
                 connection = new SqlCeConnection(this.mSqlCeConnectionString);
                 connection.Open();
                 command = connection.CreateCommand();
-                command.CommandText = (string)(string.Format("SELECT MIN(Timestamp), MAX(Timestamp), MIN(Value), MAX(Value), Count(*) FROM [{0}{1}]", _DataTableNamePrefix, EscapeIdentifier(name)));
+                command.CommandText = string.Format("SELECT MIN(Timestamp), MAX(Timestamp), MIN(Value), MAX(Value), Count(*) FROM [{0}{1}]", _DataTableNamePrefix, EscapeIdentifier(name));
                 dataReader = command.ExecuteReader(System.Data.CommandBehavior.SingleRow);
                 if (dataReader.Read())
                 {

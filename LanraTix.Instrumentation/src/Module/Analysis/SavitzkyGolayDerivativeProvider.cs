@@ -33,8 +33,7 @@ namespace LanraTix.Instrumentation.Module.Analysis
         private double?[] mValues = new double?[5];
 
         // The coefficients applied to the stored points
-        private readonly double[] mCoefficients = new double[] { (double)1 / (double)12, 
-            (double)(-2) / (double)3, 0, (double)(2) / (double)3, (double)(-1) / (double)12 };
+        private readonly double[] mCoefficients = new double[] { 1.0 / 12, -2.0 / 3, 0, 2.0 / 3, -1.0 / 12 };
 
         /// <summary>
         /// Last result of Calculate, returned by Current until the next call.
@@ -72,7 +71,7 @@ namespace LanraTix.Instrumentation.Module.Analysis
                 {
                     // i counts down, so the newest point takes mCoefficients[4] (-1/12) and the
                     // oldest takes mCoefficients[0] (1/12).
-                    mCalculatedDerivative += mValues[mCalculationIndex].Value * (double)mCoefficients[i];
+                    mCalculatedDerivative += mValues[mCalculationIndex].Value * mCoefficients[i];
                 }
                 else
                 {
