@@ -39,7 +39,7 @@ namespace LanraTix.WinApps.Enlight
         /// <summary>
         /// Default channel detection setting used until one is assigned.
         /// </summary>
-        private int mChannelDetectionSettingId = 128;
+        private int mChannelDetectionSettingId = LanraTix.Instrumentation.Module.Hyperion.HyperionPort.DefaultDetectionSettingId;
 
         public PortConfigurationHyperion()
         { }

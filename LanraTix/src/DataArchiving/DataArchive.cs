@@ -31,7 +31,7 @@ namespace LanraTix.DataArchiving
         /// <summary>
         /// 10,000,000 ticks per second times 60, so one minute is 600,000,000 ticks.
         /// </summary>
-        private const long _TicksPerMinute = 10000000L * 60;
+        private const long _TicksPerMinute = TimeSpan.TicksPerMinute;
 
         private static DataArchive mDataArchiveStatic;
 
