@@ -75,7 +75,7 @@ namespace LanraTix.Instrumentation.DataLogging
         private void UpdateDataArchive()
         {
             // Scans are skipped while the module has failed connection attempts, but the timer is
-            // still re-armed.
+            // still re-armed while archiving is enabled.
             if (mModule.FailedConnectionAttempts == 0)
             {
                 List<NamedDataPoint> scan = new List<NamedDataPoint>(mModule.Sensors.Count + mTransducerManager.NumberOfItems);
