@@ -746,13 +746,12 @@ namespace LanraTix.WinApps.Enlight
       /// </summary>
       public static Configuration Load(StreamReader streamReader)
       {
-         var configuration = new Configuration();
          var serializer = new XmlSerializer(typeof(Configuration));
-         var obj = (Configuration)serializer.Deserialize(streamReader);
+         var configuration = (Configuration)serializer.Deserialize(streamReader);
          
-         obj.Module = GetModule(obj.ModuleConfiguration);
+         configuration.Module = GetModule(configuration.ModuleConfiguration);
 
-         return obj;
+         return configuration;
       }
       
       #endregion

@@ -206,9 +206,8 @@ namespace LanraTix.Instrumentation.Module.SM125
         {
             get
             {
-                SM125Module sm125Module = this;
                 StringBuilder stringBuilder = new StringBuilder();
-                stringBuilder.AppendFormat("Normalized: {0}\r\n", sm125Module.IsNormalized);
+                stringBuilder.AppendFormat("Normalized: {0}\r\n", IsNormalized);
                 return stringBuilder.ToString();
             }
         }
