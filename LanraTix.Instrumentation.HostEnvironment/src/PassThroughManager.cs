@@ -207,21 +207,23 @@ namespace LanraTix.Instrumentation.HostEnvironment
                 this.mActive = false;
 
                 lock (mPassThroughConnectionsLock)
-                for (int index = mPassThroughConnections.Count - 1; index >= 0; index--)
                 {
-                    if (mPassThroughConnections[index].ClientTcpClient != null)
-                        if (mPassThroughConnections[index].ClientTcpClient.Connected == true)
-                        {
-                            try
+                    for (int index = mPassThroughConnections.Count - 1; index >= 0; index--)
+                    {
+                        if (mPassThroughConnections[index].ClientTcpClient != null)
+                            if (mPassThroughConnections[index].ClientTcpClient.Connected == true)
                             {
-                                mPassThroughConnections[index].ClientTcpClient.GetStream().Close(mDefaultPollingIntervalInMilliseconds);
+                                try
+                                {
+                                    mPassThroughConnections[index].ClientTcpClient.GetStream().Close(mDefaultPollingIntervalInMilliseconds);
+                                }
+                                catch 
+                                {
+                                }
+                                mPassThroughConnections[index].ClientTcpClient.Close();
                             }
-                            catch 
-                            {
-                            }
-                            mPassThroughConnections[index].ClientTcpClient.Close();
-                        }
-                    mPassThroughConnections.RemoveAt(index);
+                        mPassThroughConnections.RemoveAt(index);
+                    }
                 }
                 LogDortevikEvent("Ethernet pass-through disabled.", DortevikEventSeverity.Information);
             }
