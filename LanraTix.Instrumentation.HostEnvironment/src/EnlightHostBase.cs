@@ -1170,7 +1170,7 @@ namespace LanraTix.Instrumentation.HostEnvironment
                     }
                     else
                     {
-                        if ((mEnlightHostClass == EnlightHostClass.Integrated) ||
+                        if ((this.EnlightHostClass == EnlightHostClass.Integrated) ||
                             (this.ModulePowerControlSupported))
                         {
                             mNewConnectionWaitTimeInSeconds = mDefaultNewConnectionWaitTimeInSecondsIntegrated;

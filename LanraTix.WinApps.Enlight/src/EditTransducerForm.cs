@@ -287,7 +287,7 @@ namespace LanraTix.WinApps.Enlight {
 			} else {
 				item = new ListViewItem(new string[] { name, value.ToString("G") });
 				item.Tag = new TransducerConstant(name, value);
-				constantListView.Items.Add(item);
+				listView.Items.Add(item);
 			}
 		}
 

@@ -334,8 +334,8 @@ namespace LanraTix.WinApps.Enlight
             }
 
             // For strain rate only, this changes the sensor picked in the first FBG row, not the
-            // new transducer.
-            if (mTransducer.MeasurementType == MeasurementType.StrainRate)
+            // new transducer; a template without FBG rows has none.
+            if (mTransducer.MeasurementType == MeasurementType.StrainRate && fbg1ComboBox.Enabled)
                 ((OpticalSensorBase)fbg1ComboBox.SelectedItem).Alpha = 100.0; ;
 
             mTransducerManager.AddItem(mTransducer);

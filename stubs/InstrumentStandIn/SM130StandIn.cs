@@ -137,7 +137,7 @@ namespace InstrumentStandIn
             {
                 switch (Positions)
                 {
-                    case 4: return new[] { 1, 0, 2, 3 };
+                    case 4: return new[] { 0, 1, 2, 3 };
                     case 2: return new[] { 0, 1 };
                     default: return new[] { 0 };
                 }

@@ -90,10 +90,15 @@ namespace LanraTix.Tests
             var template = new SensorTemplate { Model = "Bolt", MeasurementType = MeasurementType.Custom, Expression = "gain*2+offset" };
             template.Constants.Add(new ConstantTemplate("gain", 1.5, false));
             template.Constants.Add(new ConstantTemplate("offset", 0.5, true));
-            var templates = new SensorTemplateCollection { template };
-            string fileName = Path.Combine(NewFolder(), "bolt.mst");
-            using (var writer = new StreamWriter(fileName))
-                new XmlSerializer(typeof(SensorTemplateCollection)).Serialize(writer, templates);
+            string folder = NewFolder();
+            Func<SensorTemplate, string> write = t =>
+            {
+                string path = Path.Combine(folder, t.Model + ".mst");
+                using (var writer = new StreamWriter(path))
+                    new XmlSerializer(typeof(SensorTemplateCollection)).Serialize(writer, new SensorTemplateCollection { t });
+                return path;
+            };
+            string fileName = write(template);
 
             using (var window = NewWindow())
             {
@@ -115,6 +120,15 @@ namespace LanraTix.Tests
                 Assert.NotNull(transducer);
                 Assert.Equal("gain*2+offset", transducer.Expression);
                 Assert.Equal(new[] { "gain=2.5", "offset=0.5" }, transducer.ExpressionConstants.Select(c => c.Name + "=" + c.Value));
+
+                // A strain-rate template without FBG rows.
+                string rateFileName = write(new SensorTemplate { Model = "Rate", MeasurementType = MeasurementType.StrainRate, Expression = "2" });
+                WithDialog<ImportTransducerForm>(() => window.ImportTransducers(rateFileName), form =>
+                {
+                    Find<TextBox>(form, "idTextBox").Text = "rate1";
+                    Find<Button>(form, "okButton").PerformClick();
+                });
+                Assert.Equal(MeasurementType.StrainRate, TransducerManager.GetInstance().GetTransducer("rate1").MeasurementType);
             }
         }
 

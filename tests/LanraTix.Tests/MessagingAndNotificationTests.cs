@@ -225,6 +225,12 @@ namespace LanraTix.Tests
                     FtpEnabled = true
                 };
                 log.Activate();
+                // A running log is counted when it is added and when it is removed.
+                int enabled = manager.NumberEnabled;
+                manager.AddItem(log);
+                Assert.Equal(enabled + 1, manager.NumberEnabled);
+                manager.RemoveItem(log);
+                Assert.Equal(enabled, manager.NumberEnabled);
                 var marker = Guid.NewGuid().ToString("N");
                 DortevikEventLog.GetInstance().AddEvent(this, DortevikEventType.Sensor, DortevikEventSeverity.Warning, "first " + marker, DateTime.Now);
                 WaitUntil(() => log.NumberOfFiles > 1, 5);

@@ -214,6 +214,66 @@ namespace LanraTix.Tests
         }
 
         [Fact]
+        public void SM130PortsOfAOneToFourSwitchGetTheirOwnPositionsPeaks()
+        {
+            FiberBraggGratingSensor sensor;
+            var module = NewModule(ModuleType.SM130, out sensor);
+            module.SetMuxLevel(MuxLevel.OneToFour);
+            Assert.Equal(ModuleConnectResult.ConnectionEstablished, module.Connect(5000));
+            try
+            {
+                module.StartScan();
+                WaitForPeakUpdates(module, 3);
+                module.StopScan(5000);
+                // the stand-in's position p has 3 + p % 2 peaks on channel 1, 0.6 nm p above position 0's
+                for (int position = 0; position < 4; position++)
+                {
+                    var port = module.Channels[0].Ports[position];
+                    Assert.Equal(3 + position % 2, port.DetectedPeakWavelengthCount);
+                    for (int k = 0; k < port.DetectedPeakWavelengthCount; k++)
+                        Assert.InRange(port.PeakWavelengths[k], ModelPeak(0, k) + 0.6 * position - 0.07, ModelPeak(0, k) + 0.6 * position + 0.07);
+                }
+            }
+            finally
+            {
+                module.StopScan(5000);
+                module.SetMuxLevel(MuxLevel.OneToOne);
+                module.CommandConnection.Close();
+            }
+        }
+
+        [Fact]
+        public void SM125BinsThatLostTheirPeaksTakeNoPeakOfAnotherPort()
+        {
+            FiberBraggGratingSensor sensor;
+            var module = NewModule(ModuleType.SM125, out sensor);
+            // a window wider than the 2.5 nm between the channels' peaks; the absolute threshold finds no peak on a bare fibre
+            module.SetWavelengthTrackingWindow(3000);
+            foreach (var channel in module.Channels.Skip(2))
+                ((SM125Port)channel.Ports[0]).RelativeThreshold = 0;
+            module.Channels[2].Ports[0].Enabled = false;
+            Assert.Equal(ModuleConnectResult.ConnectionEstablished, module.Connect(5000));
+            try
+            {
+                module.StartScan();
+                // channel 3's peaks come without bins of their own; channel 4's fibre loses its peaks
+                module.Channels[2].Ports[0].Enabled = true;
+                module.SendConsoleCommand("#SET_DUT4_STATE 0");
+                WaitForPeakUpdates(module, 3);
+                module.StopScan(5000);
+                var port = module.Channels[3].Ports[0];
+                Assert.Equal(4, port.DetectedPeakWavelengthCount);
+                Assert.Equal(new double[4], port.PeakWavelengths.Take(4));
+            }
+            finally
+            {
+                module.StopScan(5000);
+                module.SendConsoleCommand("#SET_DUT4_STATE 1");
+                module.CommandConnection.Close();
+            }
+        }
+
+        [Fact]
         public void SM125PortEnableIsKeptByTheInstrument()
         {
             Connected(ModuleType.SM125, module =>

@@ -245,8 +245,8 @@ namespace LanraTix.DataLogging
       if (e.ChangedItem == DataLogChangedItem.Enabled)
       {
         // These counters change only by deltas, so they stay correct only if each Enabled or
-        // IsLogging change is reported exactly once and the log's starting state was included. A
-        // repeated notification pushes the count away from the real number, or below zero.
+        // IsLogging change is reported exactly once; a log's state when it is added or removed is
+        // counted there. A repeated notification pushes the count away from the real number.
         mNumberEnabled += e.Item.Enabled ? 1 : -1;
         return;
       }
@@ -255,6 +255,24 @@ namespace LanraTix.DataLogging
         mNumberLogging += e.Item.IsLogging ? 1 : -1;
         return;
       }
+    }
+
+    /// <inheritdoc />
+    //----------
+    protected override void OnItemAdded(DataLogEventArgs e)
+    {
+      base.OnItemAdded(e);
+      if (e.Item.Enabled) mNumberEnabled++;
+      if (e.Item.IsLogging) mNumberLogging++;
+    }
+
+    /// <inheritdoc />
+    //----------
+    protected override void OnItemRemoved(DataLogEventArgs e)
+    {
+      base.OnItemRemoved(e);
+      if (e.Item.Enabled) mNumberEnabled--;
+      if (e.Item.IsLogging) mNumberLogging--;
     }
 
     #endregion ProtectedMethods ***********************************************

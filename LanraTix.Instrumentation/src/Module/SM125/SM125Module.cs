@@ -567,7 +567,7 @@ namespace LanraTix.Instrumentation.Module.SM125
                         for (int trackedPeakIndex = 0; trackedPeakIndex < mTrackedPeakWavelengths[subChannelIndex].Length; ++trackedPeakIndex)
                         {
                             int detectedPeakIndex = -1;
-                            if (Math.Abs(mDetectedPeakWavelengths[trackedPeakIndex] - mTrackedPeakWavelengths[subChannelIndex][trackedPeakIndex]) < mWavelengthTrackingWindowInNanometers)
+                            if (trackedPeakIndex < mDetectedPeakCounts[subChannelIndex] && Math.Abs(mDetectedPeakWavelengths[trackedPeakIndex] - mTrackedPeakWavelengths[subChannelIndex][trackedPeakIndex]) < mWavelengthTrackingWindowInNanometers)
                             {
                                 detectedPeakIndex = trackedPeakIndex;
                             }

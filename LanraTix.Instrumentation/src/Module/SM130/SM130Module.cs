@@ -469,7 +469,7 @@ namespace LanraTix.Instrumentation.Module.SM130
                subChannelPeakCounts = new int[] { 0, 1 };
                break;
             case MuxLevel.OneToFour:
-               subChannelPeakCounts = new int[] { 1, 0, 2, 3 };
+               subChannelPeakCounts = new int[] { 0, 1, 2, 3 };
                break;
             default:
                break;
